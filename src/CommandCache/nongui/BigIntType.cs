@@ -1,0 +1,119 @@
+using System;
+using System.Data.OleDb;
+using System.Collections;
+
+namespace IBM.Data.Tools.CommandCache.nongui
+{
+  //*****************************************************************************
+  //
+  // Class:       BigIntType
+  //
+  // Purpose:     To represent the Data Descriptor for a BIGINT column
+  //
+  //*****************************************************************************
+  public class BigIntType : Db2DataType
+  {
+
+    //***************************************************************************
+    // Method:      BigIntType
+    //
+    // Purpose:     The constructor for this class
+    //
+    // Arguments:   None
+    //
+    // Return:      None
+    //***************************************************************************
+    public BigIntType ()
+    {
+
+      base.TypeName = Db2DataType.BigIntName;
+      // The default text is the literal used when a DEFAULT clause is generated for this column.
+      base.DefaultValueText = Db2DataType.ZeroBigLiteral;
+      // The compatible list is built before the promotional list; the two overrides fill separate
+      // base lists and do not depend on each other.
+      base.CompatibleTypes = GetSubTypeDescription ();
+      base.PromotionalTypes = Clone ();
+
+    } // end of BigIntType
+
+    //***************************************************************************
+    // Method:      ParseValue
+    //
+    // Purpose:     Returns data for C# in native form
+    //
+    // Arguments:   dataValue = BIGINT data in text form
+    //
+    // Return:      the actual C# data
+    //***************************************************************************
+    public override object ParseValue (String dataValue)
+    {
+      object toReturn;
+      try
+      {
+        // Text that is not a whole number, or lies outside the 64-bit range, makes Convert.ToInt64
+        // throw and yields null; a null string gives 0.
+        toReturn = Convert.ToInt64 (dataValue);
+      }
+      catch (Exception e)
+      {
+        toReturn = null;
+      }
+
+      return toReturn;
+
+    } // end of ParseValue
+
+    //***************************************************************************
+    // Method:      Clone
+    //
+    // Purpose:     Returns the list of possible types this type can be 
+    //              converted into
+    //
+    // Arguments:   None
+    //
+    // Return:      the list of type names
+    //***************************************************************************
+    public override SortedList Clone ()
+    {
+      // Cleared before refilling because SortedList.Add throws on a duplicate key.
+      base.PromotionalTypes.Clear ();
+      base.PromotionalTypes.Add (Db2DataType.BigIntName, Db2DataType.BigIntName);
+      base.PromotionalTypes.Add (Db2DataType.DecimalName, Db2DataType.DecimalName);
+      base.PromotionalTypes.Add (Db2DataType.RealName, Db2DataType.RealName);
+      base.PromotionalTypes.Add (Db2DataType.DoubleName, Db2DataType.DoubleName);
+
+      return base.PromotionalTypes;
+
+    } // end of Clone
+
+    //***************************************************************************
+    // Method:      GetSubTypeDescription
+    //
+    // Purpose:     Returns the list of possible types we can convert into this
+    //              data type
+    //
+    // Arguments:   None
+    //
+    // Return:      the list of type names
+    //***************************************************************************
+    public override SortedList GetSubTypeDescription ()
+    {
+      // Cleared first so that a second call does not throw on keys already present.
+      base.CompatibleTypes.Clear ();
+
+      base.CompatibleTypes.Add (Db2DataType.CharName, Db2DataType.CharName);
+      base.CompatibleTypes.Add (Db2DataType.SmallIntName, Db2DataType.SmallIntName);
+      base.CompatibleTypes.Add (Db2DataType.IntegerName, Db2DataType.IntegerName);
+      base.CompatibleTypes.Add (Db2DataType.BigIntName, Db2DataType.BigIntName);
+      base.CompatibleTypes.Add (Db2DataType.DecimalName, Db2DataType.DecimalName);
+      base.CompatibleTypes.Add (Db2DataType.VarCharName, Db2DataType.VarCharName);
+      base.CompatibleTypes.Add (Db2DataType.DoubleName, Db2DataType.DoubleName);
+      base.CompatibleTypes.Add (Db2DataType.RealName, Db2DataType.RealName);
+
+      return base.CompatibleTypes;
+
+    } // end of GetSubTypeDescription
+
+  } // end of BigIntType
+
+} // end of namespace IBM.Data.Tools.CommandCache.nongui

@@ -1,0 +1,116 @@
+using System;
+using System.Data.OleDb;
+using System.Collections;
+
+namespace IBM.Data.Tools.CommandCache.nongui
+{
+  //*****************************************************************************
+  //
+  // Class:       DoubleType
+  //
+  // Purpose:     To represent the Data Descriptor for a DOUBLE column
+  //
+  //*****************************************************************************
+  public class DoubleType : Db2DataType
+  {
+
+    //***************************************************************************
+    // Method:      DoubleType
+    //
+    // Purpose:     The constructor for this class
+    //
+    // Arguments:   None
+    //
+    // Return:      None
+    //***************************************************************************
+    public DoubleType ()
+    {
+
+      // The type name is taken from RealName while the class is named DoubleType; the name set
+      // here is the one this descriptor reports.
+      base.TypeName = Db2DataType.RealName;
+      // The default text is the literal used when a DEFAULT clause is generated for this column.
+      base.DefaultValueText = Db2DataType.ZeroDoubleLiteral;
+      base.CompatibleTypes = GetSubTypeDescription ();
+      base.PromotionalTypes = Clone ();
+
+    } // end of DoubleType
+
+    //***************************************************************************
+    // Method:      ParseValue
+    //
+    // Purpose:     Returns data for C# in native form
+    //
+    // Arguments:   dataValue = DOUBLE data in text form
+    //
+    // Return:      the actual C# data
+    //***************************************************************************
+    public override object ParseValue (String dataValue)
+    {
+      object toReturn;
+      try
+      {
+        // Parsing uses the current culture, so the accepted decimal separator depends on the
+        // user's locale; text that cannot be parsed yields null.
+        toReturn = Convert.ToDouble (dataValue);
+      }
+      catch (Exception e)
+      {
+        toReturn = null;
+      }
+
+      return toReturn;
+
+    } // end of ParseValue
+
+    //***************************************************************************
+    // Method:      Clone
+    //
+    // Purpose:     Returns the list of possible types this type can be 
+    //              converted into
+    //
+    // Arguments:   None
+    //
+    // Return:      the list of type names
+    //***************************************************************************
+    public override SortedList Clone ()
+    {
+      // Cleared before refilling because SortedList.Add throws on a duplicate key.
+      base.PromotionalTypes.Clear ();
+      base.PromotionalTypes.Add (Db2DataType.RealName, Db2DataType.RealName);
+      base.PromotionalTypes.Add (Db2DataType.DoubleName, Db2DataType.DoubleName);
+
+      return base.PromotionalTypes;
+
+    } // end of Clone
+
+    //***************************************************************************
+    // Method:      GetSubTypeDescription
+    //
+    // Purpose:     Returns the list of possible types we can convert into this
+    //              data type
+    //
+    // Arguments:   None
+    //
+    // Return:      the list of type names
+    //***************************************************************************
+    public override SortedList GetSubTypeDescription ()
+    {
+      // No character types are listed, unlike the integer descriptors; only numeric types convert
+      // into this one.
+      base.CompatibleTypes.Clear ();
+
+      base.CompatibleTypes.Add (Db2DataType.SmallIntName, Db2DataType.SmallIntName);
+      base.CompatibleTypes.Add (Db2DataType.IntegerName, Db2DataType.IntegerName);
+      base.CompatibleTypes.Add (Db2DataType.BigIntName, Db2DataType.BigIntName);
+      base.CompatibleTypes.Add (Db2DataType.DecimalName, Db2DataType.DecimalName);
+      base.CompatibleTypes.Add (Db2DataType.DoubleName, Db2DataType.DoubleName);
+      base.CompatibleTypes.Add (Db2DataType.RealName, Db2DataType.RealName);
+
+      return base.CompatibleTypes;
+
+    } // end of GetSubTypeDescription
+
+  } // end of DoubleType
+
+} // end of namespace IBM.Data.Tools.CommandCache.nongui

@@ -1,0 +1,116 @@
+using System;
+using System.Data.OleDb;
+using System.Collections;
+
+namespace IBM.Data.Tools.CommandCache.nongui
+{
+  //*****************************************************************************
+  //
+  // Class:       FloatType2
+  //
+  // Purpose:     To represent the Data Descriptor for a REAL column
+  //
+  //*****************************************************************************
+  public class FloatType2 : Db2DataType
+  {
+
+    //***************************************************************************
+    // Method:      FloatType2
+    //
+    // Purpose:     The constructor for this class
+    //
+    // Arguments:   None
+    //
+    // Return:      None
+    //***************************************************************************
+    public FloatType2 ()
+    {
+
+      // The type name is taken from DoubleName while the class is named FloatType2; the name set
+      // here is the one this descriptor reports.
+      base.TypeName = Db2DataType.DoubleName;
+      // The default text is the literal used when a DEFAULT clause is generated for this column.
+      base.DefaultValueText = Db2DataType.ZeroFloatLiteral;
+      base.CompatibleTypes = GetSubTypeDescription ();
+      base.PromotionalTypes = Clone ();
+
+    } // end of FloatType2
+
+    //***************************************************************************
+    // Method:      ParseValue
+    //
+    // Purpose:     Returns data for C# in native form
+    //
+    // Arguments:   dataValue = REAL data in text form
+    //
+    // Return:      the actual C# data
+    //***************************************************************************
+    public override object ParseValue (String dataValue)
+    {
+      object toReturn;
+      try
+      {
+        // Parsed as a double even for this descriptor, using the current culture; text that cannot
+        // be parsed yields null.
+        toReturn = Convert.ToDouble (dataValue);
+      }
+      catch (Exception e)
+      {
+        toReturn = null;
+      }
+
+      return toReturn;
+
+    } // end of ParseValue
+
+    //***************************************************************************
+    // Method:      Clone
+    //
+    // Purpose:     Returns the list of possible types this type can be 
+    //              converted into
+    //
+    // Arguments:   None
+    //
+    // Return:      the list of type names
+    //***************************************************************************
+    public override SortedList Clone ()
+    {
+      // Cleared before refilling because SortedList.Add throws on a duplicate key; the only
+      // promotion target is DoubleName.
+      base.PromotionalTypes.Clear ();
+      base.PromotionalTypes.Add (Db2DataType.DoubleName, Db2DataType.DoubleName);
+
+      return base.PromotionalTypes;
+
+    } // end of Clone
+
+    //***************************************************************************
+    // Method:      GetSubTypeDescription
+    //
+    // Purpose:     Returns the list of possible types we can convert into this
+    //              data type
+    //
+    // Arguments:   None
+    //
+    // Return:      the list of type names
+    //***************************************************************************
+    public override SortedList GetSubTypeDescription ()
+    {
+      // Cleared first so that a second call does not throw on keys already present; only numeric
+      // types are listed.
+      base.CompatibleTypes.Clear ();
+
+      base.CompatibleTypes.Add (Db2DataType.SmallIntName, Db2DataType.SmallIntName);
+      base.CompatibleTypes.Add (Db2DataType.IntegerName, Db2DataType.IntegerName);
+      base.CompatibleTypes.Add (Db2DataType.BigIntName, Db2DataType.BigIntName);
+      base.CompatibleTypes.Add (Db2DataType.DecimalName, Db2DataType.DecimalName);
+      base.CompatibleTypes.Add (Db2DataType.DoubleName, Db2DataType.DoubleName);
+      base.CompatibleTypes.Add (Db2DataType.RealName, Db2DataType.RealName);
+
+      return base.CompatibleTypes;
+
+    } // end of GetSubTypeDescription
+
+  } // end of FloatType2
+
+} // end of namespace IBM.Data.Tools.CommandCache.nongui

@@ -1,0 +1,123 @@
+using System;
+using System.Data.OleDb;
+using System.Collections;
+
+namespace IBM.Data.Tools.CommandCache.nongui
+{
+  //*****************************************************************************
+  //
+  // Class:       SmallIntType
+  //
+  // Purpose:     To represent the Data Descriptor for a SMALLINT column
+  //
+  //*****************************************************************************
+  public class SmallIntType : Db2DataType
+  {
+
+    //***************************************************************************
+    // Method:      SmallIntType
+    //
+    // Purpose:     The constructor for this class
+    //
+    // Arguments:   None
+    //
+    // Return:      None
+    //***************************************************************************
+    public SmallIntType ()
+    {
+
+      // The type name comes first; the default text and both type lists below are independent of
+      // it.
+      base.TypeName = Db2DataType.SmallIntName;
+      // The default text is taken from ZeroRealLiteral; it is the literal used when a DEFAULT
+      // clause is generated for this column.
+      base.DefaultValueText = Db2DataType.ZeroRealLiteral;
+      base.CompatibleTypes = GetSubTypeDescription ();
+      base.PromotionalTypes = Clone ();
+
+    } // end of SmallIntType
+
+    //***************************************************************************
+    // Method:      ParseValue
+    //
+    // Purpose:     Returns data for C# in native form
+    //
+    // Arguments:   dataValue = SMALLINT data in text form
+    //
+    // Return:      the actual C# data
+    //***************************************************************************
+    public override object ParseValue (String dataValue)
+    {
+      object toReturn;
+      try
+      {
+        // Text outside the 16-bit range, -32768 to 32767, or text that is not a number, makes
+        // Convert.ToInt16 throw and yields null; a null string gives 0.
+        toReturn = Convert.ToInt16 (dataValue);
+      }
+      catch (Exception e)
+      {
+        toReturn = null;
+      }
+
+      return toReturn;
+
+    } // end of ParseValue
+
+    //***************************************************************************
+    // Method:      Clone
+    //
+    // Purpose:     Returns the list of possible types this type can be 
+    //              converted into
+    //
+    // Arguments:   None
+    //
+    // Return:      the list of type names
+    //***************************************************************************
+    public override SortedList Clone ()
+    {
+      // Cleared before refilling because SortedList.Add throws on a duplicate key; it lists every
+      // wider numeric type.
+      base.PromotionalTypes.Clear ();
+      base.PromotionalTypes.Add (Db2DataType.SmallIntName, Db2DataType.SmallIntName);
+      base.PromotionalTypes.Add (Db2DataType.IntegerName, Db2DataType.IntegerName);
+      base.PromotionalTypes.Add (Db2DataType.BigIntName, Db2DataType.BigIntName);
+      base.PromotionalTypes.Add (Db2DataType.DecimalName, Db2DataType.DecimalName);
+      base.PromotionalTypes.Add (Db2DataType.RealName, Db2DataType.RealName);
+      base.PromotionalTypes.Add (Db2DataType.DoubleName, Db2DataType.DoubleName);
+
+      return base.PromotionalTypes;
+
+    } // end of Clone
+
+    //***************************************************************************
+    // Method:      GetSubTypeDescription
+    //
+    // Purpose:     Returns the list of possible types we can convert into this
+    //              data type
+    //
+    // Arguments:   None
+    //
+    // Return:      the list of type names
+    //***************************************************************************
+    public override SortedList GetSubTypeDescription ()
+    {
+      // Cleared first so that a second call does not throw on keys already present.
+      base.CompatibleTypes.Clear ();
+
+      base.CompatibleTypes.Add (Db2DataType.CharName, Db2DataType.CharName);
+      base.CompatibleTypes.Add (Db2DataType.SmallIntName, Db2DataType.SmallIntName);
+      base.CompatibleTypes.Add (Db2DataType.IntegerName, Db2DataType.IntegerName);
+      base.CompatibleTypes.Add (Db2DataType.BigIntName, Db2DataType.BigIntName);
+      base.CompatibleTypes.Add (Db2DataType.DecimalName, Db2DataType.DecimalName);
+      base.CompatibleTypes.Add (Db2DataType.VarCharName, Db2DataType.VarCharName);
+      base.CompatibleTypes.Add (Db2DataType.DoubleName, Db2DataType.DoubleName);
+      base.CompatibleTypes.Add (Db2DataType.RealName, Db2DataType.RealName);
+
+      return base.CompatibleTypes;
+
+    } // end of GetSubTypeDescription
+
+  } // end of SmallIntType
+
+} // end of namespace IBM.Data.Tools.CommandCache.nongui

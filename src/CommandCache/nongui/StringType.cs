@@ -1,0 +1,108 @@
+using System;
+using System.Data.OleDb;
+using System.Collections;
+
+namespace IBM.Data.Tools.CommandCache.nongui
+{
+  //*****************************************************************************
+  //
+  // Class:       StringType
+  //
+  // Purpose:     To represent the Data Descriptor for a TIMESTAMP column
+  //
+  //*****************************************************************************
+  public class StringType : Db2DataType
+  {
+
+    //***************************************************************************
+    // Method:      StringType
+    //
+    // Purpose:     The constructor for this class
+    //
+    // Arguments:   None
+    //
+    // Return:      None
+    //***************************************************************************
+    public StringType ()
+    {
+
+      base.TypeName = Db2DataType.TimestampName;
+      // The default text is the literal used when a DEFAULT clause is generated for this column.
+      base.DefaultValueText = Db2DataType.CurrentTimestampLiteral;
+      base.CompatibleTypes = GetSubTypeDescription ();
+      base.PromotionalTypes = Clone ();
+
+    } // end of StringType
+
+    //***************************************************************************
+    // Method:      ParseValue
+    //
+    // Purpose:     Returns data for C# in native form
+    //
+    // Arguments:   dataValue = TIMESTAMP data in text form
+    //
+    // Return:      the actual C# data
+    //***************************************************************************
+    public override object ParseValue (String dataValue)
+    {
+      object toReturn;
+      try
+      {
+        // The timestamp is passed on unparsed as text, so no format check happens here.
+        toReturn = dataValue;
+      }
+      catch (Exception e)
+      {
+        toReturn = null;
+      }
+
+      return toReturn;
+
+    } // end of ParseValue
+
+    //***************************************************************************
+    // Method:      Clone
+    //
+    // Purpose:     Returns the list of possible types this type can be 
+    //              converted into
+    //
+    // Arguments:   None
+    //
+    // Return:      the list of type names
+    //***************************************************************************
+    public override SortedList Clone ()
+    {
+      // Cleared before refilling because SortedList.Add throws on a duplicate key; the only
+      // promotion target is TIMESTAMP itself.
+      base.PromotionalTypes.Clear ();
+      base.PromotionalTypes.Add (Db2DataType.TimestampName, Db2DataType.TimestampName);
+      return base.PromotionalTypes;
+
+    } // end of Clone
+
+    //***************************************************************************
+    // Method:      GetSubTypeDescription
+    //
+    // Purpose:     Returns the list of possible types we can convert into this
+    //              data type
+    //
+    // Arguments:   None
+    //
+    // Return:      the list of type names
+    //***************************************************************************
+    public override SortedList GetSubTypeDescription ()
+    {
+      // Cleared first so that a second call does not throw on keys already present.
+      base.CompatibleTypes.Clear ();
+
+      base.CompatibleTypes.Add (Db2DataType.CharName, Db2DataType.CharName);
+      base.CompatibleTypes.Add (Db2DataType.TimestampName, Db2DataType.TimestampName);
+      base.CompatibleTypes.Add (Db2DataType.VarCharName, Db2DataType.VarCharName);
+
+      return base.CompatibleTypes;
+
+    } // end of GetSubTypeDescription
+
+  } // end of StringType
+
+} // end of namespace IBM.Data.Tools.CommandCache.nongui

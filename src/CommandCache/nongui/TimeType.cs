@@ -1,0 +1,110 @@
+using System;
+using System.Data.OleDb;
+using System.Collections;
+
+namespace IBM.Data.Tools.CommandCache.nongui
+{
+  //*****************************************************************************
+  //
+  // Class:       TimeType
+  //
+  // Purpose:     To represent the Data Descriptor for a TIME column
+  //
+  //*****************************************************************************
+  public class TimeType : Db2DataType
+  {
+
+    //***************************************************************************
+    // Method:      TimeType
+    //
+    // Purpose:     The constructor for this class
+    //
+    // Arguments:   None
+    //
+    // Return:      None
+    //***************************************************************************
+    public TimeType ()
+    {
+
+      base.TypeName = Db2DataType.TimeName;
+      // The default text is the literal used when a DEFAULT clause is generated for this column.
+      base.DefaultValueText = Db2DataType.CurrentTimeLiteral;
+      base.CompatibleTypes = GetSubTypeDescription ();
+      base.PromotionalTypes = Clone ();
+
+    } // end of TimeType
+
+    //***************************************************************************
+    // Method:      ParseValue
+    //
+    // Purpose:     Returns data for C# in native form
+    //
+    // Arguments:   dataValue = TIME data in text form
+    //
+    // Return:      the actual C# data
+    //***************************************************************************
+    public override object ParseValue (String dataValue)
+    {
+      object toReturn;
+      try
+      {
+        // The text must be in TimeSpan format, for example 13:45:00; anything else, including
+        // null, throws and yields null.
+        toReturn = TimeSpan.Parse (dataValue);
+      }
+      catch (Exception e)
+      {
+        toReturn = null;
+      }
+
+      return toReturn;
+
+    } // end of ParseValue
+
+    //***************************************************************************
+    // Method:      Clone
+    //
+    // Purpose:     Returns the list of possible types this type can be 
+    //              converted into
+    //
+    // Arguments:   None
+    //
+    // Return:      the list of type names
+    //***************************************************************************
+    public override SortedList Clone ()
+    {
+      // Cleared before refilling because SortedList.Add throws on a duplicate key; the only
+      // promotion target is TIME itself.
+      base.PromotionalTypes.Clear ();
+      base.PromotionalTypes.Add (Db2DataType.TimeName, Db2DataType.TimeName);
+      return base.PromotionalTypes;
+
+    } // end of Clone
+
+    //***************************************************************************
+    // Method:      GetSubTypeDescription
+    //
+    // Purpose:     Returns the list of possible types we can convert into this
+    //              data type
+    //
+    // Arguments:   None
+    //
+    // Return:      the list of type names
+    //***************************************************************************
+    public override SortedList GetSubTypeDescription ()
+    {
+      // Cleared first so that a second call does not throw on keys already present.
+      base.CompatibleTypes.Clear ();
+
+      base.CompatibleTypes.Add (Db2DataType.CharName, Db2DataType.CharName);
+      base.CompatibleTypes.Add (Db2DataType.TimeName, Db2DataType.TimeName);
+      base.CompatibleTypes.Add (Db2DataType.TimestampName, Db2DataType.TimestampName);
+      base.CompatibleTypes.Add (Db2DataType.VarCharName, Db2DataType.VarCharName);
+
+      return base.CompatibleTypes;
+
+    } // end of GetSubTypeDescription
+
+  } // end of TimeType
+
+} // end of namespace IBM.Data.Tools.CommandCache.nongui

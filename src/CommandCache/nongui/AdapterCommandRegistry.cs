@@ -1,6 +1,5 @@
 using System;
 using IBM.Data.DB2;
-using IBM.Data.Tools.Extension.Common;
 
 
 namespace IBM.Data.Tools.CommandCache.nongui

@@ -38,8 +38,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
       base.MaxLengthLimit = Db2DataType.MaxLiteralLength;
       // Both lists are filled by the overrides below, which clear and refill the base lists and
       // return those same list objects.
-      base.CompatibleTypes = GetSubTypeDescription ();
-      base.PromotionalTypes = Clone ();
+      base.CompatibleTypes = BuildCompatibleDataTypes ();
+      base.PromotionalTypes = BuildPromotionalDataTypes ();
 
     } // end of BinaryType
 
@@ -109,7 +109,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     } // end of GetParameterValueText
 
     //***************************************************************************
-    // Method:      Clone
+    // Method:      BuildPromotionalDataTypes
     //
     // Purpose:     Returns the list of possible types this type can be 
     //              converted into
@@ -118,7 +118,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      the list of type names
     //***************************************************************************
-    public override SortedList Clone ()
+    public override SortedList BuildPromotionalDataTypes ()
     {
       // The list is cleared before refilling because SortedList.Add throws on a duplicate key, so
       // calling this a second time would otherwise fail.
@@ -130,10 +130,10 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
       return base.PromotionalTypes;
 
-    } // end of Clone
+    } // end of BuildPromotionalDataTypes
 
     //***************************************************************************
-    // Method:      GetSubTypeDescription
+    // Method:      BuildCompatibleDataTypes
     //
     // Purpose:     Returns the list of possible types we can convert into this
     //              data type
@@ -142,7 +142,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      the list of type names
     //***************************************************************************
-    public override SortedList GetSubTypeDescription ()
+    public override SortedList BuildCompatibleDataTypes ()
     {
       // Cleared first so repeated calls do not throw on keys that are already present.
       base.CompatibleTypes.Clear ();
@@ -161,7 +161,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
       return base.CompatibleTypes;
 
-    } // end of GetSubTypeDescription
+    } // end of BuildCompatibleDataTypes
 
   } // end of BinaryType
 

@@ -20,8 +20,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
       // Order matters: the compatible list is filled before the promotional list, and both
       // overrides clear and refill the inherited lists in place.
-      CompatibleTypes = GetSubTypeDescription();
-      PromotionalTypes = Clone();
+      CompatibleTypes = BuildCompatibleDataTypes();
+      PromotionalTypes = BuildPromotionalDataTypes();
 
     }
         
@@ -53,7 +53,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return System.Text.Encoding.UTF8.GetString((byte[])prm.Value);
     }
 
-    public override System.Collections.SortedList Clone()
+    public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
       PromotionalTypes.Clear();
       PromotionalTypes.Add(Db2DataType.BlobName, Db2DataType.BlobName);
@@ -61,7 +61,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return PromotionalTypes;
     }
 
-    public override System.Collections.SortedList GetSubTypeDescription()
+    public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
       CompatibleTypes.Clear();
       CompatibleTypes.Add(Db2DataType.CharName, Db2DataType.CharName);

@@ -18,8 +18,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
       // The lists are rebuilt from the overrides below; a subclass's overrides run here as well,
       // before its own constructor body.
-      CompatibleTypes = GetSubTypeDescription();
-      PromotionalTypes = Clone();
+      CompatibleTypes = BuildCompatibleDataTypes();
+      PromotionalTypes = BuildPromotionalDataTypes();
     }
 
     public override object ParseValue(string val)
@@ -32,7 +32,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return null;            
     }
 
-    public override System.Collections.SortedList Clone()
+    public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
       // Its own type heads the promotional list, so keeping the type unchanged is a valid
       // promotion.
@@ -44,7 +44,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return PromotionalTypes;
     }
 
-    public override System.Collections.SortedList GetSubTypeDescription()
+    public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
 
       // The compatible and promotional lists hold the same four names.

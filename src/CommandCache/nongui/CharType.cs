@@ -20,8 +20,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
       // Overrides replace the inherited lists with text-only entries, so the base type's entries
       // do not survive.
-      CompatibleTypes = GetSubTypeDescription();
-      PromotionalTypes = Clone();
+      CompatibleTypes = BuildCompatibleDataTypes();
+      PromotionalTypes = BuildPromotionalDataTypes();
     }
         
     public override object ParseValue(string val)
@@ -35,7 +35,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       catch (Exception) { }
       return null;            
     }
-    public override System.Collections.SortedList Clone()
+    public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
       PromotionalTypes.Clear();
       PromotionalTypes.Add(Db2DataType.ClobName, Db2DataType.ClobName);
@@ -43,7 +43,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return PromotionalTypes;
     }
 
-    public override System.Collections.SortedList GetSubTypeDescription()
+    public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
       CompatibleTypes.Clear();
       CompatibleTypes.Add(Db2DataType.CharName, Db2DataType.CharName);

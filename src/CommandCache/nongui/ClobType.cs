@@ -19,8 +19,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
       MaxLengthLimit = Db2DataType.MaxLobLength;
 
       // Both lists are rebuilt here and replace the entries the base constructor put in.
-      CompatibleTypes = GetSubTypeDescription();
-      PromotionalTypes = Clone();
+      CompatibleTypes = BuildCompatibleDataTypes();
+      PromotionalTypes = BuildPromotionalDataTypes();
     }
                                    
     public override object ParseValue(string val)
@@ -34,7 +34,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return null;            
     }
 
-    public override System.Collections.SortedList Clone()
+    public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
       PromotionalTypes.Clear();
       PromotionalTypes.Add(Db2DataType.DbClobName, Db2DataType.DbClobName);
@@ -42,7 +42,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return PromotionalTypes;
     }
 
-    public override System.Collections.SortedList GetSubTypeDescription()
+    public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
       // Only graphic-family types are listed; single-byte text types are not compatible.
       CompatibleTypes.Clear();

@@ -3,8 +3,6 @@ using System.Data.OleDb;
 using System.Collections;
 using System.Windows.Forms;
 using IBM.Data.DB2;
-using Microsoft.VisualStudio.Data;
-using IBM.Data.Tools.db2vcutl.nongui;
 
 
 
@@ -309,6 +307,11 @@ namespace IBM.Data.Tools.CommandCache.nongui
             return Core.BuildPromotionalDataTypes();
         }
         
+        public virtual string ToSqlDeclaration()
+        {
+            return Core.ToSqlDefinition(false, false);
+        }
+
         public string DisplayID 
         {
             get 

@@ -1765,7 +1765,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 		/// This returns the list of available data types which this datatype can be converted into.
 		/// </summary>
 		/// <returns>A Sorted List containing the selections</returns>
-		public System.Collections.SortedList BuildCompatibleDataTypes()
+		public virtual System.Collections.SortedList BuildCompatibleDataTypes()
 		{
 			CompatibleTypes = FillDataTypes(CompatibleTypes);
 			return CompatibleTypes;
@@ -1775,7 +1775,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 		/// This returns the list of available data types which this datatype can be promoted to.
 		/// </summary>
 		/// <returns>A Sorted List containing the selections</returns>
-		public System.Collections.SortedList BuildPromotionalDataTypes()
+		public virtual System.Collections.SortedList BuildPromotionalDataTypes()
 		{
 			PromotionalTypes = FillDataTypes(PromotionalTypes);
 			return PromotionalTypes;

@@ -19,8 +19,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
       DataPrecision = Db2DataType.DefaultPrecision;
       DefaultValueText = Db2DataType.ZeroDecimalLiteral;
 
-      CompatibleTypes = GetSubTypeDescription();
-      PromotionalTypes = Clone();
+      CompatibleTypes = BuildCompatibleDataTypes();
+      PromotionalTypes = BuildPromotionalDataTypes();
     }
             
     public override object ParseValue(string val)
@@ -35,7 +35,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return null;            
     }
 
-    public override System.Collections.SortedList Clone()
+    public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
       PromotionalTypes.Clear();
       PromotionalTypes.Add(Db2DataType.DecimalName, Db2DataType.DecimalName);
@@ -44,7 +44,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return PromotionalTypes;
     }
 
-    public override System.Collections.SortedList GetSubTypeDescription()
+    public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
       CompatibleTypes.Clear();
       CompatibleTypes.Add(Db2DataType.CharName, Db2DataType.CharName);

@@ -31,8 +31,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
       base.TypeName = Db2DataType.RealName;
       // The default text is the literal used when a DEFAULT clause is generated for this column.
       base.DefaultValueText = Db2DataType.ZeroDoubleLiteral;
-      base.CompatibleTypes = GetSubTypeDescription ();
-      base.PromotionalTypes = Clone ();
+      base.CompatibleTypes = BuildCompatibleDataTypes ();
+      base.PromotionalTypes = BuildPromotionalDataTypes ();
 
     } // end of DoubleType
 
@@ -64,7 +64,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     } // end of ParseValue
 
     //***************************************************************************
-    // Method:      Clone
+    // Method:      BuildPromotionalDataTypes
     //
     // Purpose:     Returns the list of possible types this type can be 
     //              converted into
@@ -73,7 +73,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      the list of type names
     //***************************************************************************
-    public override SortedList Clone ()
+    public override SortedList BuildPromotionalDataTypes ()
     {
       // Cleared before refilling because SortedList.Add throws on a duplicate key.
       base.PromotionalTypes.Clear ();
@@ -82,10 +82,10 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
       return base.PromotionalTypes;
 
-    } // end of Clone
+    } // end of BuildPromotionalDataTypes
 
     //***************************************************************************
-    // Method:      GetSubTypeDescription
+    // Method:      BuildCompatibleDataTypes
     //
     // Purpose:     Returns the list of possible types we can convert into this
     //              data type
@@ -94,7 +94,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      the list of type names
     //***************************************************************************
-    public override SortedList GetSubTypeDescription ()
+    public override SortedList BuildCompatibleDataTypes ()
     {
       // No character types are listed, unlike the integer descriptors; only numeric types convert
       // into this one.
@@ -109,7 +109,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
       return base.CompatibleTypes;
 
-    } // end of GetSubTypeDescription
+    } // end of BuildCompatibleDataTypes
 
   } // end of DoubleType
 

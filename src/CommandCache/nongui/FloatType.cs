@@ -17,8 +17,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
       DataPrecision = Db2DataType.DefaultScale;
       DefaultValueText = Db2DataType.ZeroNumericLiteral;
 
-      CompatibleTypes = GetSubTypeDescription();
-      PromotionalTypes = Clone();
+      CompatibleTypes = BuildCompatibleDataTypes();
+      PromotionalTypes = BuildPromotionalDataTypes();
     }
     
     public override object ParseValue(string val)
@@ -32,14 +32,14 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return null;            
     }
     
-    public override System.Collections.SortedList Clone()
+    public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
       PromotionalTypes.Clear();
       PromotionalTypes.Add(Db2DataType.FloatName, Db2DataType.FloatName);
       return PromotionalTypes;
     }
 
-    public override System.Collections.SortedList GetSubTypeDescription()
+    public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
       CompatibleTypes.Clear();
       CompatibleTypes.Add(Db2DataType.CharName, Db2DataType.CharName);

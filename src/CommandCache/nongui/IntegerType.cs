@@ -31,8 +31,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
       base.DefaultValueText = Db2DataType.ZeroSmallLiteral;
       // The compatible list is built before the promotional list; the two overrides fill separate
       // base lists and do not depend on each other.
-      base.CompatibleTypes = GetSubTypeDescription ();
-      base.PromotionalTypes = Clone ();
+      base.CompatibleTypes = BuildCompatibleDataTypes ();
+      base.PromotionalTypes = BuildPromotionalDataTypes ();
 
     } // end of IntegerType
 
@@ -64,7 +64,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     } // end of ParseValue
 
     //***************************************************************************
-    // Method:      Clone
+    // Method:      BuildPromotionalDataTypes
     //
     // Purpose:     Returns the list of possible types this type can be 
     //              converted into
@@ -73,7 +73,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      the list of type names
     //***************************************************************************
-    public override SortedList Clone ()
+    public override SortedList BuildPromotionalDataTypes ()
     {
       // Cleared before refilling because SortedList.Add throws on a duplicate key.
       base.PromotionalTypes.Clear ();
@@ -85,10 +85,10 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
       return base.PromotionalTypes;
 
-    } // end of Clone
+    } // end of BuildPromotionalDataTypes
 
     //***************************************************************************
-    // Method:      GetSubTypeDescription
+    // Method:      BuildCompatibleDataTypes
     //
     // Purpose:     Returns the list of possible types we can convert into this
     //              data type
@@ -97,7 +97,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      the list of type names
     //***************************************************************************
-    public override SortedList GetSubTypeDescription ()
+    public override SortedList BuildCompatibleDataTypes ()
     {
       // Cleared first so that a second call does not throw on keys already present.
       base.CompatibleTypes.Clear ();
@@ -113,7 +113,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
       return base.CompatibleTypes;
 
-    } // end of GetSubTypeDescription
+    } // end of BuildCompatibleDataTypes
 
   } // end of IntegerType
 

@@ -18,11 +18,11 @@ namespace IBM.Data.Tools.CommandCache.nongui
       DefaultValueText = Db2DataType.QuoteBlankLiteral;
       MaxLengthLimit = Db2DataType.MaxLongLiteralLength;
 
-      CompatibleTypes = GetSubTypeDescription();
-      PromotionalTypes = Clone();
+      CompatibleTypes = BuildCompatibleDataTypes();
+      PromotionalTypes = BuildPromotionalDataTypes();
     }
     
-    public override System.Collections.SortedList Clone()
+    public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
       PromotionalTypes.Clear();
       PromotionalTypes.Add(Db2DataType.ClobName, Db2DataType.ClobName);
@@ -31,7 +31,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return PromotionalTypes;
     }
 
-    public override System.Collections.SortedList GetSubTypeDescription()
+    public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
       // Date, time and timestamp are listed as compatible so values of those types can be taken as
       // text.

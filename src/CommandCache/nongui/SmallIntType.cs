@@ -32,8 +32,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
       // The default text is taken from ZeroRealLiteral; it is the literal used when a DEFAULT
       // clause is generated for this column.
       base.DefaultValueText = Db2DataType.ZeroRealLiteral;
-      base.CompatibleTypes = GetSubTypeDescription ();
-      base.PromotionalTypes = Clone ();
+      base.CompatibleTypes = BuildCompatibleDataTypes ();
+      base.PromotionalTypes = BuildPromotionalDataTypes ();
 
     } // end of SmallIntType
 
@@ -65,7 +65,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     } // end of ParseValue
 
     //***************************************************************************
-    // Method:      Clone
+    // Method:      BuildPromotionalDataTypes
     //
     // Purpose:     Returns the list of possible types this type can be 
     //              converted into
@@ -74,7 +74,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      the list of type names
     //***************************************************************************
-    public override SortedList Clone ()
+    public override SortedList BuildPromotionalDataTypes ()
     {
       // Cleared before refilling because SortedList.Add throws on a duplicate key; it lists every
       // wider numeric type.
@@ -88,10 +88,10 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
       return base.PromotionalTypes;
 
-    } // end of Clone
+    } // end of BuildPromotionalDataTypes
 
     //***************************************************************************
-    // Method:      GetSubTypeDescription
+    // Method:      BuildCompatibleDataTypes
     //
     // Purpose:     Returns the list of possible types we can convert into this
     //              data type
@@ -100,7 +100,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      the list of type names
     //***************************************************************************
-    public override SortedList GetSubTypeDescription ()
+    public override SortedList BuildCompatibleDataTypes ()
     {
       // Cleared first so that a second call does not throw on keys already present.
       base.CompatibleTypes.Clear ();
@@ -116,7 +116,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
       return base.CompatibleTypes;
 
-    } // end of GetSubTypeDescription
+    } // end of BuildCompatibleDataTypes
 
   } // end of SmallIntType
 

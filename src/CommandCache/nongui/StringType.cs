@@ -29,8 +29,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
       base.TypeName = Db2DataType.TimestampName;
       // The default text is the literal used when a DEFAULT clause is generated for this column.
       base.DefaultValueText = Db2DataType.CurrentTimestampLiteral;
-      base.CompatibleTypes = GetSubTypeDescription ();
-      base.PromotionalTypes = Clone ();
+      base.CompatibleTypes = BuildCompatibleDataTypes ();
+      base.PromotionalTypes = BuildPromotionalDataTypes ();
 
     } // end of StringType
 
@@ -61,7 +61,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     } // end of ParseValue
 
     //***************************************************************************
-    // Method:      Clone
+    // Method:      BuildPromotionalDataTypes
     //
     // Purpose:     Returns the list of possible types this type can be 
     //              converted into
@@ -70,7 +70,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      the list of type names
     //***************************************************************************
-    public override SortedList Clone ()
+    public override SortedList BuildPromotionalDataTypes ()
     {
       // Cleared before refilling because SortedList.Add throws on a duplicate key; the only
       // promotion target is TIMESTAMP itself.
@@ -78,10 +78,10 @@ namespace IBM.Data.Tools.CommandCache.nongui
       base.PromotionalTypes.Add (Db2DataType.TimestampName, Db2DataType.TimestampName);
       return base.PromotionalTypes;
 
-    } // end of Clone
+    } // end of BuildPromotionalDataTypes
 
     //***************************************************************************
-    // Method:      GetSubTypeDescription
+    // Method:      BuildCompatibleDataTypes
     //
     // Purpose:     Returns the list of possible types we can convert into this
     //              data type
@@ -90,7 +90,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      the list of type names
     //***************************************************************************
-    public override SortedList GetSubTypeDescription ()
+    public override SortedList BuildCompatibleDataTypes ()
     {
       // Cleared first so that a second call does not throw on keys already present.
       base.CompatibleTypes.Clear ();
@@ -101,7 +101,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
       return base.CompatibleTypes;
 
-    } // end of GetSubTypeDescription
+    } // end of BuildCompatibleDataTypes
 
   } // end of StringType
 

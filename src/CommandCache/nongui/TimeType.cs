@@ -29,8 +29,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
       base.TypeName = Db2DataType.TimeName;
       // The default text is the literal used when a DEFAULT clause is generated for this column.
       base.DefaultValueText = Db2DataType.CurrentTimeLiteral;
-      base.CompatibleTypes = GetSubTypeDescription ();
-      base.PromotionalTypes = Clone ();
+      base.CompatibleTypes = BuildCompatibleDataTypes ();
+      base.PromotionalTypes = BuildPromotionalDataTypes ();
 
     } // end of TimeType
 
@@ -62,7 +62,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     } // end of ParseValue
 
     //***************************************************************************
-    // Method:      Clone
+    // Method:      BuildPromotionalDataTypes
     //
     // Purpose:     Returns the list of possible types this type can be 
     //              converted into
@@ -71,7 +71,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      the list of type names
     //***************************************************************************
-    public override SortedList Clone ()
+    public override SortedList BuildPromotionalDataTypes ()
     {
       // Cleared before refilling because SortedList.Add throws on a duplicate key; the only
       // promotion target is TIME itself.
@@ -79,10 +79,10 @@ namespace IBM.Data.Tools.CommandCache.nongui
       base.PromotionalTypes.Add (Db2DataType.TimeName, Db2DataType.TimeName);
       return base.PromotionalTypes;
 
-    } // end of Clone
+    } // end of BuildPromotionalDataTypes
 
     //***************************************************************************
-    // Method:      GetSubTypeDescription
+    // Method:      BuildCompatibleDataTypes
     //
     // Purpose:     Returns the list of possible types we can convert into this
     //              data type
@@ -91,7 +91,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      the list of type names
     //***************************************************************************
-    public override SortedList GetSubTypeDescription ()
+    public override SortedList BuildCompatibleDataTypes ()
     {
       // Cleared first so that a second call does not throw on keys already present.
       base.CompatibleTypes.Clear ();
@@ -103,7 +103,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
       return base.CompatibleTypes;
 
-    } // end of GetSubTypeDescription
+    } // end of BuildCompatibleDataTypes
 
   } // end of TimeType
 

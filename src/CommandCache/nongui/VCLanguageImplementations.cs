@@ -25,7 +25,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
             return;
         }
             
-          // ^ ensures ProjectLanguage.IBMVSDOTNET_CS == result;
+          // ^ ensures ProjectLanguage.CSharp == result;
         
 
         public override System.Enum Language
@@ -33,7 +33,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
             get
             {
                 
-                return DataSetCodeGenerator.ProjectLanguage.IBMVSDOTNET_CS;
+                return DataSetCodeGenerator.ProjectLanguage.CSharp;
 
             }
         }
@@ -116,7 +116,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
 
 
-        // ^ ensures ProjectLanguage.IBMVSDOTNET_VB == result;
+        // ^ ensures ProjectLanguage.VisualBasic == result;
         
 
         public override System.Enum Language
@@ -124,7 +124,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
             get
             {
                 
-                return DataSetCodeGenerator.ProjectLanguage.IBMVSDOTNET_VB;
+                return DataSetCodeGenerator.ProjectLanguage.VisualBasic;
 
             }
         }
@@ -150,7 +150,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
             return;
         }
 
-        public override string getDefaultAssignment()
+        public override string GetNullKeyword()
         {
             return "Nothing";
         }
@@ -351,7 +351,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
         }
 
 
-        // ^ ensures ProjectLanguage.IBMVSDOTNET_JS == result;
+        // ^ ensures ProjectLanguage.JSharp == result;
         
 
         public override System.Enum Language
@@ -359,7 +359,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
             get
             {
                 
-                return DataSetCodeGenerator.ProjectLanguage.IBMVSDOTNET_JS;
+                return DataSetCodeGenerator.ProjectLanguage.JSharp;
 
             }
         }
@@ -385,7 +385,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
             {
                 vartype = arguments[i++];
                 varname = arguments[i++];
-                customParams[k++] = createParameterNode(vartype, varname, null);
+                customParams[k++] = AddMethodCallParam(varname, vartype, null);
 
             }
 

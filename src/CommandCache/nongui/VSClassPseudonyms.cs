@@ -70,17 +70,17 @@ namespace IBM.Data.Tools.CommandCache.nongui
             // extension.
             System.Enum language = DataSetCodeGenerator.GetProjectLanguage(fcm.Parent.ContainingProject);
 
-            if (language.Equals(DataSetCodeGenerator.ProjectLanguage.IBMVSDOTNET_CS))
+            if (language.Equals(DataSetCodeGenerator.ProjectLanguage.CSharp))
             {
                 return new CSharpCodeModelWrapper(fcm);
             }
 
-            if (language.Equals(DataSetCodeGenerator.ProjectLanguage.IBMVSDOTNET_VB))
+            if (language.Equals(DataSetCodeGenerator.ProjectLanguage.VisualBasic))
             {
                 return new VisualBasicCodeModelWrapper(fcm);
             }
 
-            if (language.Equals(DataSetCodeGenerator.ProjectLanguage.IBMVSDOTNET_JS))
+            if (language.Equals(DataSetCodeGenerator.ProjectLanguage.JSharp))
             {
                 return new JSharpCodeModelWrapper(fcm);
             }

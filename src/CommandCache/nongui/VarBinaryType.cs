@@ -16,10 +16,10 @@ namespace IBM.Data.Tools.CommandCache.nongui
       
       // The base constructor already called these overrides; they are called again so the lists
       // match the values set here.
-      CompatibleTypes = GetSubTypeDescription();
-      PromotionalTypes = Clone();
+      CompatibleTypes = BuildCompatibleDataTypes();
+      PromotionalTypes = BuildPromotionalDataTypes();
     }
-    public override System.Collections.SortedList Clone()
+    public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
       // The fixed-length graphic type is dropped, so promotion never goes back to it.
       PromotionalTypes.Clear();
@@ -29,7 +29,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return PromotionalTypes;
     }
 
-    public override System.Collections.SortedList GetSubTypeDescription()
+    public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
       CompatibleTypes.Clear();
       // Single-byte text types are listed as compatible here but not in BlobType.

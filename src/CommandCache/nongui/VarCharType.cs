@@ -16,8 +16,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
       DefaultValueText = Db2DataType.BlankVarcharLiteral;
       MaxLengthLimit = Db2DataType.MaxLongVarLength;
       
-      CompatibleTypes = GetSubTypeDescription();
-      PromotionalTypes = Clone();
+      CompatibleTypes = BuildCompatibleDataTypes();
+      PromotionalTypes = BuildPromotionalDataTypes();
     }
             
     /// <summary>
@@ -55,7 +55,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     /// Promotes only to two types, so a conversion to plain text of fixed length is offered as
     /// compatible but not as promotional.
     /// </summary>
-    public override System.Collections.SortedList Clone()
+    public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
       PromotionalTypes.Clear();
       PromotionalTypes.Add(Db2DataType.ClobName, Db2DataType.ClobName);
@@ -63,7 +63,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return PromotionalTypes;
     }
 
-    public override System.Collections.SortedList GetSubTypeDescription()
+    public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
       CompatibleTypes.Clear();
       CompatibleTypes.Add(Db2DataType.CharName, Db2DataType.CharName);

@@ -18,8 +18,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
       // value.
       MaxLengthLimit = Db2DataType.MaxVarcharLength;
 
-      CompatibleTypes = GetSubTypeDescription();
-      PromotionalTypes = Clone();
+      CompatibleTypes = BuildCompatibleDataTypes();
+      PromotionalTypes = BuildPromotionalDataTypes();
     }
             
     /// <summary>
@@ -59,7 +59,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     /// <summary>
     /// A SortedList keyed by name, so entry order here does not affect the order callers see.
     /// </summary>
-    public override System.Collections.SortedList Clone()
+    public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
       PromotionalTypes.Clear();
       PromotionalTypes.Add(Db2DataType.DbClobName, Db2DataType.DbClobName);
@@ -67,7 +67,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return PromotionalTypes;
     }
 
-    public override System.Collections.SortedList GetSubTypeDescription()
+    public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
       CompatibleTypes.Clear();
       CompatibleTypes.Add(Db2DataType.GraphicName, Db2DataType.GraphicName);

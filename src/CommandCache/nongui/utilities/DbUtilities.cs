@@ -1089,7 +1089,7 @@ namespace IBM.Data.Tools.CommandCache.nongui.utilities
 			}
 			// True for a plain name and also for a name that needed quoting; false only from the
 			// quoted branch above when a lone quote was found.
-			return plain;
+			return true;
 		}
 
 		public static string CanonicalizeIdentifier(string strValue)

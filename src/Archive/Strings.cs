@@ -1,6 +1,5 @@
 using System;
 using java.util;
-using java.util.jar;
 using java.util.zip;
 using java.io;
 

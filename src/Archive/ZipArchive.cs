@@ -127,7 +127,7 @@ namespace IBM.Data.Tools.Archive
 						// The drive or UNC root is removed so the entry name is relative, e.g.
 						// "C:\a\b.txt" becomes "a\b.txt".
 						fileEntryName = file.Remove(0, Path.GetPathRoot(file).Length);
-						string prefix = PathPrefixToStrip.Replace("C:\\", "");
+						string prefix = Path.IsPathRooted(PathPrefixToStrip) ? PathPrefixToStrip.Remove(0, Path.GetPathRoot(PathPrefixToStrip).Length) : PathPrefixToStrip;
 						// Every occurrence of the prefix is removed, not only a leading one, so a
 						// prefix repeated deeper in the path is stripped there too.
 						string entryName = prefix.Length > 0 ? fileEntryName.Replace(prefix, "") : fileEntryName;

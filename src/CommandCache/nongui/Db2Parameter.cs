@@ -467,7 +467,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 				paramName = SQLIdentifierFormatter.FormatModelIdentifier(DbUtilities.GetNodeText(node, "PARMNAME"));
 				// Column-shaped nodes carry COLNAME instead of PARMNAME; the fallback lets the
 				// same constructor read both.
-				if (paramName == null)
+				if (DbUtilities.GetNodeText(node, "PARMNAME") == null)
 					paramName = SQLIdentifierFormatter.FormatModelIdentifier(DbUtilities.GetNodeText(node, "COLNAME"));
 				// Set Parameter Type
 				Type = DbUtilities.GetNodeText(node, "TYPENAME");
@@ -512,8 +512,6 @@ namespace IBM.Data.Tools.CommandCache.nongui
 				// Re-set Parameter Length related info.
 				if (s_length != null)
 					paramLength = XmlConvert.ToInt32(s_length.Trim());
-				if (s_scale != null)
-					base.paramScale = XmlConvert.ToInt32(s_scale.Trim());
 				if (s_unit != null)
 					paramUnit = s_unit.Trim();
 				if (s_precision != null)
@@ -528,6 +526,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 					 || Type.Equals(Db2DataType.FloatName))
 						paramPrecision = paramLength;
 				}
+				if (s_scale != null)
+					base.paramScale = XmlConvert.ToInt32(s_scale.Trim());
 
 				// Set Nullable flag
 				string s_nulls = DbUtilities.GetNodeText(node, "NULLS");

@@ -12,10 +12,13 @@
 //   DocumentStandIn d = env.OpenDocument(i);            // a text document, made the active one
 //   DocumentStandIn f = env.OpenDesigner(i, "Form1");   // a designer document: its window's Object is
 //                                                       // the IDesignerHost (f.Host), root named Form1
-//   env.Dte / env.Help.Topics / p.References / i.Properties["CustomTool"] ...
+//   env.Dte / env.Help.Topics / p.References / i.Properties.Item("CustomTool").Value ...
 //
+// The class is VisualStudio.StandIn.Environment (in a file with "using System;" write it in full or
+// alias it). Tests that start one share the registered DTE: put them in [Collection("Environment")].
 // An item's text is i.Buffer; its document and its FileCodeModel share that buffer. The item's
-// FileCodeModel may be replaced by the test (null for items with no code model).
+// FileCodeModel may be replaced by the test (null for items with no code model); either way its
+// Parent is set to the item.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -186,7 +186,21 @@ namespace VisualStudio.StandIn
 
 		public ProjectItemsStandIn ProjectItems { get; private set; }
 
-		public FileCodeModelStandIn FileCodeModel { get; set; }
+		/// <summary>
+		/// The item's code model (null for a file without one); it gets this item as its parent.
+		/// </summary>
+		public FileCodeModelStandIn FileCodeModel
+		{
+			get { return fileCodeModel; }
+			set
+			{
+				fileCodeModel = value;
+				if (value != null)
+					value.Parent = this;
+			}
+		}
+
+		private FileCodeModelStandIn fileCodeModel;
 
 		public VSProjectItemStandIn Object { get; private set; }
 

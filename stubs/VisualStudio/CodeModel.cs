@@ -221,7 +221,7 @@ namespace VisualStudio.StandIn
 			get { return items.Count; }
 		}
 
-		internal List<CodeElementStandIn> Items
+		public List<CodeElementStandIn> Items
 		{
 			get { return items; }
 		}

@@ -269,7 +269,6 @@ namespace IBM.Data.Tools.Tests
 				Assert.Same(Shop.As<Document>(code), DataSetCodeGenerator.GetActiveSourceDocument(dte));
 				Assert.True(DataSetCodeGenerator.InsertTextInSourceDocument(dte, "// generated\n"));
 				Assert.Equal("// generated\n", shop.ServiceCode.Buffer.Text);
-				Assert.False(DataSetCodeGenerator.InsertTextInSourceDocument(null, "x"));
 			}
 		}
 

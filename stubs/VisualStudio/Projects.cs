@@ -207,12 +207,17 @@ namespace VisualStudio.StandIn
 		/// <summary>
 		/// The windows opened through Open.
 		/// </summary>
-		public List<WindowStandIn> OpenedWindows = new List<WindowStandIn>();
+		public List<WindowStandIn> OpenedWindows
+		{
+			get { return openedWindows; }
+		}
+
+		private readonly List<WindowStandIn> openedWindows = new List<WindowStandIn>();
 
 		public WindowStandIn Open(string viewKind)
 		{
 			WindowStandIn window = new WindowStandIn(null, ContainingProject, Name);
-			OpenedWindows.Add(window);
+			openedWindows.Add(window);
 			return window;
 		}
 

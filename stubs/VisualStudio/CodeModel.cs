@@ -419,6 +419,8 @@ namespace VisualStudio.StandIn
 			{
 				at = bodyStart.Offset;
 				index = 0;
+				while (Regex.IsMatch(buffer.Text.Substring(at, buffer.LineEnd(at) - at), @"^\s*(Inherits|Implements)\b", RegexOptions.IgnoreCase))
+					at = buffer.NextLineStart(at);
 			}
 			string prefix = (at > buffer.LineStart(at) ? "\r\n" : "") + buffer.IndentOf(start.Offset) + "\t";
 			buffer.Insert(at, prefix + text);

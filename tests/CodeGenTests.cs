@@ -45,10 +45,8 @@ namespace IBM.Data.Tools.Tests
 			form.DeclareFunction(vb ? "New" : "Form1", "void");
 			form.DeclareFunction("InitializeComponent", "void", vsCMAccess.vsCMAccessPrivate);
 			text = item.Buffer;
-			if (language != null)
-				env.OpenDesigner(item, vb ? "Form2" : "Form1").Language = language;
-			else
-				env.OpenDesigner(item, vb ? "Form2" : "Form1");
+			DocumentStandIn designer = env.OpenDesigner(item, vb ? "Form2" : "Form1");
+			designer.Language = language ?? designer.Language;
 			return DataSetCodeGenerator.CreateGeneratorForActiveDocument(env.Dte);
 		}
 
@@ -56,18 +54,20 @@ namespace IBM.Data.Tools.Tests
 		/// A data set field, its creation, a name, a call, a reference, a method call's result
 		/// and a property set: in this order, or by kind in blocking style.
 		/// </summary>
+		private const string Expression = "EXPRESSION", Reference = "VAR_REFERENCE";
+
 		private static void AddStatements(DataSetCodeGenerator generator)
 		{
 			generator.AddVariableNode("ordersSet", "System.Data.DataSet", "The orders", "vsCMAccessPrivate");
-			generator.AddAssignmentNode("ordersSet.DataSetName", Assign.EXPRESSION.ToString(), "Name", new[] { "Orders", Assign.EXPRESSION.ToString() }, null);
-			generator.AddInitializerNode("ordersSet", "System.Data.DataSet", "Create", new[] { generator.AddMethodCallParam("Orders", Assign.EXPRESSION.ToString(), null) });
+			generator.AddAssignmentNode("ordersSet.DataSetName", Expression, "Name", new[] { "Orders", Expression }, null);
+			generator.AddInitializerNode("ordersSet", "System.Data.DataSet", "Create", new[] { generator.AddMethodCallParam("Orders", Expression, null) });
 			generator.AddVariablestmt("ordersSet.Tables", "Add", "Table", new[] {
 				generator.CreateInitializerParam("System.Data.DataTable", null, new[] { generator.AddMethodCallParam("7", Assign.EXPRESSION_INT.ToString(), "System.Object") }, "System.Data.DataTable") });
-			generator.AddAssignmentNode("ordersSet.Namespace", Assign.VAR_REFERENCE.ToString(), null, new[] { "nameSpace", Assign.VAR_REFERENCE.ToString() }, null);
+			generator.AddAssignmentNode("ordersSet.Namespace", Reference, null, new[] { "nameSpace", Reference }, null);
 			generator.AddAssignmentNode("ordersSet.Prefix", Assign.METHOD_CALL.ToString(), null, null,
-				generator.CreateMethodCallNode("Defaults", "Prefix", null, new[] { generator.AddMethodCallParam("p", Assign.VAR_REFERENCE.ToString(), null) }));
+				generator.CreateMethodCallNode("Defaults", "Prefix", null, new[] { generator.AddMethodCallParam("p", Reference, null) }));
 			generator.AddAssignmentNode("ordersSet", Assign.SETTER.ToString(), null, null,
-				generator.CreateMethodCallNode("ordersSet", "set_Locale", null, new[] { generator.AddMethodCallParam("culture", Assign.VAR_REFERENCE.ToString(), null) }));
+				generator.CreateMethodCallNode("ordersSet", "set_Locale", null, new[] { generator.AddMethodCallParam("culture", Reference, null) }));
 		}
 
 		/// <summary>
@@ -91,9 +91,9 @@ namespace IBM.Data.Tools.Tests
 			return written.SelectSingleNode("/IBMVS_CODE_GEN/" + element).InnerText;
 		}
 
-		private const string Queued = "// Name|ordersSet.DataSetName = \"Orders\";|// Create|ordersSet = new System.Data.DataSet(\"Orders\");"
-			+ "|// Table|ordersSet.Tables.Add(((System.Data.DataTable)(new System.Data.DataTable(((object)(7))))));"
-			+ "|ordersSet.Namespace = nameSpace;|ordersSet.Prefix = Defaults.Prefix(p);|ordersSet.set_Locale(culture);";
+		private const string Name = "// Name|ordersSet.DataSetName = \"Orders\";", Create = "|// Create|ordersSet = new System.Data.DataSet(\"Orders\");",
+			Table = "|// Table|ordersSet.Tables.Add(((System.Data.DataTable)(new System.Data.DataTable(((object)(7))))));",
+			Others = "|ordersSet.Namespace = nameSpace;|ordersSet.Prefix = Defaults.Prefix(p);|ordersSet.set_Locale(culture);";
 
 		[Fact]
 		public void CSharpStatementsGoIntoInitializeComponentInOrder()
@@ -107,15 +107,14 @@ namespace IBM.Data.Tools.Tests
 			generator.GenerateCode();
 
 			Assert.Equal("// The orders|private System.Data.DataSet ordersSet;|private System.Data.DataSet db2DataSet2;", Lines(text.Text, "Form\r\n\t{", "\r\n\t\tprivate System.Data.DataSet db2DataSet5"));
-			Assert.Equal("this.Text = \"Form1\";|" + Queued, Lines(text.Text, "InitializeComponent()\r\n\t\t{", "\t\t}"));
+			Assert.Equal("this.Text = \"Form1\";|" + Name + Create + Table + Others, Lines(text.Text, "InitializeComponent()\r\n\t\t{", "\t\t}"));
 			Assert.Equal("ordersSet", generator.LastKnownAddedVariable);
 
 			Assert.Equal("Form1|InitializeComponent", Written(generator, "CLASS_NAME") + "|" + Written(generator, "INSERTION_ROUTINE_NAME"));
 			Assert.Equal("// The orders|System.Data.DataSet ordersSet;", Lines(Written(generator, "VARIABLE_DECLS")));
-			Assert.Equal("// Create|ordersSet = new System.Data.DataSet(\"Orders\");", Lines(Written(generator, "INITIALIZERS")));
-			Assert.Equal("// Name|ordersSet.DataSetName = \"Orders\";|ordersSet.Namespace = nameSpace;|ordersSet.Prefix = Defaults.Prefix(p);|ordersSet.set_Locale(culture);",
-				Lines(Written(generator, "ASSIGNMENTS")));
-			Assert.StartsWith("// Table|ordersSet.Tables.Add(", Lines(Written(generator, "FUNCTION_CALLS")));
+			Assert.Equal(Create, "|" + Lines(Written(generator, "INITIALIZERS")));
+			Assert.Equal(Name + Others, Lines(Written(generator, "ASSIGNMENTS")));
+			Assert.Equal(Table, "|" + Lines(Written(generator, "FUNCTION_CALLS")));
 		}
 
 		[Fact]
@@ -133,8 +132,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal("InitializeComponent();|//Calls the routine that holds the DB2 generated code.|InitializeDb2();", Lines(text.Text, "Form1()\r\n\t\t{", "\t\t}"));
 			Assert.Equal("this.Text = \"Form1\";", Lines(text.Text, "InitializeComponent()\r\n\t\t{", "\t\t}"));
 			Assert.Equal("#region DB2 generated code|// Required by the DB2 designer.|// Do not modify the contents of this method with the code editor;|// it is regenerated by the DB2 designer.|private void InitializeDb2()|{"
-				+ "|// Create|ordersSet = new System.Data.DataSet(\"Orders\");|// Name|ordersSet.DataSetName = \"Orders\";|ordersSet.Namespace = nameSpace;|ordersSet.Prefix = Defaults.Prefix(p);|ordersSet.set_Locale(culture);"
-				+ "|// Table|ordersSet.Tables.Add(((System.Data.DataTable)(new System.Data.DataTable(((object)(7))))));|}|#endregion", Lines(text.Text, "Form1\";\r\n\t\t}", "\t}\r\n}"));
+				+ Create + "|" + Name + Others + Table + "|}|#endregion", Lines(text.Text, "Form1\";\r\n\t\t}", "\t}\r\n}"));
 		}
 
 		[Fact]
@@ -191,7 +189,7 @@ namespace IBM.Data.Tools.Tests
 			DataSetCodeGenerator generator = Open("{E6FDF86B-F3D1-11D4-8576-0002A516ECE8}", "Visual JSharp", out text);
 			Assert.IsType<CSharpPropertyCodeGenerator>(generator);
 			generator.DoInsertCode = true;
-			generator.GeneratePropertyMethod("ordersSet", "DataSetName", "Name", new[] { Assign.EXPRESSION.ToString(), "Orders", Assign.VAR_REFERENCE.ToString(), "culture" }, null);
+			generator.GeneratePropertyMethod("ordersSet", "DataSetName", "Name", new[] { Expression, "Orders", Reference, "culture" }, null);
 			generator.GenerateCode();
 			Assert.Equal("this.Text = \"Form1\";|// Name|ordersSet.set_DataSetName(\"Orders\", culture);", Lines(text.Text, "InitializeComponent()\r\n\t\t{", "\t\t}"));
 			Assert.Equal("get_Total()", generator.GetUnchangedName("Total"));

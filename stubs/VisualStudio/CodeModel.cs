@@ -15,13 +15,11 @@
 //   form.DeclareVariable("components", "System.ComponentModel.IContainer");
 //   ClassStandIn external = new ClassStandIn("System.Data.DataSet");  // a class known only by name (for Bases)
 //
-// Each Declare* finds the declaration in the text inside its parent's body (C# braces or VB
-// "End ..." lines) and gives the element its whole and body points; an element not found in the
-// text is still in the model, without points. Parameters take their points from the text between
-// the function's parentheses, in declaration order, so "ref", "out" and "ByRef" are read from it.
-// Type names are C# or VB keywords or CLR names (AsString as written, AsFullName as CLR name).
-// AddFunction / AddVariable / CodeVariable.Comment write into the text; a Sub or Function written
-// as text into a class is found by the class's Members.Item(name).
+// Each Declare* finds its declaration in the parent's body (C# braces or VB "End ..." lines) for
+// the whole and body points; one not found is in the model without points. Parameters take the
+// text between the parentheses in order, so "ref", "out" and "ByRef" are read from it. Types: C#
+// or VB keywords or CLR names. AddFunction, AddVariable and CodeVariable.Comment write into the
+// text; a Sub or Function written as text into a class is found by its Members.Item(name).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -105,11 +103,6 @@ namespace VisualStudio.StandIn
 			get { return GetStartPoint(vsCMPart.vsCMPartWhole); }
 		}
 
-		public TextPointStandIn EndPoint
-		{
-			get { return GetEndPoint(vsCMPart.vsCMPartWhole); }
-		}
-
 		public TextPointStandIn GetStartPoint(vsCMPart part)
 		{
 			return PointAt(part == vsCMPart.vsCMPartBody ? bodyStart : start);
@@ -145,13 +138,16 @@ namespace VisualStudio.StandIn
 		}
 
 		/// <summary>
-		/// The range children are looked for in: the body, or the whole text for the file.
+		/// Locates "keyword name" in the parent's body (the whole text for the file) and its block.
 		/// </summary>
-		internal static void BodyRange(object parent, FileCodeModelStandIn model, out int from, out int to)
+		internal void Locate(string keyword)
 		{
-			CodeElementStandIn element = parent as CodeElementStandIn;
-			from = element != null && element.bodyStart != null ? element.bodyStart.Offset : 0;
-			to = element != null && element.bodyEnd != null ? element.bodyEnd.Offset : model.Buffer.Text.Length;
+			CodeElementStandIn parent = Parent as CodeElementStandIn;
+			int from = parent != null && parent.bodyStart != null ? parent.bodyStart.Offset : 0;
+			int to = parent != null && parent.bodyEnd != null ? parent.bodyEnd.Offset : Model.Buffer.Text.Length;
+			Match match = new Regex(@"\b" + keyword + @"\s+" + Regex.Escape(Name) + @"\b", RegexOptions.IgnoreCase).Match(Model.Buffer.Text.Substring(0, to), from);
+			if (match.Success)
+				PlaceBlock(match, match.Index + match.Length, keyword);
 		}
 
 		/// <summary>
@@ -209,12 +205,15 @@ namespace VisualStudio.StandIn
 	{
 		private readonly List<CodeElementStandIn> items = new List<CodeElementStandIn>();
 
+		private readonly ClassStandIn owner;
+
+		/// <summary>
+		/// A class owning the list gets asked for functions written into its text since.
+		/// </summary>
 		public ElementsStandIn(object parent)
 		{
-			Parent = parent;
+			owner = parent as ClassStandIn;
 		}
-
-		public object Parent { get; private set; }
 
 		public int Count
 		{
@@ -237,7 +236,6 @@ namespace VisualStudio.StandIn
 			foreach (CodeElementStandIn item in items)
 				if (item.Name == (string)index)
 					return item;
-			ClassStandIn owner = Parent as ClassStandIn;
 			CodeElementStandIn found = owner == null ? null : owner.FindWrittenFunction((string)index);
 			if (found == null)
 				throw new ArgumentException("No element " + index);
@@ -265,11 +263,7 @@ namespace VisualStudio.StandIn
 		public NamespaceStandIn(FileCodeModelStandIn model, object parent, string name) : base(model, parent, name)
 		{
 			Members = new ElementsStandIn(this);
-			int from, to;
-			BodyRange(parent, model, out from, out to);
-			Match match = new Regex(@"\bnamespace\s+" + Regex.Escape(name) + @"\b", RegexOptions.IgnoreCase).Match(model.Buffer.Text.Substring(0, to), from);
-			if (match.Success)
-				PlaceBlock(match, match.Index + match.Length, "Namespace");
+			Locate("Namespace");
 		}
 
 		public override vsCMElement Kind
@@ -309,16 +303,12 @@ namespace VisualStudio.StandIn
 		{
 			Members = new ElementsStandIn(this);
 			Bases = BaseList(bases);
-			int from, to;
-			BodyRange(parent, model, out from, out to);
-			Match match = new Regex(@"\bclass\s+" + Regex.Escape(name) + @"\b", RegexOptions.IgnoreCase).Match(model.Buffer.Text.Substring(0, to), from);
-			if (match.Success)
-				PlaceBlock(match, match.Index + match.Length, "Class");
+			Locate("Class");
 		}
 
 		private ElementsStandIn BaseList(object[] bases)
 		{
-			ElementsStandIn list = new ElementsStandIn(this);
+			ElementsStandIn list = new ElementsStandIn(null);
 			foreach (object item in bases ?? new object[0])
 				list.Items.Add(item as ClassStandIn ?? new ClassStandIn((string)item));
 			return list;
@@ -360,8 +350,7 @@ namespace VisualStudio.StandIn
 		}
 
 		/// <summary>
-		/// Writes a field after the given member (at the top of the body for null or 0, at the
-		/// end for -1) and adds it to Members.
+		/// Writes a field after the given member (at the top of the body for none); adds it to Members.
 		/// </summary>
 		public VariableStandIn AddVariable(string name, object type, object position, vsCMAccess access, object location)
 		{
@@ -376,29 +365,23 @@ namespace VisualStudio.StandIn
 		}
 
 		/// <summary>
-		/// Writes an empty function (followed by a blank line) after the given member and adds it
-		/// to Members.
+		/// Writes an empty C# function (and a blank line) after the given member; adds it to Members.
 		/// </summary>
 		public FunctionStandIn AddFunction(string name, vsCMFunction kind, object type, object position, vsCMAccess access, object location)
 		{
-			bool vb = IsVisualBasic;
-			string typeName = type is vsCMTypeRef ? TypeRefStandIn.KeywordOf((vsCMTypeRef)type, vb) : Convert.ToString(type);
+			string typeName = type is vsCMTypeRef ? type.ToString().Substring(11).ToLower() : Convert.ToString(type);
 			string indent = Model.Buffer.IndentOf(start.Offset) + "\t";
-			string text = vb
-				? AccessText(access, true) + (typeName == "void" ? " Sub " + name + "()\r\n\r\n" + indent + "End Sub" : " Function " + name + "() As " + typeName + "\r\n\r\n" + indent + "End Function")
-				: AccessText(access, false) + " " + typeName + " " + name + "()\r\n" + indent + "{\r\n\r\n" + indent + "}";
+			string text = AccessText(access, false) + " " + typeName + " " + name + "()\r\n" + indent + "{\r\n\r\n" + indent + "}";
 			FunctionStandIn function = new FunctionStandIn(this, name, typeName, access, false);
 			int at = InsertMember(text + "\r\n\r\n", position, function);
-			TextBuffer buffer = Model.Buffer;
-			int body = vb ? buffer.NextLineStart(at) : buffer.NextLineStart(buffer.NextLineStart(at));
-			function.Place(at, body, buffer.NextLineStart(body), at + text.Length);
+			int body = Model.Buffer.NextLineStart(Model.Buffer.NextLineStart(at));
+			function.Place(at, body, Model.Buffer.NextLineStart(body), at + text.Length);
 			return function;
 		}
 
 		/// <summary>
 		/// Writes a member's text on its own lines after the given member (at the top of the body
-		/// for null or 0, at its end for -1), adds the member to Members and returns where its text
-		/// starts (after the indentation).
+		/// for none), adds the member to Members and returns where its text starts.
 		/// </summary>
 		private int InsertMember(string text, object position, CodeElementStandIn member)
 		{
@@ -409,11 +392,6 @@ namespace VisualStudio.StandIn
 			{
 				at = buffer.NextLineStart(after.end.Offset);
 				index = Members.Items.IndexOf(after) + 1;
-			}
-			else if (position is int && (int)position == -1)
-			{
-				at = bodyEnd.Offset;
-				index = Members.Count;
 			}
 			else
 			{
@@ -430,19 +408,8 @@ namespace VisualStudio.StandIn
 
 		internal static string AccessText(vsCMAccess access, bool vb)
 		{
-			switch (access)
-			{
-				case vsCMAccess.vsCMAccessPublic:
-					return vb ? "Public" : "public";
-				case vsCMAccess.vsCMAccessProtected:
-					return vb ? "Protected" : "protected";
-				case vsCMAccess.vsCMAccessProject:
-					return vb ? "Friend" : "internal";
-				case vsCMAccess.vsCMAccessProjectOrProtected:
-					return vb ? "Protected Friend" : "protected internal";
-				default:
-					return vb ? "Private" : "private";
-			}
+			string text = access == vsCMAccess.vsCMAccessPublic ? "Public" : access == vsCMAccess.vsCMAccessProtected ? "Protected" : access == vsCMAccess.vsCMAccessProject ? (vb ? "Friend" : "Internal") : "Private";
+			return vb ? text : text.ToLower();
 		}
 	}
 
@@ -636,40 +603,19 @@ namespace VisualStudio.StandIn
 		{
 			get
 			{
+				vsCMTypeRef kind;
 				if (AsFullName.EndsWith("[]"))
 					return vsCMTypeRef.vsCMTypeRefArray;
-				switch (AsFullName)
-				{
-					case "System.String": return vsCMTypeRef.vsCMTypeRefString;
-					case "System.Int32": return vsCMTypeRef.vsCMTypeRefInt;
-					case "System.Int64": return vsCMTypeRef.vsCMTypeRefLong;
-					case "System.Int16": return vsCMTypeRef.vsCMTypeRefShort;
-					case "System.Decimal": return vsCMTypeRef.vsCMTypeRefDecimal;
-					case "System.Double": return vsCMTypeRef.vsCMTypeRefDouble;
-					case "System.Single": return vsCMTypeRef.vsCMTypeRefFloat;
-					case "System.Boolean": return vsCMTypeRef.vsCMTypeRefBool;
-					case "System.Byte": return vsCMTypeRef.vsCMTypeRefByte;
-					case "System.Char": return vsCMTypeRef.vsCMTypeRefChar;
-					case "System.Object": return vsCMTypeRef.vsCMTypeRefObject;
-					case "System.Void": return vsCMTypeRef.vsCMTypeRefVoid;
-					default: return vsCMTypeRef.vsCMTypeRefCodeType;
-				}
+				return kinds.TryGetValue(AsFullName, out kind) ? kind : vsCMTypeRef.vsCMTypeRefCodeType;
 			}
 		}
 
-		/// <summary>
-		/// The keyword AddFunction writes for a type kind.
-		/// </summary>
-		internal static string KeywordOf(vsCMTypeRef kind, bool vb)
+		private static readonly Dictionary<string, vsCMTypeRef> kinds = new Dictionary<string, vsCMTypeRef>
 		{
-			switch (kind)
-			{
-				case vsCMTypeRef.vsCMTypeRefVoid: return "void";
-				case vsCMTypeRef.vsCMTypeRefInt: return vb ? "Integer" : "int";
-				case vsCMTypeRef.vsCMTypeRefString: return vb ? "String" : "string";
-				case vsCMTypeRef.vsCMTypeRefBool: return vb ? "Boolean" : "bool";
-				default: return vb ? "Object" : "object";
-			}
-		}
+			{ "System.String", vsCMTypeRef.vsCMTypeRefString }, { "System.Int32", vsCMTypeRef.vsCMTypeRefInt }, { "System.Int64", vsCMTypeRef.vsCMTypeRefLong },
+			{ "System.Int16", vsCMTypeRef.vsCMTypeRefShort }, { "System.Decimal", vsCMTypeRef.vsCMTypeRefDecimal }, { "System.Double", vsCMTypeRef.vsCMTypeRefDouble },
+			{ "System.Single", vsCMTypeRef.vsCMTypeRefFloat }, { "System.Boolean", vsCMTypeRef.vsCMTypeRefBool }, { "System.Byte", vsCMTypeRef.vsCMTypeRefByte },
+			{ "System.Char", vsCMTypeRef.vsCMTypeRefChar }, { "System.Object", vsCMTypeRef.vsCMTypeRefObject }, { "System.Void", vsCMTypeRef.vsCMTypeRefVoid }
+		};
 	}
 }

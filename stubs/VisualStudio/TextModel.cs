@@ -40,21 +40,6 @@ namespace VisualStudio.StandIn
 			}
 		}
 
-		/// <summary>
-		/// Removes text; points inside it end where it was.
-		/// </summary>
-		public void Remove(int offset, int length)
-		{
-			Text = Text.Remove(offset, length);
-			points.RemoveAll(reference => !reference.IsAlive);
-			foreach (WeakReference reference in points.ToArray())
-			{
-				TextPointStandIn point = reference.Target as TextPointStandIn;
-				if (point != null && point.Offset > offset)
-					point.Offset = Math.Max(offset, point.Offset - length);
-			}
-		}
-
 		internal void Track(TextPointStandIn point)
 		{
 			points.Add(new WeakReference(point));
@@ -86,15 +71,6 @@ namespace VisualStudio.StandIn
 		{
 			int end = Text.IndexOf('\n', Clamp(offset));
 			return end == -1 ? Text.Length : end + 1;
-		}
-
-		public int LineNumber(int offset)
-		{
-			int line = 1;
-			for (int index = 0; index < Clamp(offset); index++)
-				if (Text[index] == '\n')
-					line++;
-			return line;
 		}
 
 		/// <summary>
@@ -133,31 +109,6 @@ namespace VisualStudio.StandIn
 		/// </summary>
 		public bool LeansRight { get; set; }
 
-		public int AbsoluteCharOffset
-		{
-			get { return Offset + 1; }
-		}
-
-		public int Line
-		{
-			get { return Buffer.LineNumber(Offset); }
-		}
-
-		public int LineCharOffset
-		{
-			get { return Offset - Buffer.LineStart(Offset) + 1; }
-		}
-
-		public bool AtStartOfDocument
-		{
-			get { return Offset == 0; }
-		}
-
-		public bool AtEndOfDocument
-		{
-			get { return Offset == Buffer.Text.Length; }
-		}
-
 		public EditPointStandIn CreateEditPoint()
 		{
 			return new EditPointStandIn(Buffer, Offset);
@@ -194,11 +145,6 @@ namespace VisualStudio.StandIn
 		public void StartOfLine()
 		{
 			Offset = Buffer.LineStart(Offset);
-		}
-
-		public void EndOfLine()
-		{
-			Offset = Buffer.LineEnd(Offset);
 		}
 
 		/// <summary>
@@ -272,51 +218,35 @@ namespace VisualStudio.StandIn
 	[StandsFor(typeof(TextSelection))]
 	public class TextSelectionStandIn
 	{
+		private readonly TextPointStandIn anchor;
+
 		public TextSelectionStandIn(TextBuffer buffer)
 		{
 			Buffer = buffer;
-			AnchorPoint = new TextPointStandIn(buffer, 0);
+			anchor = new TextPointStandIn(buffer, 0);
 			ActivePoint = new TextPointStandIn(buffer, 0);
 		}
 
 		public TextBuffer Buffer { get; private set; }
 
-		public TextPointStandIn AnchorPoint { get; private set; }
-
 		public TextPointStandIn ActivePoint { get; private set; }
-
-		public string Text
-		{
-			get
-			{
-				int start = Math.Min(AnchorPoint.Offset, ActivePoint.Offset);
-				return Buffer.Text.Substring(start, Math.Abs(ActivePoint.Offset - AnchorPoint.Offset));
-			}
-		}
 
 		public void MoveToPoint(TextPointStandIn point, bool extend)
 		{
 			ActivePoint.Offset = point.Offset;
 			if (!extend)
-				AnchorPoint.Offset = point.Offset;
+				anchor.Offset = point.Offset;
 		}
 
 		/// <summary>
-		/// Puts the text at the start or end of the selection (vsInsertFlagsInsertAtStart /
-		/// InsertAtEnd) or in place of it; the selection then collapses after the new text.
+		/// Puts the text at the start of the selection (vsInsertFlagsInsertAtStart) or at its end;
+		/// the selection then collapses after the new text.
 		/// </summary>
 		public void Insert(string text, int flags)
 		{
-			int start = Math.Min(AnchorPoint.Offset, ActivePoint.Offset);
-			int end = Math.Max(AnchorPoint.Offset, ActivePoint.Offset);
-			if ((flags & (int)vsInsertFlags.vsInsertFlagsInsertAtStart) != 0)
-				end = start;
-			else if ((flags & (int)vsInsertFlags.vsInsertFlagsInsertAtEnd) != 0)
-				start = end;
-			else
-				Buffer.Remove(start, end - start);
-			Buffer.Insert(start, text);
-			ActivePoint.Offset = AnchorPoint.Offset = start + (text ?? "").Length;
+			int at = (flags & (int)vsInsertFlags.vsInsertFlagsInsertAtStart) != 0 ? Math.Min(anchor.Offset, ActivePoint.Offset) : Math.Max(anchor.Offset, ActivePoint.Offset);
+			Buffer.Insert(at, text);
+			ActivePoint.Offset = anchor.Offset = at + (text ?? "").Length;
 		}
 	}
 }

@@ -42,6 +42,12 @@ namespace IBM.Data.Tools.Tests
 				Assert.Equal("orders1", generator.AddComponentWithName(new DataSet(), "orders", true));
 				Assert.Equal("orders2", generator.AddComponentWithName(new DataSet(), "orders", false));
 				Assert.NotNull(host.Container.Components["orders2"]);
+
+				// The host names an unnamed component after its type.
+				Component unnamed = new Component();
+				generator.AddComponent(unnamed);
+				Assert.Equal("component1", unnamed.Site.Name);
+				Assert.Equal("widget1", generator.AddComponent(new Component(), "widget"));
 			}
 		}
 
@@ -65,6 +71,10 @@ namespace IBM.Data.Tools.Tests
 				Assert.Same(replacement, generator.ReplaceComponent(replacement, "CUSTOMERS"));
 				Assert.True(generator.ContainsComponent(typeof(DataSet), replacement, host));
 				Assert.False(generator.ContainsComponent(typeof(DataSet), named));
+				// A component of another type holding the name keeps it; nothing is added.
+				DataTable table = new DataTable();
+				Assert.False(generator.AddNamedComponent(table, "orders"));
+				Assert.Null(table.Site);
 
 				Assert.Same(replacement, generator.FindComponent(typeof(DataSet), c => ((DataSet)c).DataSetName == "New"));
 				Assert.Null(generator.FindComponent(typeof(DataSet), c => ((DataSet)c).DataSetName == "Named"));

@@ -1,8 +1,11 @@
 // Part of the plain stand-in for the running Visual Studio (see README): documents, their windows
-// and the designer host of a designer window (the real System.ComponentModel.Design.DesignSurface).
+// and the designer host of a designer window (the real System.ComponentModel.Design.DesignSurface,
+// with a stand-in for Visual Studio's name creation service).
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.ComponentModel.Design;
+using System.ComponentModel.Design.Serialization;
 using System.IO;
 using System.Windows.Forms;
 using EnvDTE;
@@ -105,7 +108,8 @@ namespace VisualStudio.StandIn
 	}
 
 	/// <summary>
-	/// Designer hosts: a DesignSurface with a Form root, named after the document's class.
+	/// Designer hosts: a DesignSurface with a Form root, named after the document's class, and a
+	/// name creation service for unnamed components.
 	/// </summary>
 	public static class DesignerHosts
 	{
@@ -113,8 +117,35 @@ namespace VisualStudio.StandIn
 		{
 			DesignSurface surface = new DesignSurface(typeof(Form));
 			IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+			((IServiceContainer)host).AddService(typeof(INameCreationService), new NameCreation());
 			host.RootComponent.Site.Name = className;
 			return host;
+		}
+
+		/// <summary>
+		/// Names an unnamed component as Visual Studio's host does: its type name with a lower-case
+		/// first letter and the lowest free number (dataSet1). Every name is valid.
+		/// </summary>
+		private class NameCreation : INameCreationService
+		{
+			public string CreateName(IContainer container, Type dataType)
+			{
+				string prefix = Char.ToLower(dataType.Name[0]) + dataType.Name.Substring(1);
+				int index = 1;
+				while (container.Components[prefix + index] != null)
+					index++;
+				return prefix + index;
+			}
+
+			public bool IsValidName(string name)
+			{
+				return true;
+			}
+
+			public void ValidateName(string name)
+			{
+				throw new NotImplementedException("name creation stand-in has no ValidateName");
+			}
 		}
 	}
 }

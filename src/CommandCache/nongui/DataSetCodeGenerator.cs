@@ -2401,6 +2401,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 				// same-type component holding that name, ignoring case, and adds the new component
 				// again.
 				designer.Container.Add(component, name);
+				return true;
 			}
 			catch (Exception addError)
 			{
@@ -2432,9 +2433,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 				}
 			}
 
-			// This also returns true when the first Add failed and no same-type component held the
-			// name, so the component was never added.
-			return true;
+			// The first Add failed and no same-type component held the name: nothing was added.
+			return false;
 		}
 
 		public IComponent RemoveComponent(IComponent component)

@@ -87,7 +87,7 @@ int index ;
 		RoutineParameter parameter ;
 
 		parameter = (RoutineParameter) ParameterList . GetByIndex ( index ) ;
-		ID = ID + parameter . ID + ", " ;
+		ID = ID + ( index == 0 ? "" : ", " ) + parameter . ID ;
 	}
 	return ID ;
 }

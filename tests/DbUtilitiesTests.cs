@@ -46,6 +46,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Null(DbUtilities.ParseSettingsList("", "v"));
 			Assert.Equal("a = :ID and b = :\"my.key\"", DbUtilities.ReplaceEncodedKeys("a = :id and b = :my.key"));
 			Assert.Equal("no keys", DbUtilities.ReplaceEncodedKeys("no keys"));
+			Assert.Equal("a=:ID or b=:IDX", DbUtilities.ReplaceEncodedKeys("a=:id or b=:idx"));
 		}
 
 		// Job 6: identifier utilities.
@@ -59,7 +60,9 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal("\"\" \"\"", DbUtilities.CanonicalizeIdentifier("   "));
 			Assert.Null(DbUtilities.CanonicalizeIdentifier(null));
 			Assert.Equal("S.\"my table\".C", DbUtilities.JoinQualifiedName("s", "my table", "c"));
-			Assert.Equal("SC", DbUtilities.JoinQualifiedName("s", null, "c"));
+			Assert.Equal("S.C", DbUtilities.JoinQualifiedName("s", null, "c"));
+			Assert.Equal("APP.QTY", DbUtilities.JoinQualifiedName("app", "", "qty"));
+			Assert.Equal("APP.ORDERS.QTY", DbUtilities.JoinQualifiedName("app", "orders", "qty"));
 			Assert.Equal("\"a\"\"b\"", DbUtilities.QuoteIfSpaced("a\"b  "));
 			Assert.Equal("\" \"", DbUtilities.QuoteIfSpaced("  "));
 			Assert.Equal("a\"b", DbUtilities.UnquoteString(" \"a\"\"b\" "));
@@ -116,6 +119,8 @@ namespace IBM.Data.Tools.Tests
 		{
 			Assert.Equal(new string[] { "a", "c" }, DbUtilities.FilterStringArray(new string[] { "a", "b", " ", "c" }, new string[] { "b", "" }));
 			Assert.Null(DbUtilities.FilterStringArray(null, new string[0]));
+			Assert.Equal(new string[] { "x" }, DbUtilities.FilterStringArray(new string[] { "x", null, "" }, new string[] { null }));
+			Assert.Equal(new string[] { "x" }, DbUtilities.FilterStringArray(new string[] { "x", null }, new string[] { " " }));
 			Assert.True(DbUtilities.ArraysEqualIgnoring(new string[] { "a", "x", "b" }, new string[] { "a", "b" }, new string[] { "x" }));
 			Assert.False(DbUtilities.ArraysEqualIgnoring(new string[] { "a" }, new string[] { "b" }, null));
 			Assert.False(DbUtilities.ArraysEqualIgnoring(null, new string[0], null));

@@ -109,6 +109,7 @@ namespace IBM.Data.Tools.Tests
 			p.paramOrderPosition = 3;
 			p.paramComment = "note";
 			p.paramValue = "v";
+			p.AllowsNull = false;
 			p.Origin.Add("COL_A", p);
 			string xml = p.ToXmlString();
 			Assert.StartsWith("<COLUMN><PARMNAME>my col</PARMNAME><TYPENAME>VARCHAR</TYPENAME>", xml);
@@ -123,6 +124,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal("note", back.paramComment);
 			Assert.Equal("v", back.paramValue);
 			Assert.Equal("INOUT", back.paramMode);
+			Assert.False(back.AllowsNull);
 
 			Assert.Throws<FormatException>(() => new Db2Parameter(Node("<P><TYPENAME>INTEGER</TYPENAME><PARM_ORDER>first</PARM_ORDER></P>")));
 			Assert.Throws<FormatException>(() => new Db2Parameter(Node("<P><TYPENAME>INTEGER</TYPENAME><LENGTH>4.5</LENGTH></P>")));

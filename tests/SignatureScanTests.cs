@@ -57,6 +57,9 @@ namespace IBM.Data.Tools.Tests
 
 			RoutineParameter[] parameters = total.Parameters.ParameterList.Values.Cast<RoutineParameter>().ToArray();
 			Assert.Equal(TotalParameters, total.Parameters.ID);
+			Assert.Equal(TotalParameters, total.Parameters.JoinParameterIds());
+			Assert.Equal("int Total ( " + TotalParameters + " ) ", total.Key);
+			Assert.Equal("", ((MethodWrapper)routines.ListOfAllMethods.GetByIndex(1)).Parameters.JoinParameterIds());
 			Assert.Equal(new[] { "NAME", "COUNT", "SUM", "SMALL", "PRICE", "RATE", "RATIO", "WHEN", "SPAN", "DATA" }, parameters.Select(p => p.DB2ParamName));
 			Assert.Equal(new[] { "IN", "INOUT", "OUT", "IN", "IN", "IN", "IN", "IN", "IN", "IN" }, parameters.Select(p => p.DB2ParamMode));
 			Assert.Equal(new[] { "VARCHAR", "INTEGER", "BIGINT", "SMALLINT", "DECIMAL", "DOUBLE", "REAL", "DATE", "TIME", "BLOB" }, parameters.Select(p => p.GetDataType().Type));

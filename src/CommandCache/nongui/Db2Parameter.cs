@@ -599,9 +599,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			// Begin to write parameter definition segment
 			writer.WriteElementString("PARMNAME", SQLIdentifierFormatter.ParseUserIdentifier(paramName));
 			writer.WriteElementString("TYPENAME", Type);
-			// NULLS is always written as "Y", whatever AllowsNull holds, so a non-nullable
-			// parameter reads back as nullable.
-			writer.WriteElementString("NULLS", "Y");
+			writer.WriteElementString("NULLS", AllowsNull ? "Y" : "N");
 			writer.WriteElementString("LENGTH", XmlConvert.ToString(paramLength));
 			writer.WriteElementString("SCALE", XmlConvert.ToString(base.paramScale));
 			writer.WriteElementString("UNIT", paramUnit);

@@ -345,15 +345,15 @@ namespace IBM.Data.Tools.CommandCache.nongui.utilities
 			{
 				return strValue;
 			}
-			int i = 0;
-			while (i < ids.Count)
+			int i = ids.Count - 1;
+			while (i >= 0)
 			{
 				string id = (string)ids.GetKey(i);
 				string strID = CanonicalizeIdentifier(id);
-				// Every ":id" is replaced by its canonical form. A short id can also match the
-				// start of a longer one sharing its prefix.
+				// Every ":id" is replaced by its canonical form. Keys are taken from the last in sorted
+				// order, so a key is replaced before any shorter key that is its prefix.
 				strValue = strValue.Replace(":" + id, ":" + strID);
-				i++;
+				i--;
 			}
 			return strValue;
 		}
@@ -462,9 +462,8 @@ namespace IBM.Data.Tools.CommandCache.nongui.utilities
 				bool excluded = false;
 				foreach (string exclusion in exclusions)
 				{
-					if ((exclusion == null && item == null) ||
-						(exclusion.Trim().Length == 0 && item.Trim().Length == 0) ||
-						exclusion.Equals(item))
+					if (((exclusion == null || exclusion.Trim().Length == 0) && (item == null || item.Trim().Length == 0)) ||
+						exclusion == item)
 					{
 						excluded = true;
 						break;
@@ -900,9 +899,8 @@ namespace IBM.Data.Tools.CommandCache.nongui.utilities
 			table = CanonicalizeIdentifier(table);
 			column = CanonicalizeIdentifier(column);
 
-			// A dot is added only between two parts that are both present, so a blank table joins
-			// schema and column with no dot.
-			if (schema != null && schema.Trim().Length != 0 && table != null && table.Trim().Length != 0)
+			// Blank parts are skipped: a dot follows each present part that has a present part after it.
+			if (schema != null && schema.Trim().Length != 0 && ((table != null && table.Trim().Length != 0) || (column != null && column.Trim().Length != 0)))
 				schema += ".";
 			if (table != null && table.Trim().Length != 0 && column != null && column.Trim().Length != 0)
 				table += ".";

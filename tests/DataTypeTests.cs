@@ -43,6 +43,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(" FOR BIT DATA CCSID EBCDIC", c.GetFullTypeDescription(false));
 			Assert.Equal(" CCSID EBCDIC", c.GetFullTypeDescription(true));
 			Assert.Equal("CHARACTER ( 10 ) FOR BIT DATA CCSID EBCDIC\tDEFAULT\tNULL", c.ToSqlDefinition(false, true));
+			Assert.True(Db2DataType.IsCompatible(c, c.Clone()));
 			c.CCSID = true;
 			c.CCSIDLength = 1208;
 			c.ASCIISchema = false;
@@ -62,6 +63,9 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal("FLOAT ( 5 )", Db2DataType.FromTypeName("FLOAT").ToSqlDefinition(false, false));
 			Assert.Equal("LONG VARCHAR ", Db2DataType.FromTypeName("LONG VARCHAR").ToSqlDefinition(false, false));
 			Assert.Equal("INTEGER\tDEFAULT\t0", Db2DataType.FromTypeName("INT").ToSqlDefinition(false, true));
+			// The TIMESTAMP default is the load time, on the 24-hour clock.
+			DateTime stamp = DateTime.ParseExact(Db2DataType.FromTypeName("TIMESTAMP").DefaultValue.Trim('\''), "yyyy-MM-dd-HH.mm.ss.ffffff", null);
+			Assert.InRange(DateTime.Now - stamp, TimeSpan.Zero, TimeSpan.FromHours(1));
 		}
 
 		[Fact]
@@ -179,6 +183,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(DB2Type.LongVarGraphic, Db2DataType.ToDb2Type("LONG VARGRAPHIC X"));
 			Assert.Equal(DB2Type.Binary, Db2DataType.ToDb2Type("CHAR(10) FOR BIT DATA"));
 			Assert.Equal(DB2Type.VarBinary, Db2DataType.ToDb2Type("VARCHAR(10) FOR BIT DATA"));
+			Assert.Equal(DB2Type.VarBinary, Db2DataType.ToDb2Type("character varying(12) for bit data"));
 			Assert.Equal(DB2Type.Char, Db2DataType.ToDb2Type("MYUDT"));
 			Assert.Throws<NullReferenceException>(() => Db2DataType.ToDb2Type(null));
 			foreach (string name in new string[] { "BIGINT", "INTEGER", "CLOB", "BLOB", "DBCLOB", "SMALLINT", "CHARACTER", "VARCHAR", "LONG VARCHAR", "GRAPHIC", "VARGRAPHIC", "LONG VARGRAPHIC", "DECIMAL", "DEC", "FLOAT", "DATE", "TIME", "TIMESTAMP", "REAL", "DOUBLE" })
@@ -187,10 +192,13 @@ namespace IBM.Data.Tools.Tests
 				Assert.Equal("IBM.Data.DB2.DB2Type." + Db2DataType.ToDb2Type(name), Db2DataType.GetDb2TypeEnumText(name));
 			}
 			Assert.Equal("VARCHAR", Db2DataType.Db2TypeToName(DB2Type.Binary));
+			Assert.Equal("VARCHAR", Db2DataType.Db2TypeToName(DB2Type.VarBinary));
+			Assert.Equal("LONG VARCHAR", Db2DataType.Db2TypeToName(DB2Type.LongVarBinary));
 			Assert.Equal("IBM.Data.DB2.DB2Type.RowId", Db2DataType.GetDb2TypeEnumText("ROWID"));
 			Assert.Equal("IBM.Data.DB2.DB2Type.VarBinary", Db2DataType.GetDb2TypeEnumText("VARBINARY"));
 			Assert.Equal("LongVarBinary", Db2DataType.GetDb2TypeEnumText("LONG VARCHAR FOR BIT DATA"));
 			Assert.Equal("Binary", Db2DataType.GetDb2TypeEnumText("CHAR(4) FOR BIT DATA"));
+			Assert.Equal("VarBinary", Db2DataType.GetDb2TypeEnumText("CHARACTER VARYING(8) FOR BIT DATA"));
 			Assert.Null(Db2DataType.GetDb2TypeEnumText("varchar"));
 			Assert.Null(Db2DataType.GetDb2TypeEnumText("MYUDT"));
 			Assert.Equal("INTEGER", Db2DataType.FromOleDbTypeName("dbtype_i4"));
@@ -216,6 +224,7 @@ namespace IBM.Data.Tools.Tests
 			string n;
 			Assert.Equal(new object[] { "INTEGER" }, new ArrayList(Db2DataType.ForCodeModelType(vsCMTypeRef.vsCMTypeRefInt, out n).Keys).ToArray());
 			Assert.Equal("System.Int32", n);
+			Assert.Equal(new object[] { "REAL" }, new ArrayList(Db2DataType.ForCodeModelType(vsCMTypeRef.vsCMTypeRefFloat, out n).Keys).ToArray());
 			Assert.True(Db2DataType.ForCodeModelType(vsCMTypeRef.vsCMTypeRefDouble, out n).Contains("FLOAT"));
 			Assert.Null(Db2DataType.ForCodeModelType(vsCMTypeRef.vsCMTypeRefObject, out n));
 			Assert.Null(n);
@@ -226,7 +235,8 @@ namespace IBM.Data.Tools.Tests
 		{
 			ArrayList r = Db2TypeNames.ParseSqlType("VARCHAR(20) FOR BIT DATA", "X", false);
 			Assert.Equal(new object[] { 7, "VARCHAR", true }, r.ToArray());
-			Assert.Equal(new object[] { 6, "CHAR", false }, Db2TypeNames.ParseSqlType("CHARACTER VARYING(10)", null, true).ToArray());
+			Assert.Equal(new object[] { 7, "VARCHAR", false }, Db2TypeNames.ParseSqlType("CHARACTER VARYING(10)", null, true).ToArray());
+			Assert.Equal(new object[] { 7, "VARCHAR", true }, Db2TypeNames.ParseSqlType("CHAR VARYING(40) FOR BIT DATA", null, false).ToArray());
 			Assert.Equal(new object[] { 1, "INTEGER", false }, Db2TypeNames.ParseSqlType("INT", null, false).ToArray());
 			Assert.Equal(new object[] { 16, "TIMESTAMP", false }, Db2TypeNames.ParseSqlType("TIMESTAMP", null, false).ToArray());
 			Assert.Equal(new object[] { 11, "VARGRAPHIC", false }, Db2TypeNames.ParseSqlType("VARGRAPHIC(5)", null, false).ToArray());
@@ -277,7 +287,10 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal("hi", Db2DataType.FromTypeName("BLOB").GetParameterValueText(p));
 			Assert.Equal("hi", Db2DataType.FromTypeName("ROWID").GetParameterValueText(p));
 			Assert.Equal("hi", Db2DataType.FromTypeName("VARBINARY").GetParameterValueText(p));
+			Assert.Equal("hi", Db2DataType.FromTypeName("CLOB").GetParameterValueText(p));
 			p.Value = "text";
+			Assert.Equal("text", Db2DataType.FromTypeName("CLOB").GetParameterValueText(p));
+			Assert.Equal("text", Db2DataType.FromTypeName("DBCLOB").GetParameterValueText(p));
 			Assert.Throws<InvalidCastException>(() => Db2DataType.FromTypeName("BLOB").GetParameterValueText(p));
 		}
 

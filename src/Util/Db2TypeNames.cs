@@ -98,10 +98,10 @@ namespace IBM.Data.Tools.Util
             // change. The parsed values come back only in the returned list.
             hasForBitData = false;
 
-            // Order matters because StartsWith matches prefixes. CHAR also catches CHARACTER, CHAR
-            // VARYING and CHARACTER VARYING, so "CHARACTER VARYING(10)" yields code 6 and name
-            // CHAR. Input must already be upper case, since only the constants are upper-cased.
-            if (sqlType.StartsWith(CharTypeName.ToUpper()))
+            // Order matters because StartsWith matches prefixes. CHAR also catches CHARACTER, so
+            // CHAR VARYING and CHARACTER VARYING are left to the VARCHAR test. Input must already
+            // be upper case, since only the constants are upper-cased.
+            if (sqlType.StartsWith(CharTypeName.ToUpper()) && !sqlType.StartsWith(CharVaryingTypeName.ToUpper()) && !sqlType.StartsWith(CharacterVaryingTypeName.ToUpper()))
             {
                 typeName = CharTypeName.ToUpper();
                 if (sqlType.EndsWith(ForBitDataSuffix.ToUpper()))
@@ -112,7 +112,7 @@ namespace IBM.Data.Tools.Util
                 // example, "VARCHAR(20) FOR BIT DATA" gives [7, "VARCHAR", true].
                 typeCode = 6;
             }
-            else if (sqlType.StartsWith(VarCharTypeName.ToUpper()))
+            else if (sqlType.StartsWith(VarCharTypeName.ToUpper()) || sqlType.StartsWith(CharVaryingTypeName.ToUpper()) || sqlType.StartsWith(CharacterVaryingTypeName.ToUpper()))
             {
                 typeName = VarCharTypeName.ToUpper();
                 if (sqlType.EndsWith(ForBitDataSuffix.ToUpper()))

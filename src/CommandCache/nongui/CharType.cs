@@ -5,8 +5,8 @@ using IBM.Data.DB2;
 namespace IBM.Data.Tools.CommandCache.nongui
 {
   /// <summary>
-  /// Text column type that inherits the byte-array display and the length-and-unit SQL form from
-  /// BitDataCharType.
+  /// Text column type that inherits the length-and-unit SQL form, and the display of byte-array
+  /// values, from BitDataCharType.
   /// </summary>
   public class CharType : BitDataCharType
   {
@@ -34,6 +34,11 @@ namespace IBM.Data.Tools.CommandCache.nongui
       }
       catch (Exception) { }
       return null;            
+    }
+    public override string GetParameterValueText(DB2Parameter prm)
+    {
+      // Text, as ParseValue keeps it, comes back unchanged; a byte array is read as UTF-8.
+      return prm.Value is string ? (string)prm.Value : base.GetParameterValueText(prm);
     }
     public override System.Collections.SortedList BuildPromotionalDataTypes()
     {

@@ -34,6 +34,12 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return null;            
     }
 
+    public override string GetParameterValueText(DB2Parameter prm)
+    {
+      // Text, as ParseValue keeps it, comes back unchanged; a byte array is read as UTF-8.
+      return prm.Value is string ? (string)prm.Value : base.GetParameterValueText(prm);
+    }
+
     public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
       PromotionalTypes.Clear();

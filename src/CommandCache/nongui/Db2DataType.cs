@@ -98,13 +98,13 @@ namespace IBM.Data.Tools.CommandCache.nongui
 		public static string ZeroNumericLiteral = "0";
 		/// <summary>
 		/// These values are fixed once, when the class is first used; they do not follow the clock
-		/// afterwards. The "hh" is a 12-hour hour, and "yyy" prints at least three digits of the
+		/// afterwards. The "HH" is a 24-hour hour, and "yyy" prints at least three digits of the
 		/// year.
 		/// </summary>
 		public static string CurrentDateLiteral = "'" + DateTime.Today.ToString("yyyy-MM-dd", DateTimeFormatInfo.CurrentInfo) + "'";
-		public static string CurrentTimeLiteral = "'" + DateTime.Now.ToString("hh:mm:ss", DateTimeFormatInfo.CurrentInfo) + "'";
-		public static string CurrentTimestampLiteral = "'" + DateTime.Now.ToString("yyy-MM-dd-hh.mm.ss.ffffff", DateTimeFormatInfo.CurrentInfo) + "'";
-		public static string CurrentTimestampAltLiteral = "'" + DateTime.Now.ToString("yyy-MM-dd-hh.mm.ss.ffffff", DateTimeFormatInfo.CurrentInfo) + "'";
+		public static string CurrentTimeLiteral = "'" + DateTime.Now.ToString("HH:mm:ss", DateTimeFormatInfo.CurrentInfo) + "'";
+		public static string CurrentTimestampLiteral = "'" + DateTime.Now.ToString("yyy-MM-dd-HH.mm.ss.ffffff", DateTimeFormatInfo.CurrentInfo) + "'";
+		public static string CurrentTimestampAltLiteral = "'" + DateTime.Now.ToString("yyy-MM-dd-HH.mm.ss.ffffff", DateTimeFormatInfo.CurrentInfo) + "'";
 		public static bool IsLegacyMode = false;
 		public static bool IsStrictMode = false;
 		public static int MaxLiteralLength = 254;
@@ -533,8 +533,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 		{
 			n = null;
 			// Each code model type becomes a .NET type name, and the result is passed to
-			// GetTypesForClrType. Names such as "byte[]" and "float" do not resolve through
-			// Type.GetType there, so they fall back to the full type list. Unmatched codes return
+			// GetTypesForClrType. A name such as "byte[]" does not resolve through
+			// Type.GetType there, so it falls back to the full type list. Unmatched codes return
 			// null and also set n to null.
 			if (t.Equals(vsCMTypeRef.vsCMTypeRefArray))
 				n = "byte[]";
@@ -543,7 +543,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			else if (t.Equals(vsCMTypeRef.vsCMTypeRefDouble))
 				n = "Double";
 			else if (t.Equals(vsCMTypeRef.vsCMTypeRefFloat))
-				n = "float";
+				n = "System.Single";
 			else if (t.Equals(vsCMTypeRef.vsCMTypeRefInt))
 				n = "System.Int32";
 			else if (t.Equals(vsCMTypeRef.vsCMTypeRefLong))
@@ -966,9 +966,9 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			{
 				return DB2Type.Char;
 			}
-			// CharShortName "CHAR" is also a prefix of "CHARACTER VARYING", so "CHARACTER VARYING
-			// ... BIT" hits this test first and gives Binary before the VARCHAR test is reached.
-			if (typeName.StartsWith(CharShortName))
+			// CharShortName "CHAR" is also a prefix of "CHARACTER VARYING" and "CHAR VARYING",
+			// so those names are left to the VARCHAR test.
+			if (typeName.StartsWith(CharShortName) && !typeName.StartsWith(CharVaryingName) && !typeName.StartsWith(CharVaryingShortName))
 			{
 				return DB2Type.Binary;
 			}
@@ -1041,11 +1041,11 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			}
 			if (type.Equals(DB2Type.VarBinary))
 			{
-				return LongVarCharName;
+				return VarCharName;
 			}
 			if (type.Equals(DB2Type.LongVarBinary))
 			{
-				return LongVarGraphicName;
+				return LongVarCharName;
 			}
 			if (type.Equals(DB2Type.Decimal))
 			{
@@ -1213,7 +1213,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			{
 				return null;
 			}
-			if (typeName.StartsWith(CharShortName))
+			if (typeName.StartsWith(CharShortName) && !typeName.StartsWith(CharVaryingName) && !typeName.StartsWith(CharVaryingShortName))
 			{
 				return "Binary";
 			}
@@ -1312,6 +1312,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			// that name to. The properties are then copied through their setters, which means the
 			// copy's setter rules apply.
 			Db2DataType temp = FromTypeName(this.Type);
+			// ForBitData goes first: setting it to true clears the schema flags copied below.
+			temp.ForBitData = this.ForBitData;
 			temp.ASCIISchema = this.ASCIISchema;
 			temp.CCSID = this.CCSID;
 			temp.CCSIDLength = this.CCSIDLength;
@@ -1321,7 +1323,6 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			temp.DefaultSchema = this.DefaultSchema;
 			temp.DefaultValue = this.DefaultValue;
 			temp.EBCDICSchema = this.EBCDICSchema;
-			temp.ForBitData = this.ForBitData;
 			temp.ForMixedData = this.ForMixedData;
 			temp.ForSBCSData = this.ForSBCSData;
 			temp.Length = this.Length;

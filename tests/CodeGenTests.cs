@@ -115,6 +115,17 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(Create, "|" + Lines(Written(generator, "INITIALIZERS")));
 			Assert.Equal(Name + Others, Lines(Written(generator, "ASSIGNMENTS")));
 			Assert.Equal(Table, "|" + Lines(Written(generator, "FUNCTION_CALLS")));
+
+			// An int and a bool assignment, a call on a this.-prefixed target, a nested initializer's comment.
+			generator = Open(Env.CSharpProject, null, out text);
+			generator.DoInsertCode = true;
+			generator.AddAssignmentNode("cmd.CommandTimeout", Assign.EXPRESSION_INT.ToString(), null, new[] { "45", Assign.EXPRESSION_INT.ToString() }, null);
+			generator.AddAssignmentNode("cmd.Enabled", Assign.EXPRESSION_BOOL.ToString(), null, new[] { "true", Assign.EXPRESSION_BOOL.ToString() }, null);
+			generator.AddVariablestmt(generator.LocalVarPrefix + "caption", "BringToFront", null, null);
+			generator.AddInitializerNode("link", "Link", "Command on the link", new[] { generator.CreateInitializerParam("Link", "own link", null, null) });
+			generator.GenerateCode();
+			Assert.Equal("this.Text = \"Form1\";|cmd.CommandTimeout = 45;|cmd.Enabled = true;|this.caption.BringToFront();|// Command on the linkown link|link = new Link(new Link());",
+				Lines(text.Text, "InitializeComponent()\r\n\t\t{", "\t\t}"));
 		}
 
 		[Fact]

@@ -62,6 +62,18 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(new[] { "VARCHAR", "INTEGER", "BIGINT", "SMALLINT", "DECIMAL", "DOUBLE", "REAL", "DATE", "TIME", "BLOB" }, parameters.Select(p => p.GetDataType().Type));
 			Assert.Equal(31, parameters[4].GetDataType().Precision);
 			Assert.DoesNotContain(parameters, p => p.DiffersFromDefault());
+
+			// Two overloads: each is read from its own declaration.
+			FileCodeModelStandIn bank = Item(VisualStudio.StandIn.Environment.CSharpProject, "Bank.cs", "namespace Bank\r\n{\r\n\tpublic class Accounts\r\n\t{\r\n"
+				+ "\t\tpublic void Transfer(string fromAcct, string toAcct, decimal amount, out int status)\r\n\t\t{\r\n\t\t\tstatus = 0;\r\n\t\t}\r\n"
+				+ "\t\tpublic void Transfer(long batchId, ref double rate)\r\n\t\t{\r\n\t\t}\r\n\t}\r\n}\r\n");
+			ClassStandIn accounts = bank.DeclareNamespace("Bank").DeclareClass("Accounts");
+			accounts.DeclareFunction("Transfer", "void").DeclareParameter("fromAcct", "string").DeclareParameter("toAcct", "string").DeclareParameter("amount", "decimal").DeclareParameter("status", "int");
+			accounts.DeclareFunction("Transfer", "void").DeclareParameter("batchId", "long").DeclareParameter("rate", "double");
+			SortedList transfers = Scan(bank).ListOfAllMethods;
+			Assert.Equal(new[] { "void Transfer (  System.Int64 batchId, ref System.Double rate ) ", "void Transfer (  System.String fromAcct,  System.String toAcct,  System.Decimal amount, out System.Int32 status ) " },
+				transfers.Keys.Cast<string>().ToArray());
+			Assert.Equal(new[] { "IN", "INOUT" }, ((MethodWrapper)transfers.GetByIndex(0)).Parameters.ParameterList.Values.Cast<RoutineParameter>().Select(p => p.DB2ParamMode));
 		}
 
 		private const string TotalParameters = " System.String name, ref System.Int32 count, out System.Int64 sum,  System.Int16 small,  System.Decimal price, "
@@ -112,6 +124,16 @@ namespace IBM.Data.Tools.Tests
 			Assert.All(parameters, p => Assert.IsType<VisualBasicParameter>(p));
 			Assert.Equal(new[] { "IN", "INOUT", "IN" }, parameters.Select(p => p.DB2ParamMode));
 			Assert.Equal(new[] { "DECIMAL", "INTEGER", "BLOB" }, parameters.Select(p => p.GetDataType().Type));
+
+			// A J# project: the classes of its packages, each a LeafClassWrapper.
+			ProjectItemStandIn ledger = new ProjectStandIn("App", VisualStudio.StandIn.Environment.JSharpProject, Path.Combine(Path.GetTempPath(), "App", "App.proj"))
+				.AddItem("Ledger.jsl", "package Shop.Orders;\r\n\r\npublic class Ledger\r\n{\r\n\tpublic static int Post(String account)\r\n\t{\r\n\t\treturn 0;\r\n\t}\r\n}\r\n");
+			ledger.FileCodeModel = new FileCodeModelStandIn(ledger.Buffer);
+			ledger.FileCodeModel.DeclareNamespace("Shop.Orders").DeclareClass("Ledger").DeclareFunction("Post", "int", vsCMAccess.vsCMAccessPublic, true).DeclareParameter("account", "String");
+			CodeClassWrapper ledgerClass = Scan(ledger.FileCodeModel);
+			Assert.IsType<LeafClassWrapper>(ledgerClass);
+			Assert.Equal("Shop.Orders.Ledger", ledgerClass.Name);
+			Assert.Equal("public int Post (  System.String account ) ", ((MethodWrapper)ledgerClass.ListOfAllMethods.GetByIndex(0)).FullID);
 		}
 	}
 }

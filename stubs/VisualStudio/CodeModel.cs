@@ -419,7 +419,8 @@ namespace VisualStudio.StandIn
 		private int parametersFrom = -1, parametersTo = -1;
 
 		/// <summary>
-		/// Located as "name(...)" followed by a block in C#, "Sub name(" / "Function name(" in VB.
+		/// Located as "name(...)" followed by a block in C#, "Sub name(" / "Function name(" in VB;
+		/// an overload on the next such declaration after those its earlier namesakes took.
 		/// </summary>
 		public FunctionStandIn(ClassStandIn parent, string name, string type, vsCMAccess access, bool isShared) : base(parent.Model, parent, name)
 		{
@@ -434,7 +435,7 @@ namespace VisualStudio.StandIn
 			for (Match match = new Regex(pattern, RegexOptions.IgnoreCase).Match(text, parent.bodyStart.Offset); match.Success; match = match.NextMatch())
 			{
 				int close = MatchingParenthesis(text, match.Index + match.Length - 1);
-				if (close == -1)
+				if (close == -1 || parent.Members.Items.Exists(item => item.Name == name && item is FunctionStandIn && ((FunctionStandIn)item).parametersFrom == match.Index + match.Length))
 					continue;
 				string keyword = IsVisualBasic ? match.Groups[1].Value : null;
 				if (PlaceBlock(match, close, keyword))

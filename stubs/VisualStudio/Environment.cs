@@ -6,7 +6,7 @@
 //
 //   var env = new VisualStudio.StandIn.Environment();  // starts: registers its DTE with VSIPHelper
 //   env.OpenSolution(path);                             // an open solution (file need not exist)
-//   ProjectStandIn p = env.AddProject("App", Environment.CSharpProject, folder); // or VisualBasicProject
+//   ProjectStandIn p = env.AddProject("App", Environment.CSharpProject, folder); // or VisualBasicProject, JSharpProject
 //   ProjectItemStandIn i = p.AddItem("Form1.cs", text); // .cs/.vb items get a FileCodeModelStandIn
 //   ProjectItemStandIn c = i.AddItem("Form1.aspx.cs", text); // nested item (code-behind)
 //   DocumentStandIn d = env.OpenDocument(i);            // a text document, made the active one
@@ -32,6 +32,7 @@ namespace VisualStudio.StandIn
 	{
 		public const string CSharpProject = VSLangProj.PrjKind.prjKindCSharpProject;
 		public const string VisualBasicProject = VSLangProj.PrjKind.prjKindVBProject;
+		public const string JSharpProject = VSLangProj2.PrjKind2.prjKindVJSharpProject;
 
 		public Environment()
 		{

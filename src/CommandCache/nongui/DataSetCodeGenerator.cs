@@ -1191,6 +1191,9 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			if (project.Kind.Equals("{F184B08F-C81C-45F6-A57F-5ABD9991F28F}"))
 				return ProjectLanguage.VisualBasic;
 
+			if (project.Kind.Equals("{E6FDF86B-F3D1-11D4-8576-0002A516ECE8}"))
+				return ProjectLanguage.JSharp;
+
 			return ProjectLanguage.Unknown;
 		}
 
@@ -1769,9 +1772,9 @@ namespace IBM.Data.Tools.CommandCache.nongui
 				comment += parameterComment;
 
 			commentStatement = CreateCommentStatement(comment);
-			// The target is emitted as a type reference, so the name is written out as given,
+			// The target is emitted as a snippet, so the name is written out as given,
 			// whether it names an object or a type.
-			CodeTypeReferenceExpression targetExpression = new CodeTypeReferenceExpression(target);
+			CodeSnippetExpression targetExpression = new CodeSnippetExpression(target);
 			return new CodeMethodInvokeExpression(targetExpression, method, parameters);
 		}
 
@@ -1785,7 +1788,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			CodeExpression[] parameters = CreateParameterExpressions(node, out parameterComment);
 
 			if (parameterComment != null)
-				initializerComment = string.Concat(initializerComment, parameterComment, initializerComment);
+				initializerComment += parameterComment;
 
 			comment = initializerComment;
 			CodeTypeReference typeReference = new CodeTypeReference(type);
@@ -1876,7 +1879,13 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			if (type.Equals(IBMVSAssignType.VAR_REFERENCE.ToString()))
 				return new CodeVariableReferenceExpression(value);
 
-			// Any ETYPE other than VAR_REFERENCE becomes a string literal, even EXPRESSION_INT.
+			if (type.Equals(IBMVSAssignType.EXPRESSION_INT.ToString()))
+				return new CodePrimitiveExpression(int.Parse(value));
+
+			if (type.Equals(IBMVSAssignType.EXPRESSION_BOOL.ToString()))
+				return new CodePrimitiveExpression(bool.Parse(value));
+
+			// Any other ETYPE becomes a string literal.
 			return new CodePrimitiveExpression(value);
 		}
 

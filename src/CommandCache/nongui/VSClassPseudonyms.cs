@@ -267,6 +267,44 @@ namespace IBM.Data.Tools.CommandCache.nongui
             get { return "JSharp"; }
         }
 
+
+
+        //methods
+        public override SortedList GetElementMap()
+        {
+            SortedList slist = new SortedList();
+
+            foreach (CodeElement ce in VSFileCodeModel.CodeElements)
+            {
+
+                //find package
+                if (ce.Kind == vsCMElement.vsCMElementNamespace)
+                {
+                    //find class
+                    foreach (CodeElement ce2 in ((EnvDTE.CodeNamespace)ce).Members)
+                    {
+
+                        if (ce2.Kind == vsCMElement.vsCMElementClass)
+                        {
+                            LeafClassWrapper ct = new LeafClassWrapper(this, (CodeClass)ce2);
+                            slist.Add(ct.ID, ct);
+                        }
+
+                    }
+
+                }
+                //class might be under file code model directly
+                else if (ce.Kind == vsCMElement.vsCMElementClass)
+                {
+                    LeafClassWrapper ct = new LeafClassWrapper(this, (CodeClass)ce);
+                    slist.Add(ct.ID, ct);
+                }
+
+            }
+
+            return slist;
+        }
+
     }
 
 

@@ -75,17 +75,55 @@ namespace IBM.Data.Tools.Tests
 			string zip = MakeZip("a.zip", "keep.txt", "drop.txt");
 			Directory.CreateDirectory(P("src/sub"));
 			File.WriteAllBytes(P("src/sub/big.bin"), Big);
+			// A path that holds the prefix's text again deeper down keeps it there.
+			string inner = Path.Combine(dir.Substring(Path.GetPathRoot(dir).Length), "big.bin");
+			Directory.CreateDirectory(Path.GetDirectoryName(P(inner)));
+			File.WriteAllBytes(P(inner), Big);
 			string old = ZipArchive.PathPrefixToStrip;
 			ZipArchive.PathPrefixToStrip = dir + Path.DirectorySeparatorChar;
 			try
 			{
-				ZipArchive.AddFiles(new java.util.zip.ZipFile(zip), e => e.getName() != "drop.txt", new[] { P("src/sub/big.bin") }).close();
+				ZipArchive.AddFiles(new java.util.zip.ZipFile(zip), e => e.getName() != "drop.txt", new[] { P("src/sub/big.bin"), P(inner) }).close();
 			}
 			finally
 			{
 				ZipArchive.PathPrefixToStrip = old;
 			}
-			AssertEntries(zip, "keep.txt", "src/sub/big.bin".Replace('/', Path.DirectorySeparatorChar));
+			AssertEntries(zip, "keep.txt", "src/sub/big.bin".Replace('/', Path.DirectorySeparatorChar), inner);
+
+			// A kept entry deflated by another tool at its fastest level (503 bytes, 422 here) is
+			// written anew, not with its old compressed size.
+			File.WriteAllBytes(P("fast.zip"), Convert.FromBase64String(
+				"UEsDBBQAAAAIAP20jV041BdZ9wEAACBOAAAHAAAAYmlnLmJpbu2cd19IYRiGS6GBhAZpEIpSipRoyEzS0kBKVEYiJFJpILNB" +
+				"UVTayWjaUaRlVcpM2TvKirb6Gv64PsL5nXPe93nu+7pvgf6DpEYqT9DSM5prvnjZyrVe23buORR1Ijkz51Jh6b3autefmv90" +
+				"CYlJyiqOmzhluomppb2T2/otO4L3RRxLSDubf/VmRdXjhneNP9t6+g0cJjd6/CRdwzkLbZa6rNnoE7D74JHjSaeyL14vuVvz" +
+				"7NXHppbOPqKDZRTGqk/Wnznfwm65q8dm36C94UfjU8/kXblRXvmo/u2XH63/+g4YOmKUquZUg9lm1ktWrN6w1X/XgcOxiRlZ" +
+				"F67duvPg6csP3353CIpISMuPUdOeZjxvka3jqnWbtgeGhkXHpZzOvVxUdv/h8zefv//tFhYfMlxJRUNnxqwFVg7O7p7efiH7" +
+				"I2NOpp87X1B8u/rJi/dff7UL8Py8f75//n/OP85/7j/uf+Yf5j/mX+Z/9h/2P/Zf9n/0D/Qf9C/0P/RP9F/0b/R//A/8H/wv" +
+				"/D/8T/xf/G/8f/gH+A/4F/gf+Cf4L/g3+D/4R/hP+Ff4X/hn+G/4d/h/8g/kP8i/kP8h/0T+i/wb+T/yj+Q/yb+S/yX/TP6b" +
+				"/Dv5f/oP6H+g/4L+D/pP6H+h/4b+H/qP6H+i/4r+r/+k/6wXUEsBAhQDFAAAAAgA/bSNXTjUF1n3AQAAIE4AAAcAAAAAAAAA" +
+				"AAAAAIABAAAAAGJpZy5iaW5QSwUGAAAAAAEAAQA1AAAAHAIAAAAA"));
+			ZipArchive.AddFiles(new java.util.zip.ZipFile(P("fast.zip")), null, null).close();
+			AssertEntries(P("fast.zip"), "big.bin");
+		}
+
+		[Fact]
+		public void AddFiles_FailingRebuildLeavesNoTempFile()
+		{
+			string zip = MakeZip("a.zip", "keep.txt");
+			Func<HashSet<string>> temps = () => new HashSet<string>(Directory.GetFiles(Path.GetTempPath(), "tmp*"));
+			HashSet<string> before = temps(), created = null;
+			java.util.zip.ZipFile zipFile = new java.util.zip.ZipFile(zip);
+			Assert.Throws<FileNotFoundException>(() => ZipArchive.AddFiles(zipFile, e =>
+			{
+				created = temps();
+				created.ExceptWith(before);
+				return true;
+			}, new[] { P("missing.txt") }));
+			zipFile.close();
+			Assert.NotEmpty(created);
+			Assert.All(created, f => Assert.False(File.Exists(f)));
+			AssertEntries(zip, "keep.txt");
 		}
 
 		[Fact]

@@ -615,20 +615,20 @@ namespace IBM.Data.Tools.Archive {
          TraceScope trace = new TraceScope(traceOn, ToolId,
                           AssemblyCodeNumber, TraceFileName);
          #endregion		
-         bool ret = true;
+         bool ret = invariantNames.Length == 0;
          // The list is created up front, so callers always get a list, possibly empty.
          listOfConnections = new List<string>();
          for (int i=0;i<invariantNames.Length;i++)
          {
             Guid vsguid;
-            // ret is overwritten on each pass, so the result shows only whether the last name in
-            // the array was known. Unknown names are skipped. A name that appears twice lists its
-            // connections twice. An empty array returns true with an empty list.
-            ret = ProviderGuidFromInvariantName(providerManager,invariantNames[i],out vsguid);
-            if (!ret)
+            // The result is true when any name in the array was known. Unknown names are skipped.
+            // A name that appears twice lists its connections twice. An empty array returns true
+            // with an empty list.
+            if (!ProviderGuidFromInvariantName(providerManager,invariantNames[i],out vsguid))
             {
                continue;
             }
+            ret = true;
 
             // Build the list of connections from the DataExplorerConnectionManager.
             foreach (DataExplorerConnection dataConn in connectionManager.GetConnections())
@@ -788,7 +788,7 @@ namespace IBM.Data.Tools.Archive {
           const string traceOn = "MVSDataHelpers.DataConnectionFromConnectionName(DataExplorerConnectionManager, string, out DataConnection)";
          const int probeId = 0;
          #region trace
-         new TraceScope(traceOn, ToolId,
+         TraceScope trace = new TraceScope(traceOn, ToolId,
                           AssemblyCodeNumber, TraceFileName, probeId);
          #endregion
          
@@ -804,6 +804,9 @@ namespace IBM.Data.Tools.Archive {
             retValue = true;
          }
 
+         #region trace
+         trace.FuncOut(probeId, retValue ? 1 : 0);
+         #endregion
          return retValue;
       }
       #endregion

@@ -113,60 +113,66 @@ namespace IBM.Data.Tools.Archive
 			string name = zipFile.getName();
 			string tempFileName = Path.GetTempFileName();
 
-			java.util.zip.ZipOutputStream zos = new java.util.zip.ZipOutputStream(new java.io.FileOutputStream(tempFileName));
 			try
 			{
-				CopyEntriesFiltered(zipFile, zos, filter);
-
-				if (files != null)
+				java.util.zip.ZipOutputStream zos = new java.util.zip.ZipOutputStream(new java.io.FileOutputStream(tempFileName));
+				try
 				{
-					for (int i = 0; i < files.Length; i++)
+					CopyEntriesFiltered(zipFile, zos, filter);
+
+					if (files != null)
 					{
-						string file = files[i];
-						string fileEntryName = "";
-						// The drive or UNC root is removed so the entry name is relative, e.g.
-						// "C:\a\b.txt" becomes "a\b.txt".
-						fileEntryName = file.Remove(0, Path.GetPathRoot(file).Length);
-						string prefix = Path.IsPathRooted(PathPrefixToStrip) ? PathPrefixToStrip.Remove(0, Path.GetPathRoot(PathPrefixToStrip).Length) : PathPrefixToStrip;
-						// Every occurrence of the prefix is removed, not only a leading one, so a
-						// prefix repeated deeper in the path is stripped there too.
-						string entryName = prefix.Length > 0 ? fileEntryName.Replace(prefix, "") : fileEntryName;
-
-						java.util.zip.ZipEntry zze = new java.util.zip.ZipEntry(entryName);
-						zze.setMethod(java.util.zip.ZipEntry.DEFLATED);
-						zos.putNextEntry(zze);
-
-						try
+						for (int i = 0; i < files.Length; i++)
 						{
-							java.io.FileInputStream fis = new java.io.FileInputStream(file);
+							string file = files[i];
+							string fileEntryName = "";
+							// The drive or UNC root is removed so the entry name is relative, e.g.
+							// "C:\a\b.txt" becomes "a\b.txt".
+							fileEntryName = file.Remove(0, Path.GetPathRoot(file).Length);
+							string prefix = Path.IsPathRooted(PathPrefixToStrip) ? PathPrefixToStrip.Remove(0, Path.GetPathRoot(PathPrefixToStrip).Length) : PathPrefixToStrip;
+							// Only a leading prefix is removed; the same text deeper in the path stays.
+							string entryName = prefix.Length > 0 && fileEntryName.StartsWith(prefix) ? fileEntryName.Substring(prefix.Length) : fileEntryName;
+
+							java.util.zip.ZipEntry zze = new java.util.zip.ZipEntry(entryName);
+							zze.setMethod(java.util.zip.ZipEntry.DEFLATED);
+							zos.putNextEntry(zze);
+
 							try
 							{
-								CopyStream(fis, zos);
+								java.io.FileInputStream fis = new java.io.FileInputStream(file);
+								try
+								{
+									CopyStream(fis, zos);
+								}
+								finally
+								{
+									fis.close();
+								}
 							}
 							finally
 							{
-								fis.close();
+								// Closing the entry even after a failed read keeps the output stream
+								// usable for the final close.
+								zos.closeEntry();
 							}
-						}
-						finally
-						{
-							// Closing the entry even after a failed read keeps the output stream
-							// usable for the final close.
-							zos.closeEntry();
 						}
 					}
 				}
+				finally
+				{
+					zos.close();
+				}
+
+				zipFile.close();
+				// The source ZipFile must be closed before its file can be overwritten by the rebuilt
+				// archive.
+				File.Copy(tempFileName, name, true);
 			}
 			finally
 			{
-				zos.close();
+				// The temp file is removed whether the rebuild succeeded or failed.
+				File.Delete(tempFileName);
 			}
-
-			zipFile.close();
-			// The source ZipFile must be closed before its file can be overwritten by the rebuilt
-			// archive.
-			File.Copy(tempFileName, name, true);
-			File.Delete(tempFileName);
 
 			return new java.util.zip.ZipFile(name);
 		}
@@ -191,7 +197,9 @@ namespace IBM.Data.Tools.Archive
 					try
 					{
 						// The original entry object is reused, so its name and method carry over
-						// unchanged.
+						// unchanged; its compressed size is cleared, since recompressing may give
+						// another size.
+						entry.setCompressedSize(-1);
 						zos.putNextEntry(entry);
 						try
 						{

@@ -86,6 +86,9 @@ namespace java.util.zip
 		private readonly string name;
 		// Carried over when an entry read from one archive is written to another.
 		internal DateTimeOffset time = DateTimeOffset.Now;
+		// Known for an entry read from an archive; -1 when unknown. A known size is checked
+		// against the data written for the entry.
+		internal long compressedSize = -1;
 
 		public ZipEntry(string name)
 		{
@@ -104,11 +107,23 @@ namespace java.util.zip
 			return name.EndsWith("/");
 		}
 
+		public void setCompressedSize(long csize)
+		{
+			compressedSize = csize;
+		}
+
 		/// <summary>Entries are always written deflated, the only method offered here.</summary>
 		public void setMethod(int method)
 		{
 			if (method != DEFLATED)
 				throw new ArgumentException("invalid compression method");
+		}
+	}
+
+	public class ZipException : IOException
+	{
+		public ZipException(string message) : base(message)
+		{
 		}
 	}
 
@@ -132,7 +147,7 @@ namespace java.util.zip
 		{
 			List<ZipEntry> list = new List<ZipEntry>();
 			foreach (ZipArchiveEntry e in archive.Entries)
-				list.Add(new ZipEntry(e.FullName) { time = e.LastWriteTime });
+				list.Add(new ZipEntry(e.FullName) { time = e.LastWriteTime, compressedSize = e.CompressedLength });
 			return new ListEnumeration(list);
 		}
 
@@ -183,7 +198,9 @@ namespace java.util.zip
 	{
 		private readonly java.io.OutputStream output;
 		private readonly ZipArchive archive;
-		private Stream entryStream;
+		private ZipEntry entry;
+		// The current entry's data, written to the archive when the entry is closed.
+		private MemoryStream entryData;
 
 		public ZipOutputStream(java.io.OutputStream output)
 		{
@@ -194,25 +211,37 @@ namespace java.util.zip
 		public void putNextEntry(ZipEntry entry)
 		{
 			closeEntry();
-			ZipArchiveEntry e = archive.CreateEntry(entry.getName(), CompressionLevel.Optimal);
-			e.LastWriteTime = entry.time;
-			entryStream = e.Open();
+			this.entry = entry;
+			entryData = new MemoryStream();
 		}
 
 		public override void write(sbyte[] b, int off, int len)
 		{
-			if (entryStream == null)
+			if (entryData == null)
 				throw new IOException("no current ZIP entry");
-			entryStream.Write((byte[])(Array)b, off, len);
+			entryData.Write((byte[])(Array)b, off, len);
 		}
 
+		/// <summary>Writes the current entry; a ZipException when its known compressed size differs
+		/// from that of the data written.</summary>
 		public void closeEntry()
 		{
-			if (entryStream != null)
+			if (entryData == null)
+				return;
+			byte[] data = entryData.ToArray();
+			entryData = null;
+			if (entry.compressedSize >= 0)
 			{
-				entryStream.Dispose();
-				entryStream = null;
+				MemoryStream compressed = new MemoryStream();
+				using (DeflateStream deflate = new DeflateStream(compressed, CompressionLevel.Optimal))
+					deflate.Write(data, 0, data.Length);
+				if (compressed.ToArray().Length != entry.compressedSize)
+					throw new ZipException("invalid entry compressed size (expected " + entry.compressedSize + " but got " + compressed.ToArray().Length + " bytes)");
 			}
+			ZipArchiveEntry e = archive.CreateEntry(entry.getName(), CompressionLevel.Optimal);
+			e.LastWriteTime = entry.time;
+			using (Stream stream = e.Open())
+				stream.Write(data, 0, data.Length);
 		}
 
 		/// <summary>Finishes the archive (its central directory) and closes the underlying stream.</summary>

@@ -218,7 +218,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.True(((Db2DataType)b["VARCHAR"]).ForBitData);
 			Assert.Equal(31, ((Db2DataType)Db2DataType.GetTypesForClrType("decimal")["DECIMAL"]).Precision);
 			Assert.True(Db2DataType.GetTypesForClrType("System.Single").Contains("REAL"));
-			Assert.Equal(Db2DataType.AllDataTypes().Count, Db2DataType.GetTypesForClrType("float").Count);
+			Assert.Equal(new object[] { "REAL" }, new ArrayList(Db2DataType.GetTypesForClrType("float").Keys).ToArray());
 			Assert.Equal(18, Db2DataType.GetTypesForClrType("System.Object").Count);
 			Assert.Equal(18, Db2DataType.GetTypesForClrType("").Count);
 			string n;

@@ -245,6 +245,12 @@ namespace IBM.Data.Tools.Tests
 				string newName;
 				DataSetCodeGenerator.LoadDataSets(Shop.As<Project>(shop.App), out newName);
 				Assert.Equal("DB2DataSet2", newName);
+				// Another project's classes are built by name; a class that does not resolve is left out.
+				Assert.Empty(DataSetCodeGenerator.LoadDataSets(Shop.As<Project>(shop.VbApp), out newName));
+				Assert.Equal("DB2DataSet1", newName);
+				// A project with no items has no data sets.
+				Assert.Empty(DataSetCodeGenerator.LoadDataSets(Shop.As<Project>(shop.Env.AddProject("Empty", Env.CSharpProject, shop.Folder)), out newName));
+				Assert.Equal("DB2DataSet1", newName);
 			}
 		}
 

@@ -144,9 +144,9 @@ namespace IBM.Data.Tools.Tests
 			Assert.Null(p.RemoveSqlName("missing"));
 			Assert.Equal("B", p.RemoveSqlName("B"));
 			Assert.Equal(new string[] { "C" }, p.GetSqlNames());
-			// Renaming onto a name already held throws, after the old name is gone.
+			// Renaming onto a name already held leaves that name once.
 			p.Origin.Add("D", p);
-			Assert.Throws<ArgumentException>(() => p.RenameSqlName("C", "D"));
+			p.RenameSqlName("C", "D");
 			Assert.Equal(new string[] { "D" }, p.GetSqlNames());
 		}
 

@@ -1494,7 +1494,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 		{
 			SortedList dataSets = new SortedList();
 			ArrayList projectItems = new ArrayList();
-			ArrayList classNames = FindDataSetClasses(project, projectItems);
+			// A project with no items, or a failed class scan, has no data set classes.
+			ArrayList classNames = FindDataSetClasses(project, projectItems) ?? new ArrayList();
 			DataSetCodeGenerator generator = CreateGeneratorForActiveDocument(DbUtilities.GetDteInstance());
 			newDataSetName = GenerateDataSetName(classNames);
 
@@ -1525,8 +1526,11 @@ namespace IBM.Data.Tools.CommandCache.nongui
 					// the type is resolved.
 					Window designer = item.Open("{7651A702-06E5-11D1-8EBD-00A0C90F26EA}");
 					designer.Close(vsSaveChanges.vsSaveChangesNo);
+					// A class that does not resolve by its name, such as one built only into the
+					// project's assembly, is left out.
 					Type dataSetType = Type.GetType(className);
-					dataSet = (DataSet)Activator.CreateInstance(dataSetType);
+					if (dataSetType != null)
+						dataSet = (DataSet)Activator.CreateInstance(dataSetType);
 				}
 
 				if (dataSet != null)

@@ -568,11 +568,10 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			SortedList result = new SortedList();
 			try
 			{
-				// "float" is left alone here, then fails to resolve and yields AllDataTypes.
-				// "System.Single" is the name that reaches the REAL branch.
-				if (!inCtrlType.StartsWith("System.") && !inCtrlType.Equals("float"))
+				// "float" is the C# name of System.Single, which reaches the REAL branch.
+				if (!inCtrlType.StartsWith("System."))
 				{
-					inCtrlType = "System." + Char.ToUpper(inCtrlType[0]) + inCtrlType.Substring(1);
+					inCtrlType = inCtrlType.Equals("float") ? "System.Single" : "System." + Char.ToUpper(inCtrlType[0]) + inCtrlType.Substring(1);
 				}
 				tempType = System.Type.GetType(inCtrlType);
 				// An unresolved name, an empty string (the indexing throws) and any unlisted type

@@ -269,9 +269,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			// was.
 			if (this.RemoveSqlName(oldName) == null)
 				return;
-			// Throws if newName is already in the list, and by then oldName has already been
-			// removed.
-			sqlRefSet.Add(newName, this);
+			// A newName already in the list stays there once.
+			sqlRefSet[newName] = this;
 		}
 
 		/// <summary>

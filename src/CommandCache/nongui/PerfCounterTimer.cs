@@ -141,8 +141,9 @@ namespace IBM.Data.Tools.CommandCache.nongui
         ////////////////////////////////////////////////////////////////////
         public void Stop()
         {
-            // Lets set the results of the perfcounter to our util variables.
-            PerfCounterTimer.QueryPerformanceCounter(out this.stopTicks);
+            // The counter is read first; it is kept only once the checks below pass.
+            ulong ticks;
+            PerfCounterTimer.QueryPerformanceCounter(out ticks);
 
             // Then we need to make sure that the counters are in count.
             if (!this.started)
@@ -153,6 +154,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
                 throw new System.InvalidOperationException("The counter was already stopped");
 
             // Only now can the elapsed properties return a value instead of throwing.
+            this.stopTicks = ticks;
             this.stopped = true;
 
         }

@@ -65,18 +65,18 @@ namespace IBM.Data.Tools.CommandCache.nongui
                             //try to find member functions
                             try
                             {
-                                // Item throws when the named member is absent. The class's own
-                                // constructor is fetched first, so a missing constructor leaves
-                                // both outputs null, even when the insertion routine exists.
-                                iscf = (CodeFunction)cc.Members.Item(ClassContextName);
+                                // Item throws when the named member is absent. The insertion
+                                // routine is fetched first, so a class without a constructor of
+                                // its own still gives its routine.
                                 vscf = (CodeFunction)cc.Members.Item(InsertionRoutineName);
+                                iscf = (CodeFunction)cc.Members.Item(ClassContextName);
 
                             }
                             catch (Exception)
                             {
-                                // A missing insertion routine is reported as null so the caller
-                                // can create it; iscf keeps whatever was found before the throw.
-                                vscf = null;
+                                // A missing member is reported as null; a missing insertion routine
+                                // leaves both null, so the caller can create it.
+                                iscf = null;
                             }
 
                             // The first class whose name matches wins; later classes with the same

@@ -624,11 +624,9 @@ namespace IBM.Data.Tools.CommandCache.nongui.utilities
 				position = ReadTableName(text, position, out table);
 				if (table == null)
 					return tables;
-				// A repeated name does not move past its comma; the next read starts at the comma,
-				// which ReadTableName skips.
-				if (tables.Contains(table))
-					continue;
-				tables.Add(table);
+				// A repeated name is not added again, and its alias is passed over like any other.
+				if (!tables.Contains(table))
+					tables.Add(table);
 				if (position >= text.Length)
 					continue;
 				// An alias or join text after a name is passed over up to the next comma. Without

@@ -207,6 +207,7 @@ if ( db2ParamName == null ) return true ;
 if ( db2ParamName . Trim ( ) . Length == 0 ) return true ;
 // Trimmed names differing only in case count as unchanged.
 if ( ! db2ParamName . Trim ( ) . ToLower ( ) . Equals ( this . VSParameter . Name . Trim ( ) . ToLower ( ) ) ) return true ;
+if ( db2ParamMode != db2DefaultParamMode ) return true ;
 
 current = GetDataType ( ) ;
 if ( ! current . Type . Equals ( this . DefaultDataType . Type ) ) return true ;

@@ -240,7 +240,9 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(new object[] { 1, "INTEGER", false }, Db2TypeNames.ParseSqlType("INT", null, false).ToArray());
 			Assert.Equal(new object[] { 16, "TIMESTAMP", false }, Db2TypeNames.ParseSqlType("TIMESTAMP", null, false).ToArray());
 			Assert.Equal(new object[] { 11, "VARGRAPHIC", false }, Db2TypeNames.ParseSqlType("VARGRAPHIC(5)", null, false).ToArray());
-			Assert.Equal(new object[] { -1, "mine", false }, Db2TypeNames.ParseSqlType("FLOAT", "mine", true).ToArray());
+			Assert.Equal(new object[] { 2, "DECIMAL", false }, Db2TypeNames.ParseSqlType("NUMERIC(10,2)", null, false).ToArray());
+			Assert.Equal(new object[] { 4, "DOUBLE", false }, Db2TypeNames.ParseSqlType("FLOAT", null, false).ToArray());
+			Assert.Equal(new object[] { -1, "mine", false }, Db2TypeNames.ParseSqlType("XML", "mine", true).ToArray());
 			Assert.Equal(new bool[] { true, false, false }, Db2TypeNames.GetTypeFlags(2));
 			Assert.Equal(new bool[] { false, true, true }, Db2TypeNames.GetTypeFlags(7));
 			Assert.Equal(new bool[] { false, false, true }, Db2TypeNames.GetTypeFlags(8));

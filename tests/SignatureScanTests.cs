@@ -91,6 +91,10 @@ namespace IBM.Data.Tools.Tests
 			count.DB2ParamMode = "OUT";
 			count.SetDataTypeByName("BIGINT");
 			Assert.True(count.DiffersFromDefault());
+			// A changed mode alone is a difference too.
+			RoutineParameter sum = (RoutineParameter)total.Parameters.ParameterList[2];
+			sum.DB2ParamMode = "INOUT";
+			Assert.True(sum.DiffersFromDefault());
 
 			StringWriter text = new StringWriter();
 			XmlTextWriter writer = new XmlTextWriter(text);

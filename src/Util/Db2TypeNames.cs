@@ -155,7 +155,7 @@ namespace IBM.Data.Tools.Util
                 typeName = BigIntTypeName.ToUpper();
                 typeCode = 18;
             }
-            else if (sqlType.StartsWith(DecimalTypeName.ToUpper()) || sqlType.StartsWith(DecTypeName.ToUpper()))
+            else if (sqlType.StartsWith(DecimalTypeName.ToUpper()) || sqlType.StartsWith(DecTypeName.ToUpper()) || sqlType.StartsWith(NumTypeName.ToUpper()))
             {
                 typeName = DecimalTypeName.ToUpper();
                 typeCode = 2;
@@ -165,7 +165,8 @@ namespace IBM.Data.Tools.Util
                 typeName = RealTypeName.ToUpper();
                 typeCode = 3;
             }
-            else if (sqlType.StartsWith(DoubleTypeName.ToUpper()))
+            // FLOAT, by default DB2's double-precision float, is given as DOUBLE.
+            else if (sqlType.StartsWith(DoubleTypeName.ToUpper()) || sqlType.StartsWith(FloatTypeName.ToUpper()))
             {
                 typeName = DoubleTypeName.ToUpper();
                 typeCode = 4;
@@ -206,8 +207,8 @@ namespace IBM.Data.Tools.Util
                 typeCode = 13;
             }
 
-            // If no prefix matched, such as FLOAT or NUMERIC, the code stays -1, the name is the
-            // typeName passed in, and the flag is false.
+            // If no prefix matched, the code stays -1, the name is the typeName passed in, and the
+            // flag is false.
             result.Add(Convert.ToInt32(typeCode));
             result.Add(typeName);
             result.Add(Convert.ToBoolean(hasForBitData));

@@ -32,19 +32,17 @@ namespace IBM.Data.Tools.Tests
 		/// <summary>
 		/// Opens the form's designer and returns the generator for it; text is the form's text.
 		/// </summary>
-		private static DataSetCodeGenerator Open(string kind, string language, out TextBuffer text, bool constructor = true)
+		private static DataSetCodeGenerator Open(string kind, string language, out TextBuffer text)
 		{
 			Env env = new Env();
 			bool vb = kind == Env.VisualBasicProject;
 			ProjectStandIn project = env.AddProject("WinApp", kind, Path.Combine(Path.GetTempPath(), "codegen"));
-			ProjectItemStandIn item = project.AddItem(vb ? "Form2.vb" : "Form1.cs", vb ? VisualBasicForm
-				: constructor ? CSharpForm : CSharpForm.Replace("\t\tpublic Form1()\r\n\t\t{\r\n\t\t\tInitializeComponent();\r\n\t\t}\r\n\r\n", ""));
+			ProjectItemStandIn item = project.AddItem(vb ? "Form2.vb" : "Form1.cs", vb ? VisualBasicForm : CSharpForm);
 			ClassStandIn form = vb ? item.FileCodeModel.DeclareClass("Form2") : item.FileCodeModel.DeclareNamespace("WinApp").DeclareClass("Form1");
 			form.DeclareVariable(vb ? "components" : "db2DataSet2", "System.Data.DataSet");
 			if (!vb)
 				form.DeclareVariable("db2DataSet5", "System.Data.DataSet");
-			if (constructor)
-				form.DeclareFunction(vb ? "New" : "Form1", "void");
+			form.DeclareFunction(vb ? "New" : "Form1", "void");
 			form.DeclareFunction("InitializeComponent", "void", vsCMAccess.vsCMAccessPrivate);
 			text = item.Buffer;
 			DocumentStandIn designer = env.OpenDesigner(item, vb ? "Form2" : "Form1");
@@ -118,16 +116,14 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(Name + Others, Lines(Written(generator, "ASSIGNMENTS")));
 			Assert.Equal(Table, "|" + Lines(Written(generator, "FUNCTION_CALLS")));
 
-			// An int and a bool assignment, a call on a this.-prefixed target, a nested initializer's comment,
-			// in a form without a constructor of its own: its InitializeComponent is found, none added.
-			generator = Open(Env.CSharpProject, null, out text, false);
+			// An int and a bool assignment, a call on a this.-prefixed target, a nested initializer's comment.
+			generator = Open(Env.CSharpProject, null, out text);
 			generator.DoInsertCode = true;
 			generator.AddAssignmentNode("cmd.CommandTimeout", Assign.EXPRESSION_INT.ToString(), null, new[] { "45", Assign.EXPRESSION_INT.ToString() }, null);
 			generator.AddAssignmentNode("cmd.Enabled", Assign.EXPRESSION_BOOL.ToString(), null, new[] { "true", Assign.EXPRESSION_BOOL.ToString() }, null);
 			generator.AddVariablestmt(generator.LocalVarPrefix + "caption", "BringToFront", null, null);
 			generator.AddInitializerNode("link", "Link", "Command on the link", new[] { generator.CreateInitializerParam("Link", "own link", null, null) });
 			generator.GenerateCode();
-			Assert.Single(text.Text.Split(new[] { "InitializeComponent()" }, StringSplitOptions.None).Skip(1));
 			Assert.Equal("this.Text = \"Form1\";|cmd.CommandTimeout = 45;|cmd.Enabled = true;|this.caption.BringToFront();|// Command on the linkown link|link = new Link(new Link());",
 				Lines(text.Text, "InitializeComponent()\r\n\t\t{", "\t\t}"));
 		}

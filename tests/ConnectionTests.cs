@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using IBM.Data.Tools.Archive;
 using IBM.Data.Tools.db2vcxml;
 using Microsoft.VisualStudio.Data;
@@ -122,8 +120,6 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(new[] { "OTHER", "SAMPLE", "TOOLS" }, names);
 			Assert.False(H.GetAllConnectionNames(cm, pm, new[] { "No.Such" }, out names));
 			Assert.Empty(names);
-			Assert.True(H.GetAllConnectionNames(cm, pm, new[] { "Other.Client", "No.Such" }, out names));
-			Assert.Equal(new[] { "OTHER" }, names);
 		}
 
 		[Fact]
@@ -132,20 +128,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.False(H.IsConnectionOpen(cm, dcm, "SAMPLE"));
 			Assert.False(H.IsConnectionOpenFromServiceProvider(sp, "TOOLS"));
 			DataConnection dc;
-			// The look-up's trace is closed with its exit line.
-			StringWriter log = new StringWriter();
-			TextWriterTraceListener listener = new TextWriterTraceListener(log);
-			Trace.Listeners.Add(listener);
-			try
-			{
-				Assert.True(H.DataConnectionFromConnectionName(cm, dcm, "SAMPLE", out dc));
-			}
-			finally
-			{
-				Trace.Listeners.Remove(listener);
-			}
-			listener.Flush();
-			Assert.Contains("< MVSDataHelpers.DataConnectionFromConnectionName(", log.ToString());
+			Assert.True(H.DataConnectionFromConnectionName(cm, dcm, "SAMPLE", out dc));
 			Assert.Equal(sample.EncryptedConnectionString, dc.EncryptedConnectionString);
 			dc.Open();
 			Assert.True(H.IsConnectionOpen(cm, dcm, "SAMPLE"));

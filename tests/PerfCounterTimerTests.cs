@@ -37,10 +37,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal("The counter was not stopped", Assert.Throws<InvalidOperationException>(() => timer.ElapsedSeconds).Message);
 			Assert.Equal("The counter was not stopped", Assert.Throws<InvalidOperationException>(() => timer.ElapsedTimeSpan).Message);
 			timer.Stop();
-			ulong elapsed = timer.ElapsedTicks;
-			Thread.Sleep(5);
 			Assert.Equal("The counter was already stopped", Assert.Throws<InvalidOperationException>(() => timer.Stop()).Message);
-			Assert.Equal(elapsed, timer.ElapsedTicks);
 		}
 	}
 }

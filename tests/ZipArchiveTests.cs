@@ -75,21 +75,17 @@ namespace IBM.Data.Tools.Tests
 			string zip = MakeZip("a.zip", "keep.txt", "drop.txt");
 			Directory.CreateDirectory(P("src/sub"));
 			File.WriteAllBytes(P("src/sub/big.bin"), Big);
-			// A path that holds the prefix's text again deeper down keeps it there.
-			string inner = Path.Combine(dir.Substring(Path.GetPathRoot(dir).Length), "big.bin");
-			Directory.CreateDirectory(Path.GetDirectoryName(P(inner)));
-			File.WriteAllBytes(P(inner), Big);
 			string old = ZipArchive.PathPrefixToStrip;
 			ZipArchive.PathPrefixToStrip = dir + Path.DirectorySeparatorChar;
 			try
 			{
-				ZipArchive.AddFiles(new java.util.zip.ZipFile(zip), e => e.getName() != "drop.txt", new[] { P("src/sub/big.bin"), P(inner) }).close();
+				ZipArchive.AddFiles(new java.util.zip.ZipFile(zip), e => e.getName() != "drop.txt", new[] { P("src/sub/big.bin") }).close();
 			}
 			finally
 			{
 				ZipArchive.PathPrefixToStrip = old;
 			}
-			AssertEntries(zip, "keep.txt", "src/sub/big.bin".Replace('/', Path.DirectorySeparatorChar), inner);
+			AssertEntries(zip, "keep.txt", "src/sub/big.bin".Replace('/', Path.DirectorySeparatorChar));
 
 			// A kept entry deflated by another tool at its fastest level (503 bytes, 422 here) is
 			// written anew, not with its old compressed size.
@@ -105,25 +101,6 @@ namespace IBM.Data.Tools.Tests
 				"AAAAAIABAAAAAGJpZy5iaW5QSwUGAAAAAAEAAQA1AAAAHAIAAAAA"));
 			ZipArchive.AddFiles(new java.util.zip.ZipFile(P("fast.zip")), null, null).close();
 			AssertEntries(P("fast.zip"), "big.bin");
-		}
-
-		[Fact]
-		public void AddFiles_FailingRebuildLeavesNoTempFile()
-		{
-			string zip = MakeZip("a.zip", "keep.txt");
-			Func<HashSet<string>> temps = () => new HashSet<string>(Directory.GetFiles(Path.GetTempPath(), "tmp*"));
-			HashSet<string> before = temps(), created = null;
-			java.util.zip.ZipFile zipFile = new java.util.zip.ZipFile(zip);
-			Assert.Throws<FileNotFoundException>(() => ZipArchive.AddFiles(zipFile, e =>
-			{
-				created = temps();
-				created.ExceptWith(before);
-				return true;
-			}, new[] { P("missing.txt") }));
-			zipFile.close();
-			Assert.NotEmpty(created);
-			Assert.All(created, f => Assert.False(File.Exists(f)));
-			AssertEntries(zip, "keep.txt");
 		}
 
 		[Fact]

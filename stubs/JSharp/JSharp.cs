@@ -235,8 +235,9 @@ namespace java.util.zip
 				MemoryStream compressed = new MemoryStream();
 				using (DeflateStream deflate = new DeflateStream(compressed, CompressionLevel.Optimal))
 					deflate.Write(data, 0, data.Length);
-				if (compressed.ToArray().Length != entry.compressedSize)
-					throw new ZipException("invalid entry compressed size (expected " + entry.compressedSize + " but got " + compressed.ToArray().Length + " bytes)");
+				long csize = compressed.ToArray().Length;
+				if (csize != entry.compressedSize)
+					throw new ZipException("invalid entry compressed size (expected " + entry.compressedSize + " but got " + csize + " bytes)");
 			}
 			ZipArchiveEntry e = archive.CreateEntry(entry.getName(), CompressionLevel.Optimal);
 			e.LastWriteTime = entry.time;

@@ -137,7 +137,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
                         if (ce2.Kind == vsCMElement.vsCMElementClass)
                         {
-                            DerivedClassWrapper ct = new DerivedClassWrapper(this, (CodeClass)ce2);
+                            DerivedClassWrapper ct = WrapClass((CodeClass)ce2);
                             // SortedList.Add throws on a duplicate key, so two classes with the
                             // same ID abort the whole map.
                             slist.Add(ct.ID, ct);
@@ -151,7 +151,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
                 //class might be under file code model directly
                 else if (ce.Kind == vsCMElement.vsCMElementClass)
                 {
-                    DerivedClassWrapper ct = new DerivedClassWrapper(this, (CodeClass)ce);
+                    DerivedClassWrapper ct = WrapClass((CodeClass)ce);
                     slist.Add(ct.ID, ct);
 
                 }
@@ -163,6 +163,15 @@ namespace IBM.Data.Tools.CommandCache.nongui
             return slist;
 
 
+        }
+
+
+        /// <summary>
+        /// The wrapper that GetElementMap lists a class in.
+        /// </summary>
+        protected virtual DerivedClassWrapper WrapClass(CodeClass cc)
+        {
+            return new DerivedClassWrapper(this, cc);
         }
 
 
@@ -256,7 +265,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
     //==================================================================//
 
-    public class JSharpCodeModelWrapper : CodeModelWrapper
+    public class JSharpCodeModelWrapper : CSharpCodeModelWrapper
     {
 
         public JSharpCodeModelWrapper(FileCodeModel fcm) : base(fcm) { }
@@ -269,40 +278,10 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
 
 
-        //methods
-        public override SortedList GetElementMap()
+        // Classes at file level and in packages are found as in C#, each as a LeafClassWrapper.
+        protected override DerivedClassWrapper WrapClass(CodeClass cc)
         {
-            SortedList slist = new SortedList();
-
-            foreach (CodeElement ce in VSFileCodeModel.CodeElements)
-            {
-
-                //find package
-                if (ce.Kind == vsCMElement.vsCMElementNamespace)
-                {
-                    //find class
-                    foreach (CodeElement ce2 in ((EnvDTE.CodeNamespace)ce).Members)
-                    {
-
-                        if (ce2.Kind == vsCMElement.vsCMElementClass)
-                        {
-                            LeafClassWrapper ct = new LeafClassWrapper(this, (CodeClass)ce2);
-                            slist.Add(ct.ID, ct);
-                        }
-
-                    }
-
-                }
-                //class might be under file code model directly
-                else if (ce.Kind == vsCMElement.vsCMElementClass)
-                {
-                    LeafClassWrapper ct = new LeafClassWrapper(this, (CodeClass)ce);
-                    slist.Add(ct.ID, ct);
-                }
-
-            }
-
-            return slist;
+            return new LeafClassWrapper(this, cc);
         }
 
     }

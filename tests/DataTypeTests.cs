@@ -309,7 +309,7 @@ namespace IBM.Data.Tools.Tests
 			doc.LoadXml("<COLUMN/>");
 			c.AppendXml(doc.DocumentElement);
 			Db2DataType fromNode = new Db2DataType().ReadXml(doc.DocumentElement.FirstChild);
-			Assert.IsType<BinaryType>(fromNode);
+			Assert.IsType<CharType>(fromNode);
 			Assert.True(Db2DataType.IsCompatible(c, fromNode));
 			Assert.Equal(" CCSID ASCII", fromNode.GetFullTypeDescription(false));
 

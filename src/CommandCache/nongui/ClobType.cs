@@ -5,57 +5,56 @@ using IBM.Data.DB2;
 namespace IBM.Data.Tools.CommandCache.nongui
 {
   /// <summary>
-  /// Double-byte text type that reuses the BitDataCharType SQL form, so its length carries a unit
-  /// letter unless the unit starts with B.
+  /// Text column type that inherits the length-and-unit SQL form, and the display of byte-array
+  /// values, from BlobType.
   /// </summary>
-  public class ClobType : BitDataCharType
+  public class ClobType : BlobType
   {
     public ClobType() : base()
     {
-      TypeName = Db2DataType.DbClobName;
-      DataLength = Db2DataType.ClobDefaultLength;
-      UnitName = Db2DataType.DbClobDefaultUnit;
-      DefaultValueText = Db2DataType.BlankVarBinaryLiteral;
-      MaxLengthLimit = Db2DataType.MaxLobLength;
+      TypeName = Db2DataType.ClobName;
+      DataLength = Db2DataType.BlobDefaultLength;
+      UnitName = Db2DataType.ClobDefaultUnit;
+      DefaultValueText = Db2DataType.BlankCharLiteral;
+      MaxLengthLimit = Db2DataType.MaxLongLength;
 
-      // Both lists are rebuilt here and replace the entries the base constructor put in.
+      // Overrides replace the inherited lists with text-only entries, so the base type's entries
+      // do not survive.
       CompatibleTypes = BuildCompatibleDataTypes();
       PromotionalTypes = BuildPromotionalDataTypes();
     }
-                                   
+        
     public override object ParseValue(string val)
     {
       try
       {
-        // Returns the typed text unchanged, not encoded bytes as in the base class.
+        // Text is kept as it is; this path never fails, so null comes back only when null was
+        // passed in.
         return val;
       }
       catch (Exception) { }
       return null;            
     }
-
     public override string GetParameterValueText(DB2Parameter prm)
     {
       // Text, as ParseValue keeps it, comes back unchanged; a byte array is read as UTF-8.
       return prm.Value is string ? (string)prm.Value : base.GetParameterValueText(prm);
     }
-
     public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
       PromotionalTypes.Clear();
-      PromotionalTypes.Add(Db2DataType.DbClobName, Db2DataType.DbClobName);
-
+      PromotionalTypes.Add(Db2DataType.ClobName, Db2DataType.ClobName);
+      
       return PromotionalTypes;
     }
 
     public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
-      // Only graphic-family types are listed; single-byte text types are not compatible.
       CompatibleTypes.Clear();
-      CompatibleTypes.Add(Db2DataType.GraphicName, Db2DataType.GraphicName);
-      CompatibleTypes.Add(Db2DataType.DbClobName, Db2DataType.DbClobName);
-      CompatibleTypes.Add(Db2DataType.VarGraphicName, Db2DataType.VarGraphicName);
-      CompatibleTypes.Add(Db2DataType.LongVarGraphicName, Db2DataType.LongVarGraphicName);
+      CompatibleTypes.Add(Db2DataType.CharName, Db2DataType.CharName);
+      CompatibleTypes.Add(Db2DataType.ClobName, Db2DataType.ClobName);
+      CompatibleTypes.Add(Db2DataType.VarCharName, Db2DataType.VarCharName);
+      CompatibleTypes.Add(Db2DataType.LongVarCharName, Db2DataType.LongVarCharName);
       return CompatibleTypes;
     }
   }

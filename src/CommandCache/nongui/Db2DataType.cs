@@ -213,72 +213,72 @@ namespace IBM.Data.Tools.CommandCache.nongui
 				return new IntegerType();
 			}
 			if (typeName.Equals(IdentityName)){
-				return new FixedIntegerType();
+				return new IdentityType();
 			}
 			if (typeName.Equals(IntName)){
 				return new IntegerType();
 			}
 			if (typeName.Equals(ClobName)){
-				return new CharType();
+				return new ClobType();
 			}
 			if (typeName.Equals(BlobName)){
-				return new BitDataCharType();
+				return new BlobType();
 			}
 			if (typeName.Equals(DbClobName)){
-				return new ClobType();
+				return new DbClobType();
 			}
 			if (typeName.Equals(SmallIntName)){
 				return new SmallIntType();
 			}
 			if (typeName.Equals(CharName)){
-				return new BinaryType();
+				return new CharType();
 			}
 			if (typeName.Equals(CharShortName)){
-				return new BinaryType();
+				return new CharType();
 			}
 			if (typeName.Equals(VarCharName)){
-				return new LongVarcharType();
+				return new VarCharType();
 			}
 			if (typeName.Equals(CharVaryingName)){
-				return new LongVarcharType();
+				return new VarCharType();
 			}
 			if (typeName.Equals(CharVaryingShortName)){
-				return new LongVarcharType();
+				return new VarCharType();
 			}
 			if (typeName.Equals(LongVarCharName)){
-				return new VarCharType();
+				return new LongVarCharType();
 			}
 			if (typeName.Equals("LONGVARCHAR")){
-				return new VarCharType();
+				return new LongVarCharType();
 			}
 			if (typeName.Equals(LongVarGraphicName)){
-				return new VarGraphicType();
+				return new LongVarGraphicType();
 			}
 			if (typeName.Equals("LONGVARGRAPHIC")){
-				return new VarGraphicType();
+				return new LongVarGraphicType();
 			}
 			// Each binary name reuses a character-type class with bit data turned on afterwards.
 			// This only sticks if that class's ForBitData setter stores the value.
 			if (typeName.Equals(BinaryName)){
-				temp = new BinaryType();
+				temp = new CharType();
 				temp.ForBitData = true;
 				return temp;
 			}
 			if (typeName.Equals(VarBinaryName)){
-				temp = new LongVarcharType();
-				temp.ForBitData = true;
-				return temp;
-			}
-			if (typeName.Equals(LongVarBinaryName)){
 				temp = new VarCharType();
 				temp.ForBitData = true;
 				return temp;
 			}
+			if (typeName.Equals(LongVarBinaryName)){
+				temp = new LongVarCharType();
+				temp.ForBitData = true;
+				return temp;
+			}
 			if (typeName.Equals(GraphicName)){
-				return new BlobType();
+				return new GraphicType();
 			}
 			if (typeName.Equals(VarGraphicName)){
-				return new VarBinaryType();
+				return new VarGraphicType();
 			}
 			if (typeName.Equals(DecimalName)){
 				return new DecimalType();
@@ -290,34 +290,34 @@ namespace IBM.Data.Tools.CommandCache.nongui
 				return new FloatType();
 			}
 			if (typeName.Equals(DateName)){
-				return new FixedStringType();
+				return new DateType();
 			}
 			if (typeName.Equals(TimeName)){
 				return new TimeType();
 			}
 			if (typeName.Equals(TimestampName)){
-				return new StringType();
+				return new TimestampType();
 			}
 			if (typeName.Equals(TimestampShortName)){
-				return new StringType();
+				return new TimestampType();
 			}
 			if (typeName.Equals(RealName)){
-				return new DoubleType();
+				return new RealType();
 			}
 			if (typeName.Equals(DoubleName)){
-				return new FloatType2();
+				return new DoubleType();
 			}
 			if (typeName.Equals(DoublePrecisionName)){
-				return new FloatType2();
+				return new DoubleType();
 			}
 			if (typeName.Equals(RowIdName)){
-				return new VarBinaryType2();
+				return new RowIdType();
 			}
 			// Any name not listed here gets a plain base instance that keeps the given name, so
 			// unknown user types still round-trip their name.
 			if (typeName.Equals(SpecialUserDefinedName))
 			{
-				return new RowIdType();
+				return new SpecialUserDefinedType();
 			}
 			else{
 				return new Db2DataType(typeName);

@@ -26,11 +26,9 @@ namespace IBM.Data.Tools.CommandCache.nongui
     public DoubleType ()
     {
 
-      // The type name is taken from RealName while the class is named DoubleType; the name set
-      // here is the one this descriptor reports.
-      base.TypeName = Db2DataType.RealName;
+      base.TypeName = Db2DataType.DoubleName;
       // The default text is the literal used when a DEFAULT clause is generated for this column.
-      base.DefaultValueText = Db2DataType.ZeroDoubleLiteral;
+      base.DefaultValueText = Db2DataType.ZeroFloatLiteral;
       base.CompatibleTypes = BuildCompatibleDataTypes ();
       base.PromotionalTypes = BuildPromotionalDataTypes ();
 
@@ -50,8 +48,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       object toReturn;
       try
       {
-        // Parsing uses the current culture, so the accepted decimal separator depends on the
-        // user's locale; text that cannot be parsed yields null.
+        // Parsed using the current culture; text that cannot be parsed yields null.
         toReturn = Convert.ToDouble (dataValue);
       }
       catch (Exception e)
@@ -75,9 +72,9 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //***************************************************************************
     public override SortedList BuildPromotionalDataTypes ()
     {
-      // Cleared before refilling because SortedList.Add throws on a duplicate key.
+      // Cleared before refilling because SortedList.Add throws on a duplicate key; the only
+      // promotion target is DoubleName.
       base.PromotionalTypes.Clear ();
-      base.PromotionalTypes.Add (Db2DataType.RealName, Db2DataType.RealName);
       base.PromotionalTypes.Add (Db2DataType.DoubleName, Db2DataType.DoubleName);
 
       return base.PromotionalTypes;
@@ -96,8 +93,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //***************************************************************************
     public override SortedList BuildCompatibleDataTypes ()
     {
-      // No character types are listed, unlike the integer descriptors; only numeric types convert
-      // into this one.
+      // Cleared first so that a second call does not throw on keys already present; only numeric
+      // types are listed.
       base.CompatibleTypes.Clear ();
 
       base.CompatibleTypes.Add (Db2DataType.SmallIntName, Db2DataType.SmallIntName);

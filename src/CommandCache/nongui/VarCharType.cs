@@ -1,76 +1,48 @@
-using System;
-
 using IBM.Data.DB2;
 
 namespace IBM.Data.Tools.CommandCache.nongui
 {
   /// <summary>
-  /// Text type with no length in its SQL form; the length stays the value set by DefaultCharType.
+  /// Text type built on CharType; it sets the bit-data flag from the legacy-mode setting at
+  /// construction.
   /// </summary>
-  public class VarCharType : DefaultCharType
+  public class VarCharType : CharType
   {
     public VarCharType() : base()
     {
-      TypeName = Db2DataType.LongVarCharName;
-      UnitName = Db2DataType.ClobDefaultUnit;
-      DefaultValueText = Db2DataType.BlankVarcharLiteral;
-      MaxLengthLimit = Db2DataType.MaxLongVarLength;
-      
+      TypeName = Db2DataType.VarCharName;
+      DataLength = Db2DataType.MaxCharLength;
+      // Read once when the object is created; later changes to the setting do not affect existing
+      // instances.
+      BitDataFlag = Db2DataType.IsLegacyMode;
+      DefaultValueText = Db2DataType.QuoteBlankLiteral;
+      MaxLengthLimit = Db2DataType.MaxLongLiteralLength;
+
       CompatibleTypes = BuildCompatibleDataTypes();
       PromotionalTypes = BuildPromotionalDataTypes();
     }
-            
-    /// <summary>
-    /// Writes only the type name and full description, with no length and unit, unlike
-    /// BitDataCharType.
-    /// </summary>
-    public override string ToSqlDefinition(
-      bool blnWishDefVal
-      , bool blnWishIdentity
-    )
-    {
-
-      string sDefn = Type + " ";
-      sDefn += GetFullTypeDescription(blnWishDefVal);
-      // The default clause depends on the identity flag, not the default-value flag.
-      if (blnWishIdentity)
-      {
-        sDefn += "\tDEFAULT\t" + DefaultValue;
-      }
-      return sDefn;
-
-    }
-
-    public override object ParseValue(string val)
-    {
-      try
-      {
-        return val;
-      }
-      catch (Exception) { }
-      return null;            
-    }
-
-    /// <summary>
-    /// Promotes only to two types, so a conversion to plain text of fixed length is offered as
-    /// compatible but not as promotional.
-    /// </summary>
+    
     public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
       PromotionalTypes.Clear();
       PromotionalTypes.Add(Db2DataType.ClobName, Db2DataType.ClobName);
-		PromotionalTypes.Add(Db2DataType.LongVarCharName, Db2DataType.LongVarCharName);
+      PromotionalTypes.Add(Db2DataType.VarCharName, Db2DataType.VarCharName);
+      PromotionalTypes.Add(Db2DataType.LongVarCharName, Db2DataType.LongVarCharName);
       return PromotionalTypes;
     }
 
     public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
+      // Date, time and timestamp are listed as compatible so values of those types can be taken as
+      // text.
       CompatibleTypes.Clear();
       CompatibleTypes.Add(Db2DataType.CharName, Db2DataType.CharName);
-      CompatibleTypes.Add(Db2DataType.ClobName, Db2DataType.ClobName);
       CompatibleTypes.Add(Db2DataType.VarCharName, Db2DataType.VarCharName);
-      CompatibleTypes.Add(Db2DataType.LongVarCharName, Db2DataType.LongVarCharName);
-
+      // Adding a name already in the list would throw, because SortedList keys must be unique.
+      CompatibleTypes.Add(Db2DataType.ClobName, Db2DataType.ClobName);
+      CompatibleTypes.Add(Db2DataType.DateName, Db2DataType.DateName);
+      CompatibleTypes.Add(Db2DataType.TimeName, Db2DataType.TimeName);
+      CompatibleTypes.Add(Db2DataType.TimestampName, Db2DataType.TimestampName);
       return CompatibleTypes;
     }
   }

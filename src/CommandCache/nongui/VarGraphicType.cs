@@ -1,80 +1,44 @@
-using System;
-
 using IBM.Data.DB2;
 
 namespace IBM.Data.Tools.CommandCache.nongui
 {
   /// <summary>
-  /// Double-byte text type written without a length, like VarCharType.
+  /// Varying double-byte type that inherits text pass-through parsing from GraphicType.
   /// </summary>
-  public class VarGraphicType : DefaultCharType
+  public class VarGraphicType : GraphicType
   {
     public VarGraphicType() : base()
     {
-      TypeName = Db2DataType.LongVarGraphicName;
-      UnitName = Db2DataType.DbClobDefaultUnit;
-      DefaultValueText = Db2DataType.BlankVarBinaryLiteral;
-      // Sets the upper limit for length input; the length itself is left at the DefaultCharType
-      // value.
-      MaxLengthLimit = Db2DataType.MaxVarcharLength;
-
+      TypeName = Db2DataType.VarGraphicName;
+      DataLength = Db2DataType.MaxGraphicLength;
+      DefaultValueText = Db2DataType.BlankBinaryLiteral;
+      MaxLengthLimit = Db2DataType.MaxGraphicLiteralLength;
+      
+      // The base constructor already called these overrides; they are called again so the lists
+      // match the values set here.
       CompatibleTypes = BuildCompatibleDataTypes();
       PromotionalTypes = BuildPromotionalDataTypes();
     }
-            
-    /// <summary>
-    /// Output is the type name, one space, then the full description; the default clause follows
-    /// only when identity is asked for.
-    /// </summary>
-    public override string ToSqlDefinition(
-      bool blnWishDefVal
-      , bool blnWishIdentity
-    )
-    {
-      string sDefn
-        = Type
-          + " ";
-
-      sDefn += GetFullTypeDescription(blnWishDefVal);
-
-      if (blnWishIdentity)
-      {
-        sDefn += "\tDEFAULT\t" + DefaultValue;
-      }
-
-      return sDefn;
-    }
-
-    public override object ParseValue(string val)
-    {
-      try
-      {
-        // Typed text is passed through with no check against the length limit.
-        return val;
-      }
-      catch (Exception) { }
-      return null;            
-    }
-
-    /// <summary>
-    /// A SortedList keyed by name, so entry order here does not affect the order callers see.
-    /// </summary>
     public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
+      // The fixed-length graphic type is dropped, so promotion never goes back to it.
       PromotionalTypes.Clear();
-      PromotionalTypes.Add(Db2DataType.DbClobName, Db2DataType.DbClobName);
+      PromotionalTypes.Add(Db2DataType.VarGraphicName, Db2DataType.VarGraphicName);
       PromotionalTypes.Add(Db2DataType.LongVarGraphicName, Db2DataType.LongVarGraphicName);
+      PromotionalTypes.Add(Db2DataType.DbClobName, Db2DataType.DbClobName);
       return PromotionalTypes;
     }
 
     public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
       CompatibleTypes.Clear();
+      // Single-byte text types are listed as compatible here but not in GraphicType.
+      CompatibleTypes.Add(Db2DataType.CharName, Db2DataType.CharName);
+      CompatibleTypes.Add(Db2DataType.VarCharName, Db2DataType.VarCharName);
       CompatibleTypes.Add(Db2DataType.GraphicName, Db2DataType.GraphicName);
-      CompatibleTypes.Add(Db2DataType.DbClobName, Db2DataType.DbClobName);
       CompatibleTypes.Add(Db2DataType.VarGraphicName, Db2DataType.VarGraphicName);
       CompatibleTypes.Add(Db2DataType.LongVarGraphicName, Db2DataType.LongVarGraphicName);
-
+      CompatibleTypes.Add(Db2DataType.DbClobName, Db2DataType.DbClobName);
       return CompatibleTypes;
     }
   }

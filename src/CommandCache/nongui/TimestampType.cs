@@ -6,16 +6,16 @@ namespace IBM.Data.Tools.CommandCache.nongui
 {
   //*****************************************************************************
   //
-  // Class:       StringType
+  // Class:       TimestampType
   //
   // Purpose:     To represent the Data Descriptor for a TIMESTAMP column
   //
   //*****************************************************************************
-  public class StringType : Db2DataType
+  public class TimestampType : Db2DataType
   {
 
     //***************************************************************************
-    // Method:      StringType
+    // Method:      TimestampType
     //
     // Purpose:     The constructor for this class
     //
@@ -23,7 +23,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      None
     //***************************************************************************
-    public StringType ()
+    public TimestampType ()
     {
 
       base.TypeName = Db2DataType.TimestampName;
@@ -32,7 +32,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
       base.CompatibleTypes = BuildCompatibleDataTypes ();
       base.PromotionalTypes = BuildPromotionalDataTypes ();
 
-    } // end of StringType
+    } // end of TimestampType
 
     //***************************************************************************
     // Method:      ParseValue
@@ -103,6 +103,6 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
     } // end of BuildCompatibleDataTypes
 
-  } // end of StringType
+  } // end of TimestampType
 
 } // end of namespace IBM.Data.Tools.CommandCache.nongui

@@ -6,16 +6,16 @@ namespace IBM.Data.Tools.CommandCache.nongui
 {
   //*****************************************************************************
   //
-  // Class:       FixedStringType
+  // Class:       RealType
   //
-  // Purpose:     To represent the Data Descriptor for a DATE column
+  // Purpose:     To represent the Data Descriptor for a REAL column
   //
   //*****************************************************************************
-  public class FixedStringType : Db2DataType
+  public class RealType : Db2DataType
   {
 
     //***************************************************************************
-    // Method:      FixedStringType
+    // Method:      RealType
     //
     // Purpose:     The constructor for this class
     //
@@ -23,23 +23,23 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      None
     //***************************************************************************
-    public FixedStringType ()
+    public RealType ()
     {
 
-      base.TypeName = Db2DataType.DateName;
+      base.TypeName = Db2DataType.RealName;
       // The default text is the literal used when a DEFAULT clause is generated for this column.
-      base.DefaultValueText = Db2DataType.CurrentDateLiteral;
+      base.DefaultValueText = Db2DataType.ZeroDoubleLiteral;
       base.CompatibleTypes = BuildCompatibleDataTypes ();
       base.PromotionalTypes = BuildPromotionalDataTypes ();
 
-    } // end of FixedStringType
+    } // end of RealType
 
     //***************************************************************************
     // Method:      ParseValue
     //
     // Purpose:     Returns data for C# in native form
     //
-    // Arguments:   dataValue = DATE data in text form
+    // Arguments:   dataValue = REAL data in text form
     //
     // Return:      the actual C# data
     //***************************************************************************
@@ -48,8 +48,9 @@ namespace IBM.Data.Tools.CommandCache.nongui
       object toReturn;
       try
       {
-        // The date is passed on unparsed as text, so no format check happens here.
-        toReturn = dataValue;
+        // Parsing uses the current culture, so the accepted decimal separator depends on the
+        // user's locale; text that cannot be parsed yields null.
+        toReturn = Convert.ToDouble (dataValue);
       }
       catch (Exception e)
       {
@@ -72,10 +73,11 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //***************************************************************************
     public override SortedList BuildPromotionalDataTypes ()
     {
-      // Cleared before refilling because SortedList.Add throws on a duplicate key; the only
-      // promotion target is DATE itself.
+      // Cleared before refilling because SortedList.Add throws on a duplicate key.
       base.PromotionalTypes.Clear ();
-      base.PromotionalTypes.Add (Db2DataType.DateName, Db2DataType.DateName);
+      base.PromotionalTypes.Add (Db2DataType.RealName, Db2DataType.RealName);
+      base.PromotionalTypes.Add (Db2DataType.DoubleName, Db2DataType.DoubleName);
+
       return base.PromotionalTypes;
 
     } // end of BuildPromotionalDataTypes
@@ -92,18 +94,21 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //***************************************************************************
     public override SortedList BuildCompatibleDataTypes ()
     {
-      // Cleared first so that a second call does not throw on keys already present.
+      // No character types are listed, unlike the integer descriptors; only numeric types convert
+      // into this one.
       base.CompatibleTypes.Clear ();
 
-      base.CompatibleTypes.Add (Db2DataType.CharName, Db2DataType.CharName);
-      base.CompatibleTypes.Add (Db2DataType.DateName, Db2DataType.DateName);
-      base.CompatibleTypes.Add (Db2DataType.TimestampName, Db2DataType.TimestampName);
-      base.CompatibleTypes.Add (Db2DataType.VarCharName, Db2DataType.VarCharName);
+      base.CompatibleTypes.Add (Db2DataType.SmallIntName, Db2DataType.SmallIntName);
+      base.CompatibleTypes.Add (Db2DataType.IntegerName, Db2DataType.IntegerName);
+      base.CompatibleTypes.Add (Db2DataType.BigIntName, Db2DataType.BigIntName);
+      base.CompatibleTypes.Add (Db2DataType.DecimalName, Db2DataType.DecimalName);
+      base.CompatibleTypes.Add (Db2DataType.DoubleName, Db2DataType.DoubleName);
+      base.CompatibleTypes.Add (Db2DataType.RealName, Db2DataType.RealName);
 
       return base.CompatibleTypes;
 
     } // end of BuildCompatibleDataTypes
 
-  } // end of FixedStringType
+  } // end of RealType
 
 } // end of namespace IBM.Data.Tools.CommandCache.nongui

@@ -4,16 +4,16 @@ namespace IBM.Data.Tools.CommandCache.nongui
 {
   //*****************************************************************************
   //
-  // Class:       FixedIntegerType
+  // Class:       IdentityType
   //
   // Purpose:     To represent the Data Descriptor for an IDENTITY column
   //
   //*****************************************************************************
-  public class FixedIntegerType : IntegerType
+  public class IdentityType : IntegerType
   {
 
     //***************************************************************************
-    // Method:      FixedIntegerType
+    // Method:      IdentityType
     //
     // Purpose:     The constructor for this class
     //
@@ -21,7 +21,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      None
     //***************************************************************************
-    public FixedIntegerType ()
+    public IdentityType ()
     {
 
       // Only the name and default change; parsing and both type lists are inherited from
@@ -31,8 +31,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
       // the name.
       base.DefaultValueText = Db2DataType.ZeroSmallLiteral;
 
-    } // end of FixedIntegerType
+    } // end of IdentityType
 
-  } // end of FixedIntegerType
+  } // end of IdentityType
 
 } // end of namespace IBM.Data.Tools.CommandCache.nongui

@@ -1,23 +1,21 @@
 using System;
 using System.Data.OleDb;
 using System.Collections;
-using System.Text;
-using IBM.Data.DB2;
 
 namespace IBM.Data.Tools.CommandCache.nongui
 {
   //*****************************************************************************
   //
-  // Class:       VarBinaryType2
+  // Class:       DateType
   //
-  // Purpose:     To represent the Data Descriptor for a ROWID column
+  // Purpose:     To represent the Data Descriptor for a DATE column
   //
   //*****************************************************************************
-  public class VarBinaryType2 : Db2DataType
+  public class DateType : Db2DataType
   {
 
     //***************************************************************************
-    // Method:      VarBinaryType2
+    // Method:      DateType
     //
     // Purpose:     The constructor for this class
     //
@@ -25,25 +23,23 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Return:      None
     //***************************************************************************
-    public VarBinaryType2 ()
+    public DateType ()
     {
 
-      // The type name is taken from RowIdName while the class is named VarBinaryType2; the name
-      // set here is the one this descriptor reports.
-      base.TypeName = Db2DataType.RowIdName;
+      base.TypeName = Db2DataType.DateName;
       // The default text is the literal used when a DEFAULT clause is generated for this column.
-      base.DefaultValueText = Db2DataType.NullKeyword;
+      base.DefaultValueText = Db2DataType.CurrentDateLiteral;
       base.CompatibleTypes = BuildCompatibleDataTypes ();
       base.PromotionalTypes = BuildPromotionalDataTypes ();
 
-    } // end of VarBinaryType2
+    } // end of DateType
 
     //***************************************************************************
     // Method:      ParseValue
     //
     // Purpose:     Returns data for C# in native form
     //
-    // Arguments:   dataValue = text representation of data
+    // Arguments:   dataValue = DATE data in text form
     //
     // Return:      the actual C# data
     //***************************************************************************
@@ -52,9 +48,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
       object toReturn;
       try
       {
-        // Entered text is always sent as UTF-8 bytes; a null string makes GetBytes throw, which
-        // the catch turns into null.
-        toReturn = System.Text.Encoding.UTF8.GetBytes (dataValue);
+        // The date is passed on unparsed as text, so no format check happens here.
+        toReturn = dataValue;
       }
       catch (Exception e)
       {
@@ -64,31 +59,6 @@ namespace IBM.Data.Tools.CommandCache.nongui
       return toReturn;
 
     } // end of ParseValue
-
-    //***************************************************************************
-    // Method:      GetParameterValueText
-    //
-    // Purpose:     Returns data for C# in text form
-    //
-    // Arguments:   dataValue = data in DB2 form
-    //
-    // Return:      the text version
-    //***************************************************************************
-    public override String GetParameterValueText (DB2Parameter dataValue)
-    {
-
-      // Both a null value and DBNull are reported as null text rather than as an empty string.
-      if (dataValue.Value == null)
-        return null;
-
-      if (dataValue.Value.Equals (System.DBNull.Value))
-        return null;
-
-      // The cast assumes the parameter holds a byte array, matching what ParseValue produces; any
-      // other value type throws here.
-      return System.Text.Encoding.UTF8.GetString ((System.Byte[]) dataValue.Value);
-
-    } // end of GetParameterValueText
 
     //***************************************************************************
     // Method:      BuildPromotionalDataTypes
@@ -103,9 +73,9 @@ namespace IBM.Data.Tools.CommandCache.nongui
     public override SortedList BuildPromotionalDataTypes ()
     {
       // Cleared before refilling because SortedList.Add throws on a duplicate key; the only
-      // promotion target is the type itself.
+      // promotion target is DATE itself.
       base.PromotionalTypes.Clear ();
-      base.PromotionalTypes.Add (Db2DataType.RowIdName, Db2DataType.RowIdName);
+      base.PromotionalTypes.Add (Db2DataType.DateName, Db2DataType.DateName);
       return base.PromotionalTypes;
 
     } // end of BuildPromotionalDataTypes
@@ -126,18 +96,14 @@ namespace IBM.Data.Tools.CommandCache.nongui
       base.CompatibleTypes.Clear ();
 
       base.CompatibleTypes.Add (Db2DataType.CharName, Db2DataType.CharName);
-      base.CompatibleTypes.Add (Db2DataType.SmallIntName, Db2DataType.SmallIntName);
-      base.CompatibleTypes.Add (Db2DataType.IntegerName, Db2DataType.IntegerName);
-      base.CompatibleTypes.Add (Db2DataType.BigIntName, Db2DataType.BigIntName);
-      base.CompatibleTypes.Add (Db2DataType.DecimalName, Db2DataType.DecimalName);
+      base.CompatibleTypes.Add (Db2DataType.DateName, Db2DataType.DateName);
+      base.CompatibleTypes.Add (Db2DataType.TimestampName, Db2DataType.TimestampName);
       base.CompatibleTypes.Add (Db2DataType.VarCharName, Db2DataType.VarCharName);
-      base.CompatibleTypes.Add (Db2DataType.DoubleName, Db2DataType.DoubleName);
-      base.CompatibleTypes.Add (Db2DataType.RealName, Db2DataType.RealName);
 
       return base.CompatibleTypes;
 
     } // end of BuildCompatibleDataTypes
 
-  } // end of VarBinaryType2
+  } // end of DateType
 
 } // end of namespace IBM.Data.Tools.CommandCache.nongui

@@ -1,28 +1,43 @@
+using System;
+
 using IBM.Data.DB2;
 
 namespace IBM.Data.Tools.CommandCache.nongui
 {
   /// <summary>
-  /// Varying double-byte type that inherits text pass-through parsing from BlobType.
+  /// Fixed-length double-byte type; typed text is passed through unchanged.
   /// </summary>
-  public class VarBinaryType : BlobType
+  public class GraphicType : DefaultCharType
   {
-    public VarBinaryType() : base()
+    public GraphicType() : base()
     {
-      TypeName = Db2DataType.VarGraphicName;
-      DataLength = Db2DataType.MaxGraphicLength;
-      DefaultValueText = Db2DataType.BlankBinaryLiteral;
-      MaxLengthLimit = Db2DataType.MaxGraphicLiteralLength;
-      
-      // The base constructor already called these overrides; they are called again so the lists
-      // match the values set here.
+      TypeName = Db2DataType.GraphicName;
+      DataLength = Db2DataType.MaxSmallCharLength;
+      DefaultValueText = Db2DataType.BlankGraphicLiteral;
+      MaxLengthLimit = Db2DataType.MaxShortLiteralLength;
+
+      // The lists are rebuilt from the overrides below; a subclass's overrides run here as well,
+      // before its own constructor body.
       CompatibleTypes = BuildCompatibleDataTypes();
       PromotionalTypes = BuildPromotionalDataTypes();
     }
+
+    public override object ParseValue(string val)
+    {
+      try
+      {
+        return val;
+      }
+      catch (Exception) { }
+      return null;            
+    }
+
     public override System.Collections.SortedList BuildPromotionalDataTypes()
     {
-      // The fixed-length graphic type is dropped, so promotion never goes back to it.
+      // Its own type heads the promotional list, so keeping the type unchanged is a valid
+      // promotion.
       PromotionalTypes.Clear();
+      PromotionalTypes.Add(Db2DataType.GraphicName, Db2DataType.GraphicName);
       PromotionalTypes.Add(Db2DataType.VarGraphicName, Db2DataType.VarGraphicName);
       PromotionalTypes.Add(Db2DataType.LongVarGraphicName, Db2DataType.LongVarGraphicName);
       PromotionalTypes.Add(Db2DataType.DbClobName, Db2DataType.DbClobName);
@@ -31,10 +46,9 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
     public override System.Collections.SortedList BuildCompatibleDataTypes()
     {
+
+      // The compatible and promotional lists hold the same four names.
       CompatibleTypes.Clear();
-      // Single-byte text types are listed as compatible here but not in BlobType.
-      CompatibleTypes.Add(Db2DataType.CharName, Db2DataType.CharName);
-      CompatibleTypes.Add(Db2DataType.VarCharName, Db2DataType.VarCharName);
       CompatibleTypes.Add(Db2DataType.GraphicName, Db2DataType.GraphicName);
       CompatibleTypes.Add(Db2DataType.VarGraphicName, Db2DataType.VarGraphicName);
       CompatibleTypes.Add(Db2DataType.LongVarGraphicName, Db2DataType.LongVarGraphicName);

@@ -76,8 +76,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
     }
 
     public override string ToSqlDefinition(
-      bool blnWishDefVal
-      , bool blnWishIdentity
+      bool forDisplay
+      , bool withDefault
     )
     {
       string sDefn
@@ -93,11 +93,11 @@ namespace IBM.Data.Tools.CommandCache.nongui
       }
 
       sDefn += " ) ";
-      sDefn += GetFullTypeDescription(blnWishDefVal);
+      sDefn += GetFullTypeDescription(forDisplay);
 
       // The default clause is added only when identity is asked for; the default-value flag goes
       // only to the full type description.
-      if (blnWishIdentity)
+      if (withDefault)
       {
         sDefn += "\tDEFAULT\t" + DefaultValue;
       }

@@ -588,9 +588,9 @@ namespace IBM.Data.Tools.CommandCache.nongui
 				else if (tempType.Equals(typeof(decimal)))
 				{
 					Db2DataType tempDT = FromTypeName(DecimalName);
-					// DECIMAL is offered with precision 31, the same value as MaxPrecision, so
-					// that a .NET decimal has room.
-					tempDT.Precision = 31;
+					// DECIMAL is offered with the maximum precision, so that a .NET decimal has
+					// room.
+					tempDT.Precision = MaxPrecision;
 					result.Add(DecimalName, tempDT);
 				}
 				else if (tempType.Equals(typeof(float)))
@@ -1515,7 +1515,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			if (UnitName != null)
 			{
 				newNode = parent.OwnerDocument.CreateNode(XmlNodeType.Element, "UNIT", "");
-				newNode.InnerText = UnitName.ToString();
+				newNode.InnerText = UnitName;
 				xmlRoot.AppendChild(newNode);
 			}
 			newNode = parent.OwnerDocument.CreateNode(XmlNodeType.Element, "FOR_BIT_DATA", "");
@@ -1554,7 +1554,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			rw.WriteElementString("SCALE", DataScale.ToString());
 			if (UnitName != null)
 			{
-				rw.WriteElementString("UNIT", UnitName.ToString());
+				rw.WriteElementString("UNIT", UnitName);
 			}
 			rw.WriteElementString("FOR_BIT_DATA", ForBitData.ToString());
 			rw.WriteElementString("FOR_SBCS_DATA",  ForSBCSData.ToString());

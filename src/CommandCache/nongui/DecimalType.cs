@@ -104,8 +104,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
     }
 
     public override string ToSqlDefinition(
-      bool blnWishDefVal
-      , bool blnWishIdentity
+      bool forDisplay
+      , bool withDefault
     )
     {
       
@@ -120,7 +120,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
           + " )"
           ;
 
-      if (blnWishIdentity)
+      if (withDefault)
       {
         sDefn += "\tDEFAULT\t" + DefaultValue;
       }

@@ -64,13 +64,13 @@ namespace IBM.Data.Tools.CommandCache.nongui
     //
     // Purpose:     Returns a CREATE TABLE string for this type
     //
-    // Arguments:   includeUnion - passed on to the full type description
-    //              includeDefault - if true, append the DEFAULT clause
+    // Arguments:   forDisplay - passed on to the full type description
+    //              withDefault - if true, append the DEFAULT clause
     //
     // Return:      the string
     //***************************************************************************
-    public override String ToSqlDefinition (Boolean includeUnion,
-                              Boolean includeDefault)
+    public override String ToSqlDefinition (Boolean forDisplay,
+                              Boolean withDefault)
     {
       String output;
 
@@ -80,11 +80,11 @@ namespace IBM.Data.Tools.CommandCache.nongui
              + Length
              + " )";
 
-      output += GetFullTypeDescription (includeUnion);
+      output += GetFullTypeDescription (forDisplay);
 
       // The DEFAULT clause is tab separated and uses DefaultValue as it stands, with no quoting
       // added here.
-      if (includeDefault == true)
+      if (withDefault == true)
         output += "\tDEFAULT\t" + DefaultValue;
 
       return output;

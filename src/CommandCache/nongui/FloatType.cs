@@ -14,7 +14,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     {
       TypeName = Db2DataType.FloatName;
       // The starting precision comes from a scale constant, not a precision constant.
-      DataPrecision = Db2DataType.DefaultScale;
+      DataPrecision = Db2DataType.DefaultPrecision;
       DefaultValueText = Db2DataType.ZeroNumericLiteral;
 
       CompatibleTypes = BuildCompatibleDataTypes();
@@ -76,8 +76,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
     /// Only precision is written, for example "( 53 )"; the default-value flag is not used.
     /// </summary>
     public override string ToSqlDefinition(
-      bool blnWishDefVal
-      , bool blnWishIdentity
+      bool forDisplay
+      , bool withDefault
     )
     {
 
@@ -89,7 +89,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
           ;
 
       // The default clause is added only when identity is asked for.
-      if (blnWishIdentity)
+      if (withDefault)
       {
         sDefn += "\tDEFAULT\t" + DefaultValue;
       }

@@ -25,15 +25,15 @@ namespace IBM.Data.Tools.CommandCache.nongui
     /// BlobType.
     /// </summary>
     public override string ToSqlDefinition(
-      bool blnWishDefVal
-      , bool blnWishIdentity
+      bool forDisplay
+      , bool withDefault
     )
     {
 
       string sDefn = Type + " ";
-      sDefn += GetFullTypeDescription(blnWishDefVal);
+      sDefn += GetFullTypeDescription(forDisplay);
       // The default clause depends on the identity flag, not the default-value flag.
-      if (blnWishIdentity)
+      if (withDefault)
       {
         sDefn += "\tDEFAULT\t" + DefaultValue;
       }

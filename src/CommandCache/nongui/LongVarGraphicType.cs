@@ -27,17 +27,17 @@ namespace IBM.Data.Tools.CommandCache.nongui
     /// only when identity is asked for.
     /// </summary>
     public override string ToSqlDefinition(
-      bool blnWishDefVal
-      , bool blnWishIdentity
+      bool forDisplay
+      , bool withDefault
     )
     {
       string sDefn
         = Type
           + " ";
 
-      sDefn += GetFullTypeDescription(blnWishDefVal);
+      sDefn += GetFullTypeDescription(forDisplay);
 
-      if (blnWishIdentity)
+      if (withDefault)
       {
         sDefn += "\tDEFAULT\t" + DefaultValue;
       }

@@ -323,17 +323,17 @@ namespace IBM.Data.Tools.Archive {
          // ConnectionFromConnectionString strips passwords on both sides, so a match is still
          // found.
          string encryptedConnectionString = vsconn.DataConn.ConnString;
-         Guid invariantName = System.Guid.Empty;		
+         Guid invariantGuid = System.Guid.Empty;		
          DataExplorerConnection conn = null;
 
          // The stored provider name is mapped to the provider guid first, because saved
          // connections are keyed by guid; an unknown provider makes the whole lookup return false.
-         if (ProviderGuidFromInvariantName(providerManager,vsconn.DataConn.InvariantName,out invariantName)) 
+         if (ProviderGuidFromInvariantName(providerManager,vsconn.DataConn.InvariantName,out invariantGuid)) 
          {
             retVal = HierarchyAccessorFromConnectionString(
                cm,
                dcf,
-               invariantName,
+               invariantGuid,
                encryptedConnectionString,
                out conn,
                out dv);
@@ -364,8 +364,7 @@ namespace IBM.Data.Tools.Archive {
          DataProviderManager providerManager = ServiceLocator.GetService<DataProviderManager>(serviceProvider);
          DataExplorerConnectionManager cm = ServiceLocator.GetService<DataExplorerConnectionManager>(serviceProvider);
          DataConnectionFactory dcf = ServiceLocator.GetService<DataConnectionFactory>(serviceProvider);
-         bool retVal = HierarchyAccessorFromVSConnection(providerManager, cm, dcf, vsconn, out dv);
-         return retVal;
+         return HierarchyAccessorFromVSConnection(providerManager, cm, dcf, vsconn, out dv);
       }
       
       #endregion

@@ -37,7 +37,7 @@ namespace IBM.Data.Tools.Archive {
 
         // The runtime callable wrapper holds its own reference, so the raw pointer can be released
         // right after; the cast throws InvalidCastException if the object is not an A.
-        A pkgsvc = (A) (object) Marshal.GetObjectForIUnknown(unk);
+        A pkgsvc = (A) Marshal.GetObjectForIUnknown(unk);
         // Balances the reference QueryService added to unk; leaving it out would leak one COM
         // reference per call.
         Marshal.Release( unk );

@@ -19,7 +19,7 @@ namespace IBM.Data.Tools.Tests
 			return doc.DocumentElement;
 		}
 
-		// Job 1: every name FromTypeName knows, with the name it reports and its bit-data flag.
+		// Every name FromTypeName knows, with the name it reports and its bit-data flag.
 		[Fact]
 		public void FromTypeNameKnowsEveryName()
 		{
@@ -148,7 +148,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Throws<NullReferenceException>(() => c.SetSubTypeFromName(null));
 		}
 
-		// Job 2: type mapping.
+		// Type mapping.
 		[Fact]
 		public void ClrNamesAndTypes()
 		{
@@ -250,7 +250,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(new bool[] { false, false, false }, Db2TypeNames.GetTypeFlags(-1));
 		}
 
-		// Job 3: values.
+		// Values.
 		[Fact]
 		public void ParseValuePerType()
 		{
@@ -296,7 +296,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Throws<InvalidCastException>(() => Db2DataType.FromTypeName("BLOB").GetParameterValueText(p));
 		}
 
-		// Job 4: type settings XML.
+		// Type settings XML.
 		[Fact]
 		public void XmlRoundTripCloneAndCompatibility()
 		{

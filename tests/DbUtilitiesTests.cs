@@ -24,7 +24,7 @@ namespace IBM.Data.Tools.Tests
 			Directory.Delete(dir, true);
 		}
 
-		// Job 6: SQL utilities.
+		// SQL utilities.
 		[Fact]
 		public void SqlTextUtilities()
 		{
@@ -50,7 +50,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal("a=:ID or b=:IDX", DbUtilities.ReplaceEncodedKeys("a=:id or b=:idx"));
 		}
 
-		// Job 6: identifier utilities.
+		// Identifier utilities.
 		[Fact]
 		public void IdentifierUtilities()
 		{
@@ -84,7 +84,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Null(DbUtilities.FitToLength(" ", null, 5));
 		}
 
-		// Job 6: XML utilities.
+		// XML utilities.
 		[Fact]
 		public void XmlUtilities()
 		{
@@ -114,7 +114,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Null(DbUtilities.GetDataConnectionXml(added));
 		}
 
-		// Job 6: list utilities.
+		// List utilities.
 		[Fact]
 		public void ListUtilities()
 		{
@@ -142,7 +142,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.False(DbUtilities.IsInstanceOfType(null, typeof(object)));
 		}
 
-		// Job 7: files.
+		// Files.
 		[Fact]
 		public void WriteReadAndAppendFiles()
 		{

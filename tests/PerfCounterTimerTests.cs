@@ -7,7 +7,7 @@ namespace IBM.Data.Tools.Tests
 {
 	public class PerfCounterTimerTests
 	{
-		// Job 19: a short sleep timed through the native counter (generous bounds: noisy machines).
+		// A short sleep timed through the native counter (generous bounds: noisy machines).
 		[Fact]
 		public void TimesASleep()
 		{

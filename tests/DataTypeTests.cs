@@ -233,8 +233,7 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void ParseSqlTypeAndTypeFlags()
 		{
-			ArrayList r = Db2TypeNames.ParseSqlType("VARCHAR(20) FOR BIT DATA", "X", false);
-			Assert.Equal(new object[] { 7, "VARCHAR", true }, r.ToArray());
+			Assert.Equal(new object[] { 7, "VARCHAR", true }, Db2TypeNames.ParseSqlType("VARCHAR(20) FOR BIT DATA", "X", false).ToArray());
 			Assert.Equal(new object[] { 7, "VARCHAR", false }, Db2TypeNames.ParseSqlType("CHARACTER VARYING(10)", null, true).ToArray());
 			Assert.Equal(new object[] { 7, "VARCHAR", true }, Db2TypeNames.ParseSqlType("CHAR VARYING(40) FOR BIT DATA", null, false).ToArray());
 			Assert.Equal(new object[] { 1, "INTEGER", false }, Db2TypeNames.ParseSqlType("INT", null, false).ToArray());

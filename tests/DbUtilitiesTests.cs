@@ -28,8 +28,7 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void SqlTextUtilities()
 		{
-			ArrayList t = DbUtilities.GetFromTableNames("SELECT a, b FROM S.T1 x, S.T2, S.T1 , S.T3 y WHERE a = 1 ORDER BY b");
-			Assert.Equal(new object[] { "S.T1", "S.T2", "S.T3" }, t.ToArray());
+			Assert.Equal(new object[] { "S.T1", "S.T2", "S.T3" }, DbUtilities.GetFromTableNames("SELECT a, b FROM S.T1 x, S.T2, S.T1 , S.T3 y WHERE a = 1 ORDER BY b").ToArray());
 			Assert.Null(DbUtilities.GetFromTableNames("VALUES 1"));
 			Assert.Equal(new object[] { "T1" }, DbUtilities.GetFromTableNames("SELECT * FROM T1 A, T1 B").ToArray());
 			Assert.Equal("SELECT * FROM T", DbUtilities.StripClauseKeywords("SELECT * FROM T GROUP BY A HAVING B ORDER BY C"));

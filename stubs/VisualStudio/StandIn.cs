@@ -69,11 +69,6 @@ namespace VisualStudio.StandIn
 			return value;
 		}
 
-		public static T Unwrap<T>(object value) where T : class
-		{
-			return Unwrap(value) as T;
-		}
-
 		internal static bool IsStandIn(Type type)
 		{
 			return type.GetCustomAttributes(typeof(StandsForAttribute), true).Length > 0;

@@ -74,8 +74,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
 		private static void OnAdapterDisposed(object sender, EventArgs e)
 		{
-			DB2DataAdapter DB2DataAdapterInstance = (DB2DataAdapter)sender;
-			AdapterCommandSet commandSet = FindCommandSet(DB2DataAdapterInstance);
+			DB2DataAdapter adapter = (DB2DataAdapter)sender;
+			AdapterCommandSet commandSet = FindCommandSet(adapter);
 			if (commandSet == null)
 				return;
 

@@ -871,21 +871,21 @@ namespace IBM.Data.Tools.CommandCache.nongui.utilities
 			return fileDialog.FileName;
 		}
 
-		public static SortedList MergeSortedLists(SortedList strSource, SortedList strTarget)
+		public static SortedList MergeSortedLists(SortedList source, SortedList target)
 		{
-			if (strSource == null || strSource.Count == 0)
-				return strTarget;
-			if (strTarget == null || strTarget.Count == 0)
-				return strSource;
+			if (source == null || source.Count == 0)
+				return target;
+			if (target == null || target.Count == 0)
+				return source;
 
 			// Keys from the source are added to the target only when missing, so the target keeps
 			// its own values. The target list is changed and returned.
-			foreach (object objSource in strSource.Keys)
+			foreach (object key in source.Keys)
 			{
-				if (!strTarget.Contains(objSource))
-					strTarget.Add(objSource, strSource[objSource]);
+				if (!target.Contains(key))
+					target.Add(key, source[key]);
 			}
-			return strTarget;
+			return target;
 		}
 
 		/// <summary>
@@ -999,7 +999,7 @@ namespace IBM.Data.Tools.CommandCache.nongui.utilities
 		/// <returns>true if a lone quote was found</returns>
 		private static bool QuoteWithEscapes(bool escapeAll, string strVal, out string strOutputString)
 		{
-			bool blsFlag = false;
+			bool loneQuoteFound = false;
 			int len, ctr;
 			char sch;
 
@@ -1020,7 +1020,7 @@ namespace IBM.Data.Tools.CommandCache.nongui.utilities
 						if ((ctr < len - 1) && (strVal[ctr + 1] == '\"'))
 							ctr++;
 						else
-							blsFlag = true;
+							loneQuoteFound = true;
 					}
 					sb.Append('\"', 2);
 				}
@@ -1033,7 +1033,7 @@ namespace IBM.Data.Tools.CommandCache.nongui.utilities
 			sb.Append('\"');
 
 			strOutputString = sb.ToString();
-			return blsFlag;
+			return loneQuoteFound;
 		}
 
 		/// <summary>
@@ -1406,19 +1406,19 @@ namespace IBM.Data.Tools.CommandCache.nongui.utilities
 		/// <returns>empty string if the user cancels the dialog box</returns>
 		public static string ShowOpenDbFileDialog(IWin32Window owner)
 		{
-			string strFileDialog = CNLS.loadString("DB2FILES") +
+			string fileFilter = CNLS.loadString("DB2FILES") +
 										" (*.db2;*.sql)|*.db2;*.sql|" +
 										CNLS.loadString("TEXTFILES") +
 										" (*.txt)|*.txt|" +
 										CNLS.loadString("ALLFILES") + " (*.*)|*.*";
 
-			return ShowOpenFileDialog(strFileDialog, CNLS.loadString("WIZ_SELECT_FILE"), owner);
+			return ShowOpenFileDialog(fileFilter, CNLS.loadString("WIZ_SELECT_FILE"), owner);
 		}
 
 		public static object CreateInstanceFromAssembly(string typeName, string assemblyName)
 		{
 			object objreturn = null;
-			Assembly abtemp = null;
+			Assembly assembly = null;
 
 			try
 			{
@@ -1434,22 +1434,22 @@ namespace IBM.Data.Tools.CommandCache.nongui.utilities
 						{
 							// Only the assembly loaded last stays in this variable; it is
 							// overwritten by the requested assembly next.
-							abtemp = Assembly.LoadFile(VSHelperFncs.GetToolsInstallPath() + "\\" + name + ".dll");
+							assembly = Assembly.LoadFile(VSHelperFncs.GetToolsInstallPath() + "\\" + name + ".dll");
 						}
 					}
-					abtemp = Assembly.LoadFrom(assemblyName);
+					assembly = Assembly.LoadFrom(assemblyName);
 				}
 				catch
 				{
-					abtemp = Assembly.LoadFrom(assemblyName);
+					assembly = Assembly.LoadFrom(assemblyName);
 				}
 			}
 			catch (Exception)
 			{
-				abtemp = null;
+				assembly = null;
 			}
 
-			if (abtemp == null)
+			if (assembly == null)
 			{
 				string[] s = new string[1];
 				s[0] = assemblyName;
@@ -1458,11 +1458,11 @@ namespace IBM.Data.Tools.CommandCache.nongui.utilities
 
 			try
 			{
-				objreturn = abtemp.CreateInstance(typeName);
+				objreturn = assembly.CreateInstance(typeName);
 			}
 			catch
 			{
-				Type t = abtemp.GetType(typeName);
+				Type t = assembly.GetType(typeName);
 				if (t != null) objreturn = Activator.CreateInstance(t);
 			}
 
@@ -1470,7 +1470,7 @@ namespace IBM.Data.Tools.CommandCache.nongui.utilities
 			// leaves the result null too.
 			if (objreturn == null)
 			{
-				Type type = abtemp.GetType(typeName);
+				Type type = assembly.GetType(typeName);
 				if (type != null)
 					objreturn = Activator.CreateInstance(type);
 			}

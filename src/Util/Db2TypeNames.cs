@@ -209,9 +209,9 @@ namespace IBM.Data.Tools.Util
 
             // If no prefix matched, the code stays -1, the name is the typeName passed in, and the
             // flag is false.
-            result.Add(Convert.ToInt32(typeCode));
+            result.Add(typeCode);
             result.Add(typeName);
-            result.Add(Convert.ToBoolean(hasForBitData));
+            result.Add(hasForBitData);
             return result;
         }
 

@@ -5,7 +5,7 @@ using System . Xml ;
 using IBM . Data . DB2 ;
 using EnvDTE ;
 
-namespace IBM . Data . Tools . CommandCache . nongui
+namespace IBM.Data.Tools.CommandCache.nongui
 {
 /// <summary>
 /// Holds the routine parameters of one method, keyed by their position in the signature.

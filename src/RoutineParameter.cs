@@ -6,7 +6,7 @@ using System . Collections ;
 
 using IBM . Data . Tools . Utilities . Common ;
 using EnvDTE ;
-namespace IBM . Data . Tools . CommandCache . nongui
+namespace IBM.Data.Tools.CommandCache.nongui
 {
 public class RoutineParameter
 {

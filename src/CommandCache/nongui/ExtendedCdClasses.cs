@@ -14,10 +14,10 @@ namespace IBM.Data.Tools.CommandCache.nongui
         /// Parent and codeClass are set before GetMethods runs, because GetMethods reads VSCdClass
         /// and passes this to each MethodWrapper.
         /// </summary>
-        public CodeClassWrapper(CodeModelWrapper A_0, EnvDTE.CodeClass A_1)
+        public CodeClassWrapper(CodeModelWrapper parent, EnvDTE.CodeClass codeClass)
 		{
-            Parent = A_0;
-            codeClass = A_1;
+            Parent = parent;
+            this.codeClass = codeClass;
             ListOfAllMethods = GetMethods();
 		}
 
@@ -27,25 +27,23 @@ namespace IBM.Data.Tools.CommandCache.nongui
         /// </summary>
         public virtual SortedList GetMethods()
         {
-            CodeElement aClassMember;
             SortedList aList;
             CodeFunction AFunction;
-            MethodWrapper AnAcMethod;
+            MethodWrapper method;
             aList = new SortedList();
 
             // Only function members are kept; properties, fields, nested types and other members
             // are skipped.
-            foreach (CodeElement aClassMember_loopVariable in VSCdClass.Members)
+            foreach (CodeElement aClassMember in VSCdClass.Members)
             {
-                aClassMember = aClassMember_loopVariable;
                 if (aClassMember.Kind == EnvDTE.vsCMElement.vsCMElementFunction)
                 {
                     AFunction = (CodeFunction)aClassMember;
-                    AnAcMethod = new MethodWrapper(this, AFunction);
+                    method = new MethodWrapper(this, AFunction);
                     // SortedList.Add throws ArgumentException on a duplicate key, so two functions
                     // that yield the same MethodWrapper.Key (for example, overloads, if the key
                     // omits parameters) make construction fail.
-                    aList.Add(AnAcMethod.Key, AnAcMethod);
+                    aList.Add(method.Key, method);
                 }
             }
             return aList;
@@ -155,16 +153,16 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
     public class DerivedClassWrapper : CodeClassWrapper
     {
-        public DerivedClassWrapper(CodeModelWrapper A_0, EnvDTE.CodeClass A_1)
-            : base(A_0, A_1)
+        public DerivedClassWrapper(CodeModelWrapper parent, EnvDTE.CodeClass codeClass)
+            : base(parent, codeClass)
         {
         }
     }
 
     public class RootNamespaceClassWrapper : CodeClassWrapper
     {
-        public RootNamespaceClassWrapper(CodeModelWrapper A_0, EnvDTE.CodeClass A_1)
-            : base(A_0, A_1)
+        public RootNamespaceClassWrapper(CodeModelWrapper parent, EnvDTE.CodeClass codeClass)
+            : base(parent, codeClass)
         {
         }
 
@@ -211,8 +209,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
     public class LeafClassWrapper : DerivedClassWrapper
     {
-        public LeafClassWrapper(CodeModelWrapper A_0, EnvDTE.CodeClass A_1)
-            : base(A_0, A_1)
+        public LeafClassWrapper(CodeModelWrapper parent, EnvDTE.CodeClass codeClass)
+            : base(parent, codeClass)
         {
         }
     }

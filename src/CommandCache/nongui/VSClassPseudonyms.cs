@@ -7,7 +7,6 @@ using System.CodeDom;
 using System.CodeDom.Compiler;
 using VSLangProj;
 using System.Collections;
-using SELECTEDITEM = EnvDTE.SelectedItem;
 
 
 //======================================================================//
@@ -297,7 +296,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
     {
 
         private CodeClassWrapper cc;
-        private EnvDTE.CodeFunction cmment;
+        private EnvDTE.CodeFunction vsMethod;
 
         //properties
         private ParameterSet pm;
@@ -344,11 +343,11 @@ namespace IBM.Data.Tools.CommandCache.nongui
         {
             get
             {
-                return cmment;
+                return vsMethod;
             }
             set
             {
-                cmment = value;
+                vsMethod = value;
             }
         }
 

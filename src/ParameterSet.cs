@@ -45,7 +45,6 @@ public SortedList BuildParameterTable ( )
 {
 SortedList table ;
 int order ;
-CodeParameter codeParameter ;
 string language ;
 RoutineParameter parameter ;
 
@@ -53,9 +52,8 @@ RoutineParameter parameter ;
 	table = new SortedList ( ) ;
 	order = 0 ;
 	ID = "" ;
-	foreach ( CodeParameter i in Parent . VSMethod . Parameters )
+	foreach ( CodeParameter codeParameter in Parent . VSMethod . Parameters )
 	{
-		codeParameter = i ;
 		language = Parent . Parent . Parent . Language ;
 		parameter = RoutineParameter . Create ( language , this , codeParameter , order ++ ) ;
 		table . Add ( parameter . Order , parameter ) ;
@@ -107,7 +105,6 @@ MethodWrapper parent ;
 public void LoadParameters ( XmlNode node )
 {
 XmlNodeList paramNodes ;
-XmlNode paramNode ;
 int order ;
 RoutineParameter parameter ;
 
@@ -117,9 +114,8 @@ RoutineParameter parameter ;
 		return ;
 	}
 	paramNodes = node . SelectNodes ( RoutineParameter . ParamElems . CLR_PARAM . ToString ( ) ) ;
-	foreach ( XmlNode i in paramNodes )
+	foreach ( XmlNode paramNode in paramNodes )
 	{
-		paramNode = i ;
 		order = int.Parse ( utilities . DbUtilities . GetNodeTextOrZero ( paramNode , "ORDER" ) ) ;
 		// Saved entries whose ORDER is not a current position are skipped, so settings saved for a
 		// longer signature are ignored.

@@ -460,7 +460,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
 		public Db2Parameter(XmlNode node)
 		{
-			string s_temp;
+			string s_remark;
 			if (node != null)
 			{
 				paramName = SQLIdentifierFormatter.FormatModelIdentifier(DbUtilities.GetNodeText(node, "PARMNAME"));
@@ -485,7 +485,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 					s_order = DbUtilities.GetNodeText(node, "COLNO");
 
 				//Set Comment and FOR BIT Flag
-				s_temp = DbUtilities.GetNodeText(node, "REMARK");
+				s_remark = DbUtilities.GetNodeText(node, "REMARK");
 				s_schema = DbUtilities.GetNodeText(node, "ENCODING_SCHEMA");
 				paramValue = DbUtilities.GetNodeText(node, "PARAM_VALUE");
 				try
@@ -568,8 +568,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 					this.paramOrderPosition = XmlConvert.ToInt32(s_order.Trim());
 
 				//Set Comment
-				if (s_temp != null)
-					paramComment = s_temp.Trim();
+				if (s_remark != null)
+					paramComment = s_remark.Trim();
 			}
 			// Set after the node is read, and also when node is null; this constructor does not
 			// call init, so no other default is applied.
@@ -594,7 +594,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
 		public virtual void WriteXmlBody(XmlTextWriter writer)
 		{
 			System.Collections.IEnumerator em;
-			string s_tmp;
+			string sqlName;
 			// Begin to write parameter definition segment
 			writer.WriteElementString("PARMNAME", SQLIdentifierFormatter.ParseUserIdentifier(paramName));
 			writer.WriteElementString("TYPENAME", Type);
@@ -623,8 +623,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 				em = this.Origin.Keys.GetEnumerator();
 				while (em.MoveNext())
 				{
-					s_tmp = (string)em.Current;
-					writer.WriteElementString("SQL_NAME", s_tmp);
+					sqlName = (string)em.Current;
+					writer.WriteElementString("SQL_NAME", sqlName);
 				}
 			}
 			writer.WriteEndElement();
@@ -717,12 +717,12 @@ namespace IBM.Data.Tools.CommandCache.nongui
 		/// <summary>
 		/// Obtain information string about db2 type in CLP format
 		/// </summary>
-		/// <param name="firstOption">first formatting option of the type definition</param>
-		/// <param name="secondOption">second formatting option of the type definition</param>
+		/// <param name="forDisplay">first formatting option of the type definition</param>
+		/// <param name="withDefault">second formatting option of the type definition</param>
 		/// <returns>format string value</returns>
-		public string FormatOptions(bool firstOption, bool secondOption)
+		public string FormatOptions(bool forDisplay, bool withDefault)
 		{
-			return Core.ToSqlDefinition(firstOption, secondOption);
+			return Core.ToSqlDefinition(forDisplay, withDefault);
 		}
 
 		/// <summary>

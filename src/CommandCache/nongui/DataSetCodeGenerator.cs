@@ -814,12 +814,12 @@ namespace IBM.Data.Tools.CommandCache.nongui
 		/// <param name="ParamsList"></param>
 		public void AddVariablestmt(string TargetObjName, string MethodName, string CommentOnTheCall, XmlNode[] ParamsList)
 		{
-			XmlNode MethodName1 = CreateMethodCallNode(TargetObjName,  MethodName, CommentOnTheCall, ParamsList);
+			XmlNode MethodCallNode = CreateMethodCallNode(TargetObjName,  MethodName, CommentOnTheCall, ParamsList);
 		
 			if ( codeGenBlockingStyle )
-				functionCallsNode.AppendChild ( MethodName1 );
+				functionCallsNode.AppendChild ( MethodCallNode );
 			else
-				EnableUpDownCodeWriteForRootElements ( MethodName1 );
+				EnableUpDownCodeWriteForRootElements ( MethodCallNode );
 		}
 
 		// builds the PARAMETERS node from the given params
@@ -925,25 +925,25 @@ namespace IBM.Data.Tools.CommandCache.nongui
 		/// <returns>the method call as XmlNode</returns>
 		public XmlNode CreateMethodCallNode(string TargetObjName, string MethodName, string CommentOnTheCall, XmlNode[] ParamsList)
 		{
-			XmlNode MethodName1 = codeTreeDocument.CreateNode(XmlNodeType.Element, "METHOD_CALL",  "");
+			XmlNode MethodCallNode = codeTreeDocument.CreateNode(XmlNodeType.Element, "METHOD_CALL",  "");
 
-			XmlNode MethodName2 = codeTreeDocument.CreateNode(XmlNodeType.Element, "TARGET_OBJECT", "");
-			MethodName2.InnerText = TargetObjName;
+			XmlNode TargetObjectNode = codeTreeDocument.CreateNode(XmlNodeType.Element, "TARGET_OBJECT", "");
+			TargetObjectNode.InnerText = TargetObjName;
 			
-			XmlNode MethodName3 = codeTreeDocument.CreateNode(XmlNodeType.Element, "METHOD_NAME", "");
-			MethodName3.InnerText = MethodName;
+			XmlNode MethodNameNode = codeTreeDocument.CreateNode(XmlNodeType.Element, "METHOD_NAME", "");
+			MethodNameNode.InnerText = MethodName;
 			
-			XmlNode MethodName4 = codeTreeDocument.CreateNode(XmlNodeType.Element, "COMMENT", "");
-			MethodName4.InnerText = CommentOnTheCall;
+			XmlNode CommentNode = codeTreeDocument.CreateNode(XmlNodeType.Element, "COMMENT", "");
+			CommentNode.InnerText = CommentOnTheCall;
 
-			XmlNode MethodName5 = AddParamsToStatementsNode(ParamsList);
+			XmlNode ParamsListNode = AddParamsToStatementsNode(ParamsList);
 
-			MethodName1.AppendChild(MethodName2);
-			MethodName1.AppendChild(MethodName3);
-			MethodName1.AppendChild(MethodName4);
-			MethodName1.AppendChild(MethodName5);
+			MethodCallNode.AppendChild(TargetObjectNode);
+			MethodCallNode.AppendChild(MethodNameNode);
+			MethodCallNode.AppendChild(CommentNode);
+			MethodCallNode.AppendChild(ParamsListNode);
 
-			return MethodName1;
+			return MethodCallNode;
 		}
 		#endregion
 

@@ -732,19 +732,19 @@ namespace IBM.Data.Tools.CommandCache.nongui
 		/// <param name="VarName"></param>
 		/// <param name="AssignmentType"></param>
 		/// <param name="Comment"></param>
-		/// <param name="MethodName_TargetObj">expression value and expression type</param>
-		/// <param name="EvalExpressionNode">the method call node</param>
-		public void AddAssignmentNode(string VarName, string AssignmentType, string Comment, string[] MethodName_TargetObj, XmlNode EvalExpressionNode)
+		/// <param name="EvalValueAndType">expression value and expression type</param>
+		/// <param name="MethodCallNode">the method call node</param>
+		public void AddAssignmentNode(string VarName, string AssignmentType, string Comment, string[] EvalValueAndType, XmlNode MethodCallNode)
 		{
 			string EvalValue = null;
 			string EvalType = null;
 
 			// The array must hold the value at index 0 and the type at index 1. A one-element
 			// array throws here.
-			if(MethodName_TargetObj!=null && MethodName_TargetObj.Length != 0)
+			if(EvalValueAndType!=null && EvalValueAndType.Length != 0)
 			{
-				EvalValue = MethodName_TargetObj[0];
-				EvalType = MethodName_TargetObj[1];
+				EvalValue = EvalValueAndType[0];
+				EvalType = EvalValueAndType[1];
 			}
 
 			XmlNode AssgnNode = codeTreeDocument.CreateNode ( XmlNodeType.Element, "ASSIGNMENT",  "");
@@ -770,14 +770,14 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
 			// Every ASSIGNMENT gets a METHOD_CALL child, even an empty one, because the generators
 			// read its COMMENT without checking for null.
-			if ( EvalExpressionNode == null )
-				EvalExpressionNode = CreateMethodCallNode ( null, null, null, null );
+			if ( MethodCallNode == null )
+				MethodCallNode = CreateMethodCallNode ( null, null, null, null );
 
 			AssgnNode.AppendChild(VarNameNode);
 			AssgnNode.AppendChild(VarAssgnType);
 			AssgnNode.AppendChild(VarCommentNode);
 			AssgnNode.AppendChild(Expr);
-			AssgnNode.AppendChild(EvalExpressionNode);
+			AssgnNode.AppendChild(MethodCallNode);
 
 			if ( CodeGenBlockingStyle )
 				assignmentsNode.AppendChild(AssgnNode);

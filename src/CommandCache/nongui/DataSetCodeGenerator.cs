@@ -836,11 +836,9 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
 			for ( int index = 0; index < paramsList.Length; index++ )
 			{
-				XmlNode TempNode = paramsList [ index ];
-
 				// AppendChild moves each node into this list, so a param node cannot be shared by
 				// two statements.
-				ParamsListNode.AppendChild(TempNode);
+				ParamsListNode.AppendChild(paramsList [ index ]);
 			}
 
 			return ParamsListNode;

@@ -39,11 +39,11 @@ namespace IBM.Data.Tools.CommandCache.nongui
         }
 
 
-        protected override CodeClass FindContextClass(out CodeFunction vscf, out CodeFunction iscf)
+        protected override CodeClass FindContextClass(out CodeFunction insertionRoutine, out CodeFunction secondary)
         {
             CodeClass cc = null;
-            vscf = null;
-            iscf = null;
+            insertionRoutine = null;
+            secondary = null;
 
 
             // Only classes declared directly inside a top-level namespace are searched; a class at
@@ -68,15 +68,15 @@ namespace IBM.Data.Tools.CommandCache.nongui
                                 // Item throws when the named member is absent. The insertion
                                 // routine is fetched first, so a class without a constructor of
                                 // its own still gives its routine.
-                                vscf = (CodeFunction)cc.Members.Item(InsertionRoutineName);
-                                iscf = (CodeFunction)cc.Members.Item(ClassContextName);
+                                insertionRoutine = (CodeFunction)cc.Members.Item(InsertionRoutineName);
+                                secondary = (CodeFunction)cc.Members.Item(ClassContextName);
 
                             }
                             catch (Exception)
                             {
                                 // A missing member is reported as null; a missing insertion routine
                                 // leaves both null, so the caller can create it.
-                                iscf = null;
+                                secondary = null;
                             }
 
                             // The first class whose name matches wins; later classes with the same
@@ -287,12 +287,12 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
 
 
-        protected override EnvDTE.CodeClass FindContextClass(out CodeFunction vscf, out CodeFunction iscf)
+        protected override EnvDTE.CodeClass FindContextClass(out CodeFunction insertionRoutine, out CodeFunction secondary)
         {
 
             CodeClass cc = null;
-            vscf = null;
-            iscf = null;
+            insertionRoutine = null;
+            secondary = null;
 
 
             // Unlike the C# search, only classes at file level are examined, not classes inside a
@@ -309,12 +309,12 @@ namespace IBM.Data.Tools.CommandCache.nongui
                         cc = (CodeClass)ce;
                         try
                         {
-                            vscf = (CodeFunction)cc.Members.Item(InsertionRoutineName);
+                            insertionRoutine = (CodeFunction)cc.Members.Item(InsertionRoutineName);
 
                         }
                         catch (Exception)
                         {
-                            vscf = null;
+                            insertionRoutine = null;
 
                         }
 

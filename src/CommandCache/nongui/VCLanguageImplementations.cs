@@ -366,12 +366,12 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
 
 
-        public override void GeneratePropertyMethod(string classname, string fname, string functioncode, string[] arguments, string returnvalue)
+        public override void GeneratePropertyMethod(string targetObject, string propertyName, string comment, string[] arguments, string assignType)
         {
             int i, k, l;
             XmlNode[] customParams;
             string vartype, varname;
-            XmlNode retVal;
+            XmlNode setterCall;
 
 
             i = 0;
@@ -391,13 +391,13 @@ namespace IBM.Data.Tools.CommandCache.nongui
 
             // The generated call targets the setter name built by GetUnchangedValue, for example
             // "Total" gives set_Total.
-            retVal = CreateMethodCallNode(classname,
-                            GetUnchangedValue(fname),
+            setterCall = CreateMethodCallNode(targetObject,
+                            GetUnchangedValue(propertyName),
                             null,
                             customParams);
 
 
-            AddAssignmentNode(classname, IBMVSAssignType.SETTER.ToString(), functioncode, null, retVal);
+            AddAssignmentNode(targetObject, IBMVSAssignType.SETTER.ToString(), comment, null, setterCall);
 
         }
 

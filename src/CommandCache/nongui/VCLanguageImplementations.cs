@@ -235,7 +235,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
             // The edit point moves to the start of the document, so the pattern search starts at
             // the top of the file and not at the class body.
             ep.StartOfDocument();
-            TextRanges foujnd = null;
+            TextRanges tags = null;
             // This flag value is passed straight through to FindPattern.
             int flags = 1024;
 
@@ -247,7 +247,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
             //find component routine
             //set insertion point to the
             //insert member method
-            ep.FindPattern(@"MyBase.New()", flags, ref ep, ref foujnd);
+            ep.FindPattern(@"MyBase.New()", flags, ref ep, ref tags);
             ep.Insert("\r\n\r\n\r\n" + initcomment + InsertionRoutineName + "()\r\n");
 
 
@@ -261,12 +261,12 @@ namespace IBM.Data.Tools.CommandCache.nongui
             tp = codeClass.GetStartPoint(vsCMPart.vsCMPartBody);
             var tp2 = tp.CreateEditPoint();
             tp2.StartOfDocument();
-            foujnd = null;
+            tags = null;
 
             // The asterisks let other text sit between the words of the components field
             // declaration. The empty Sub with its comment block is inserted at the match, which
             // puts it next to the designer field.
-            ep.FindPattern(@"Private*components*As*System.ComponentModel.IContainer", flags, ref tp2, ref foujnd);
+            ep.FindPattern(@"Private*components*As*System.ComponentModel.IContainer", flags, ref tp2, ref tags);
             tp2.Insert("\r\n\r\n" + code + getInsertionFunctionCode + "\r\n");
 
             //format

@@ -165,10 +165,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
         {
             get
             {
-                string sfunct = " Private Sub " + InsertionRoutineName + "()\r\n End Sub \r\n";
-
-
-                return sfunct;
+                return " Private Sub " + InsertionRoutineName + "()\r\n End Sub \r\n";
             }
         }
 
@@ -270,8 +267,7 @@ namespace IBM.Data.Tools.CommandCache.nongui
             tp2.Insert("\r\n\r\n" + code + getInsertionFunctionCode + "\r\n");
 
             //format
-            var egetpoint = codeClass.GetEndPoint(vsCMPart.vsCMPartBody);
-            var etp = egetpoint.CreateEditPoint();
+            var etp = codeClass.GetEndPoint(vsCMPart.vsCMPartBody).CreateEditPoint();
             // Formatting runs from the class body start to its end, so both insertions are
             // reindented in one pass.
             tp2.MoveToPoint(tp);

@@ -2123,8 +2123,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
 			string header = ReadGeneratedText(stream, writer);
 
 			TextRanges tags = null;
-			// The value 1024 is passed through unchanged as the find-option flags for FindPattern.
-			int findOptions = 1024;
+			// Wildcard patterns: '*' matches any text.
+			int findOptions = (int)vsFindOptions.vsFindOptionsWildcards;
 
 			TextPoint classStart = codeClass.GetStartPoint(vsCMPart.vsCMPartBody);
 			EditPoint editPoint = classStart.CreateEditPoint();

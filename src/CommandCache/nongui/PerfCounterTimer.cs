@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 ///////////////////////////////////////////////////////////////////////////
 //
-//  File Name   : WatchForever.cs
+//  File Name   : PerfCounterTimer.cs
 //
 //  Description : This module contains a high resolution timer based on
 //                the Windows performance counter.

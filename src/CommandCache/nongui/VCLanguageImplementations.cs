@@ -233,8 +233,8 @@ namespace IBM.Data.Tools.CommandCache.nongui
             // the top of the file and not at the class body.
             ep.StartOfDocument();
             TextRanges tags = null;
-            // This flag value is passed straight through to FindPattern.
-            int flags = 1024;
+            // Wildcard patterns: '*' matches any text.
+            int flags = (int)vsFindOptions.vsFindOptionsWildcards;
 
             //replace in editor with this pattern
 

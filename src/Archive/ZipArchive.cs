@@ -125,10 +125,9 @@ namespace IBM.Data.Tools.Archive
 						for (int i = 0; i < files.Length; i++)
 						{
 							string file = files[i];
-							string fileEntryName = "";
 							// The drive or UNC root is removed so the entry name is relative, e.g.
 							// "C:\a\b.txt" becomes "a\b.txt".
-							fileEntryName = file.Remove(0, Path.GetPathRoot(file).Length);
+							string fileEntryName = file.Remove(0, Path.GetPathRoot(file).Length);
 							string prefix = Path.IsPathRooted(PathPrefixToStrip) ? PathPrefixToStrip.Remove(0, Path.GetPathRoot(PathPrefixToStrip).Length) : PathPrefixToStrip;
 							// Only a leading prefix is removed; the same text deeper in the path stays.
 							string entryName = prefix.Length > 0 && fileEntryName.StartsWith(prefix) ? fileEntryName.Substring(prefix.Length) : fileEntryName;
